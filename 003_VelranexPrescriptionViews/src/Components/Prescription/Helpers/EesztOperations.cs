@@ -1,0 +1,10 @@
+namespace Velranex.Prescription.Views.Components.Prescription.Helpers
+{
+    /// <summary>
+    /// Holds no members yet; it only reserves the name.
+    /// </summary>
+    public class EesztOperations
+    {
+
+    }
+}
