@@ -22,7 +22,7 @@ namespace Velranex.Core.Views.Application
 
         public MudTheme ApplicationTheme { get; set; } = new MudTheme
         {
-            Palette = new Palette()
+            PaletteLight = new PaletteLight()
             {
                 Secondary = Colors.Shades.White,
                 SecondaryContrastText = Colors.Shades.Black,

@@ -1,4 +1,3 @@
-using Velranex.Core.Constants;
 using Velranex.Core.Interfaces.Services;
 using Velranex.Core.Models.Language;
 using Velranex.Core.Views.Components.Base;

@@ -2,6 +2,7 @@ using Velranex.Core.Interfaces.Services;
 using Velranex.Core.Models.Language;
 using Velranex.Core.Models.UI;
 using Velranex.Core.Views.Components.Base;
+using Velranex.Core.Views.Components.EventManager;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
@@ -201,7 +202,7 @@ namespace Velranex.Core.Views.Components
             if (await authentication.Logout())
             {
                 //Notify the whole application that the user has logged out, such that events and listeners can do cleanups
-                await Manager.RaiseEvent(EventManager.EventType.UserLoggedOut);
+                await Manager.RaiseEvent(EventType.UserLoggedOut);
             }
         }
         #endregion

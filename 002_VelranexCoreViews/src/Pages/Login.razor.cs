@@ -99,7 +99,7 @@ public partial class Login : FendaRaComponentBase
 
         if (String.IsNullOrEmpty(Username) || String.IsNullOrEmpty(Password))
         {
-            await popupService.ShowMessageDialog(new() { Title = localization.GetString<Models.Language.CoreLanguageModel>(x => x.General.Warning), Message = localization.GetString<Models.Language.CoreLanguageModel>(x => x.Pages.Login.EnterUsernamePassword), Type = Models.General.Popup.DialogType.Show, CancelButtonText = localization.GetString<Models.Language.CoreLanguageModel>(x => x.General.Cancel) });
+            await popupService.ShowMessageDialog(new Models.General.Popup.PopupSettings() { Title = localization.GetString<Models.Language.CoreLanguageModel>(x => x.General.Warning), Message = localization.GetString<Models.Language.CoreLanguageModel>(x => x.Pages.Login.EnterUsernamePassword), Type = Models.General.Popup.DialogType.Show, CancelButtonText = localization.GetString<Models.Language.CoreLanguageModel>(x => x.General.Cancel) });
             isLoading = false;
             return;
         }
@@ -125,7 +125,7 @@ public partial class Login : FendaRaComponentBase
         // both show one wrong-credentials warning.
         if (response.Type == ApiResultType.InvalidLogin || (response.Type == ApiResultType.Error && response.Parameters.ContainsKey(ApiResultParameter.ErrorMessageKey) && response.Parameters[ApiResultParameter.ErrorMessageKey] is string errorKey && errorKey == "CredentialsWrong"))
         {
-            await popupService.ShowMessageDialog(new()
+            await popupService.ShowMessageDialog(new Models.General.Popup.PopupSettings()
             {
                 Title = localization.GetString<Models.Language.CoreLanguageModel>(x => x.General.Warning),
                 Message = localization.GetString<Models.Language.CoreLanguageModel>(x => x.Pages.Login.ErrorLogin),

@@ -2,7 +2,6 @@ using Velranex.Core.Interfaces.Plugin;
 using Velranex.Core.Models.UserRelationship;
 using Velranex.Core.Views.Components;
 using Velranex.Core.Views.Components.Base;
-using Velranex.Core.Views.Components.Groups;
 using Velranex.Core.Views.Components.UserRelationship;
 using Velranex.Core.Views.Layouts;
 

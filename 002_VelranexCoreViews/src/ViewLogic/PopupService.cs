@@ -113,7 +113,7 @@ namespace Velranex.Core.Views.ViewLogic
                 CloseOnEscapeKey = false,
                 MaxWidth = MaxWidth.ExtraSmall,
                 NoHeader = true,
-                DisableBackdropClick = true,
+                BackdropClick = false,
                 Position = DialogPosition.Center,
                 CloseButton = false
             });
@@ -241,7 +241,7 @@ namespace Velranex.Core.Views.ViewLogic
                 CloseOnEscapeKey = true,
                 MaxWidth = MaxWidth.ExtraSmall,
                 NoHeader = true,
-                DisableBackdropClick = true,
+                BackdropClick = false,
                 Position = DialogPosition.Center,
                 CloseButton = false
             };

@@ -1,5 +1,4 @@
 using Velranex.Core.Interfaces.Services;
-using Velranex.Core.Shared.Resources;
 using Microsoft.AspNetCore.Components;
 
 // ReSharper disable RedundantExtendsListEntry

@@ -1,6 +1,5 @@
 using System.Linq.Expressions;
 using Velranex.Core.Interfaces.Services;
-using Velranex.Core.Models.Enums;
 using Velranex.Core.Models.Language;
 using Velranex.Core.Models.Technical;
 using Velranex.Core.Models.Technical.Query;

@@ -77,7 +77,7 @@ namespace Velranex.Core.Views.Components.DataGrid
             FullWidth = false,
             Position = DialogPosition.Center,
             CloseOnEscapeKey = true,
-            DisableBackdropClick = true
+            BackdropClick = false
         };
 
         [Parameter]
@@ -291,7 +291,7 @@ namespace Velranex.Core.Views.Components.DataGrid
             DialogOptions options = new()
             {
                 CloseOnEscapeKey = true,
-                DisableBackdropClick = true
+                BackdropClick = false
             };
 
             var dialogRef = DialogService.Show<DataGridColumnFilterDialog>(title, parameters, options);

@@ -1,19 +1,9 @@
 using Velranex.Core.Implementations.Helpers;
-using Velranex.Core.Models.Enums;
 using Velranex.Core.Views.Components.Helper;
 using System.Collections.Concurrent;
 using System.Reflection;
 
 namespace Velranex.Core.Views.Components.DataGrid;
-
-/// <summary>
-/// <para>Defines a list of possible filter types.</para>
-/// </summary>
-internal enum GridFilterType
-{
-    ExactMatch, From, To, Not, Contains
-}
-
 
 internal static class DataGridHelper
 {

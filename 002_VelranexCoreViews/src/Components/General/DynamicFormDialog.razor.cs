@@ -180,7 +180,7 @@ namespace Velranex.Core.Views.Components.General {
             if (MudDialog is not null) {
                 //Настройка диалогового окна
                 //Если диалоговое окно откроется повторно, то ранние настройки применялись
-                MudDialog.Options.DisableBackdropClick = true;
+                MudDialog.Options.BackdropClick = false;
                 // Applied once at initialization, so changing MaxWidth later does not resize an
                 // open dialog.
                 MudDialog.Options.MaxWidth = MaxWidth;

@@ -1,6 +1,7 @@
 using Velranex.Core.Interfaces.Services;
 using Velranex.Core.Models.UI;
 using Velranex.Core.Views.Components.Base;
+using Velranex.Core.Views.Components.EventManager;
 using Velranex.Core.Views.Helpers.Menu;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
@@ -41,7 +42,7 @@ namespace Velranex.Core.Views.Components.Menu
             base.OnInitialized();
 
             // The menu stays empty until the first ScopeChanged event fires.
-            EventManager.RegisterEventCallback(this, EventManager.EventType.ScopeChanged, SelectMenuItems);
+            EventManager.RegisterEventCallback(this, EventType.ScopeChanged, SelectMenuItems);
         }
 
         // Methods
@@ -131,7 +132,7 @@ namespace Velranex.Core.Views.Components.Menu
             base.Dispose();
 
             // Stops scope events from calling back into a disposed component.
-            EventManager.UnregisterEventCallback(this, EventManager.EventType.ScopeChanged);
+            EventManager.UnregisterEventCallback(this, EventType.ScopeChanged);
         }
 
         protected override void BuildRenderTree(RenderTreeBuilder builder)

@@ -91,7 +91,7 @@ public class EditUsername : ComponentBase
     }
 
     /// <inheritdoc/>
-    protected override void OnInitialized() => MudDialog!.SetOptions(new DialogOptions { CloseOnEscapeKey = false, DisableBackdropClick = true, MaxWidth = MaxWidth.Small });
+    protected override void OnInitialized() => MudDialog!.SetOptions(new DialogOptions { CloseOnEscapeKey = false, BackdropClick = false, MaxWidth = MaxWidth.Small });
 
     private void Cancel() => MudDialog?.Cancel();
 

@@ -4,7 +4,6 @@ using Velranex.Core.Models.General;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Velranex.Core.Views.Components.DataGrid;
-using Velranex.Core.Extensions;
 using MudBlazor;
 
 namespace Velranex.Core.Views.Components.Spreadsheet;

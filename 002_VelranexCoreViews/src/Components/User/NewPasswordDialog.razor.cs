@@ -72,7 +72,7 @@ namespace Velranex.Core.Views.Components.User
                 // visible until it is dismissed on purpose.
                 MudDialog.Options.Position = DialogPosition.Center;
                 MudDialog.Options.CloseButton = false;
-                MudDialog.Options.DisableBackdropClick = true;
+                MudDialog.Options.BackdropClick = false;
                 MudDialog.Options.MaxWidth = MaxWidth.Large;
                 MudDialog.Options.CloseOnEscapeKey = false;
                 // The changed options only take effect once they are handed back through

@@ -4,7 +4,7 @@ using System;
 namespace Velranex.Core.Views.Helpers.Converters
 {
     // This class allows MudDatePicker to work with DateTimeOffset instead of DateTime datatype.
-    public class DateTimeOffsetToDateTimeConverter : Converter<DateTimeOffset?, DateTime?>
+    public class DateTimeOffsetToDateTimeConverter : MudBlazor.Converter<DateTimeOffset?, DateTime?>
     {
         public DateTimeOffsetToDateTimeConverter()
         {

@@ -1,12 +1,10 @@
 namespace Velranex.Core.Views.Helpers.Converters
 {
     /// <summary>
-    /// Shared instances that components bind to. Neither converter keeps any state besides its
-    /// functions.
+    /// Shared converter instances for the input fields.
     /// </summary>
     public static class InputConverters
     {
-        public static StringToStingNullableConverter StringToStingNullableConverter = new();
-        public static DateTimeOffsetToDateTimeConverter DateTimeOffsetToDateTimeConverter = new();
+        public static StringToStingNullableConverter StringToStingNullableConverter { get; } = new();
     }
 }

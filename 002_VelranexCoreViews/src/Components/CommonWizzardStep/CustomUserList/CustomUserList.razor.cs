@@ -2,10 +2,6 @@ using Microsoft.AspNetCore.Components;
 using System.Threading.Tasks;
 using MudBlazor;
 using Velranex.Core.Views.Components.Base;
-using Velranex.Core.Views.Modals;
-using Velranex.Core.Models.Clin;
-using Velranex.Core.Shared.Enums;
-using Velranex.Core.States;
 using System.Collections.Generic;
 using System.Linq;
 

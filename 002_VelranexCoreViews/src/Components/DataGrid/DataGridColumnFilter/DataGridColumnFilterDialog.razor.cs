@@ -1,7 +1,4 @@
-using Velranex.Core.Shared.Enums;
-using Velranex.Core.Views.Commons;
 using Velranex.Core.Views.Components.Base;
-using Velranex.Core.Views.Components.DataGrid.Internal;
 using Velranex.Core.Views.Components.General.DynamicInput;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;

@@ -1,10 +1,6 @@
 using AutoMapper;
 using Velranex.Core.Helpers;
 using Velranex.Core.Interfaces.Services;
-using Velranex.Core.Models.Clin.Requests;
-using Velranex.Core.Shared.Enums;
-using Velranex.Core.Views.Commons;
-using Velranex.Core.Views.Wheels.Internal;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;
 using MudBlazor;

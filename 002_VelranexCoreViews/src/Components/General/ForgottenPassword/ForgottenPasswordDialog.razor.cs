@@ -26,7 +26,7 @@ public partial class ForgottenPasswordDialog
         MudDialog?.SetOptions(new DialogOptions
         {
             CloseOnEscapeKey = false,
-            DisableBackdropClick = true,
+            BackdropClick = false,
             Position = DialogPosition.Center,
             CloseButton = false,
             MaxWidth = MaxWidth.Small

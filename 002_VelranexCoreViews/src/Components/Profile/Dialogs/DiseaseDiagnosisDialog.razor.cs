@@ -1,4 +1,3 @@
-using Velranex.Core.Models.Entities;
 using Velranex.Core.Models.Technical.Query;
 using Velranex.Core.Models.Bases;
 using Velranex.Core.Models.User.Profile.MedicalProfileElements;

@@ -71,7 +71,7 @@ public class OrganizationUnitDialog : DynamicFormDialogBase
             // The close button, backdrop click and Escape key are all turned off so the dialog can
             // only be left through its own buttons.
             MudDialog.Options.CloseButton = false;
-            MudDialog.Options.DisableBackdropClick = true;
+            MudDialog.Options.BackdropClick = false;
             MudDialog.Options.MaxWidth = MaxWidth.Large;
             MudDialog.Options.CloseOnEscapeKey = false;
             MudDialog.SetOptions(MudDialog.Options);

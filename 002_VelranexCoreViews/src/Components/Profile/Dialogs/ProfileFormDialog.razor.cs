@@ -36,7 +36,7 @@ namespace Velranex.Core.Views.Components.Profile.Dialogs
                 MudDialog.Options.CloseButton = false;
                 // Backdrop clicks, Escape and the close button are all off, so the dialog only
                 // closes through Save or Cancel.
-                MudDialog.Options.DisableBackdropClick = true;
+                MudDialog.Options.BackdropClick = false;
                 MudDialog.Options.MaxWidth = MaxWidth.Large;
                 MudDialog.Options.CloseOnEscapeKey = false;
                 MudDialog.SetOptions( MudDialog.Options );

@@ -1,4 +1,3 @@
-using Velranex.Core.Helpers.Wrappers;
 using Velranex.Core.Interfaces.Services;
 using Velranex.Core.Views.Components.Base;
 using Velranex.Core.Views.Widgets;
@@ -7,8 +6,6 @@ using Microsoft.AspNetCore.Components.Web;
 using MudBlazor;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using Velranex.Core.Views.Commons;
-using Velranex.Core.Views.Modals;
 using SmartFormat;
 using Velranex.Core.Helpers;
 

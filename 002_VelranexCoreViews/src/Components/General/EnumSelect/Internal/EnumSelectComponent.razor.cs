@@ -1,5 +1,4 @@
 using Velranex.Core.Helpers;
-using Velranex.Core.Helpers.Logic;
 using Velranex.Core.Views.Components.Base;
 using Microsoft.AspNetCore.Components;
 using MudBlazor;

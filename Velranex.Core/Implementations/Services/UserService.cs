@@ -1,0 +1,135 @@
+using System.Net.Http.Headers;
+using Velranex.Core.Dtos.General;
+using Velranex.Core.Dtos.User.Request;
+using Velranex.Core.Dtos.User.Response;
+using Velranex.Core.Interfaces.Services;
+using Velranex.Core.Models.Technical.Query;
+using Velranex.Core.Models.User;
+using Velranex.Core.Models.User.Preferences;
+using Velranex.Core.Models.User.Profile;
+
+namespace Velranex.Core.Implementations.Services
+{
+    /// <summary>
+    /// Client of the "user" endpoints; pictures come as raw files from "attachment".
+    /// </summary>
+    public class UserService : IUserService
+    {
+        private const string USER_PATH = "user";
+        private const string PROFILE_PATH = "profile";
+        private const string BASE_DATA_PATH = "base_data";
+        private const string PREFERENCES_PATH = "preferences";
+        private const string LANGUAGE_PATH = "language";
+        private const string OWN_PATH = "own";
+        private const string REQUEST_PASSWORD_CHANGE_PATH = "request_password_change";
+        private const string CHANGE_PASSWORD_PATH = "change_password";
+        private const string ATTACHMENT_PATH = "attachment";
+        private const string DEFAULT_PROFILE_PICTURE_PATH = "default_profile_picture";
+        private const string DEFAULT_MIME_TYPE = "application/octet-stream";
+
+        private readonly IAuthenticatedApiClientServiceV2 apiClient;
+        private readonly IApiClientServiceV2 publicApiClient;
+        private readonly IErrorService errorService;
+        private readonly IAuthenticationService authentication;
+        private readonly HttpClient httpClient;
+
+        public UserService(IAuthenticatedApiClientServiceV2 apiClient, IApiClientServiceV2 publicApiClient, IErrorService errorService, IAuthenticationService authentication, HttpClient httpClient)
+        {
+            this.apiClient = apiClient;
+            this.publicApiClient = publicApiClient;
+            this.errorService = errorService;
+            this.authentication = authentication;
+            this.httpClient = httpClient;
+        }
+
+        public async Task<User?> GetOwnUser(BackendResultDelegate? onSuccess = null, BackendResultDelegate? onLogicError = null, BackendResultDelegate? onSyntaxError = null, BackendResultDelegate? onUnspecifiedError = null)
+        {
+            var result = await apiClient.SendAuthenticatedRequest<UserResponse, User>(HttpMethod.Get, new List<string> { USER_PATH, OWN_PATH });
+            await errorService.ProcessCallbacks(result, onSuccess, onLogicError, onSyntaxError, onUnspecifiedError);
+            return result.IsSuccessful ? result.Data : null;
+        }
+
+        public async Task<List<UserBaseData>> GetUserBaseData(QueryObject query, BackendResultDelegate? onSuccess = null, BackendResultDelegate? onLogicError = null, BackendResultDelegate? onSyntaxError = null, BackendResultDelegate? onUnspecifiedError = null)
+        {
+            var result = await apiClient.SendAuthenticatedRequest<List<UserBaseDataResponse>, List<UserBaseData>>(HttpMethod.Get, new List<string> { USER_PATH, BASE_DATA_PATH }, null, query?.GetQueryParams());
+            await errorService.ProcessCallbacks(result, onSuccess, onLogicError, onSyntaxError, onUnspecifiedError);
+            return result.IsSuccessful && result.Data != null ? result.Data : new List<UserBaseData>();
+        }
+
+        /// <summary>
+        /// Asks for a reset link for the user; the link leads back to the given address with a
+        /// ResetToken parameter.
+        /// </summary>
+        public async Task<bool> RequestChangeUserPassword(string username, string returnUrl, BackendResultDelegate? onSuccess = null, BackendResultDelegate? onLogicError = null, BackendResultDelegate? onSyntaxError = null, BackendResultDelegate? onUnspecifiedError = null)
+        {
+            var result = await publicApiClient.SendJsonRequest(HttpMethod.Post, new List<string> { USER_PATH, REQUEST_PASSWORD_CHANGE_PATH }, new { Username = username, ReturnUrl = returnUrl });
+            await errorService.ProcessCallbacks(result, onSuccess, onLogicError, onSyntaxError, onUnspecifiedError);
+            return result.IsSuccessful;
+        }
+
+        public async Task<UserProfile?> GetUserProfile(BackendResultDelegate? onSuccess = null, BackendResultDelegate? onLogicError = null, BackendResultDelegate? onSyntaxError = null, BackendResultDelegate? onUnspecifiedError = null)
+        {
+            var result = await apiClient.SendAuthenticatedRequest<UserProfileResponse, UserProfile>(HttpMethod.Get, new List<string> { USER_PATH, PROFILE_PATH });
+            await errorService.ProcessCallbacks(result, onSuccess, onLogicError, onSyntaxError, onUnspecifiedError);
+            return result.IsSuccessful ? result.Data : null;
+        }
+
+        public async Task<UserBaseData?> GetUserBaseDataById(int entryId, BackendResultDelegate? onSuccess = null, BackendResultDelegate? onLogicError = null, BackendResultDelegate? onSyntaxError = null, BackendResultDelegate? onUnspecifiedError = null)
+        {
+            var result = await apiClient.SendAuthenticatedRequest<UserBaseDataResponse, UserBaseData>(HttpMethod.Get, new List<string> { USER_PATH, BASE_DATA_PATH, entryId.ToString() });
+            await errorService.ProcessCallbacks(result, onSuccess, onLogicError, onSyntaxError, onUnspecifiedError);
+            return result.IsSuccessful ? result.Data : null;
+        }
+
+        public async Task<UserPreferences?> GetOwnUserPreferences(BackendResultDelegate? onSuccess = null, BackendResultDelegate? onLogicError = null, BackendResultDelegate? onSyntaxError = null, BackendResultDelegate? onUnspecifiedError = null)
+        {
+            var result = await apiClient.SendAuthenticatedRequest<UserPreferencesResponse, UserPreferences>(HttpMethod.Get, new List<string> { USER_PATH, PREFERENCES_PATH });
+            await errorService.ProcessCallbacks(result, onSuccess, onLogicError, onSyntaxError, onUnspecifiedError);
+            return result.IsSuccessful ? result.Data : null;
+        }
+
+        public async Task<bool> SetOwnLanguagePreferences(string language, BackendResultDelegate? onSuccess = null, BackendResultDelegate? onLogicError = null, BackendResultDelegate? onSyntaxError = null, BackendResultDelegate? onUnspecifiedError = null)
+        {
+            var result = await apiClient.SendAuthenticatedJsonRequest(HttpMethod.Patch, new List<string> { USER_PATH, PREFERENCES_PATH, LANGUAGE_PATH }, new SingleStringDto { String = language });
+            await errorService.ProcessCallbacks(result, onSuccess, onLogicError, onSyntaxError, onUnspecifiedError);
+            return result.IsSuccessful;
+        }
+
+        /// <summary>
+        /// Sent without a login token, so that a user who must change the password at sign-in
+        /// can do it.
+        /// </summary>
+        public async Task<bool> ChangePassword(string username, PasswordChange passwordChange, BackendResultDelegate? onSuccess = null, BackendResultDelegate? onLogicError = null, BackendResultDelegate? onSyntaxError = null, BackendResultDelegate? onUnspecifiedError = null)
+        {
+            var request = new PasswordChangeRequest { Username = username, OldPassword = passwordChange.OldPassword, NewPassword = passwordChange.NewPassword };
+            var result = await publicApiClient.SendJsonRequest(HttpMethod.Post, new List<string> { USER_PATH, CHANGE_PASSWORD_PATH }, request);
+            await errorService.ProcessCallbacks(result, onSuccess, onLogicError, onSyntaxError, onUnspecifiedError);
+            return result.IsSuccessful;
+        }
+
+        public Task<(byte[], string)> GetProfilePicture(int attachmentId) => GetFile($"{ATTACHMENT_PATH}/{attachmentId}");
+
+        public Task<(byte[], string)> GetDefaultProfilePicture() => GetFile($"{ATTACHMENT_PATH}/{DEFAULT_PROFILE_PICTURE_PATH}");
+
+        private async Task<(byte[], string)> GetFile(string path)
+        {
+            var request = new HttpRequestMessage(HttpMethod.Get, path);
+            var token = await authentication.GetLoginToken();
+            if (token != null)
+                request.Headers.Authorization = new AuthenticationHeaderValue("Bearer", token.Value);
+
+            try
+            {
+                var response = await httpClient.SendAsync(request);
+                if (!response.IsSuccessStatusCode)
+                    return (Array.Empty<byte>(), DEFAULT_MIME_TYPE);
+
+                return (await response.Content.ReadAsByteArrayAsync(), response.Content.Headers.ContentType?.MediaType ?? DEFAULT_MIME_TYPE);
+            }
+            catch (HttpRequestException)
+            {
+                return (Array.Empty<byte>(), DEFAULT_MIME_TYPE);
+            }
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Velranex.Core.Interfaces.Services
+{
+    /// <summary>
+    /// Client of the backend's registration package endpoints.
+    /// </summary>
+    public interface IRegistrationPackageService
+    {
+    }
+}

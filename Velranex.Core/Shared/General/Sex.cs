@@ -1,0 +1,11 @@
+namespace Velranex.Core.Shared.General
+{
+    /// <summary>
+    /// Sex of a person.
+    /// </summary>
+    public enum Sex
+    {
+        Male,
+        Female
+    }
+}

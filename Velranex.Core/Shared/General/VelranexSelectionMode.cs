@@ -1,0 +1,11 @@
+namespace Velranex.Core.Shared.General
+{
+    /// <summary>
+    /// Whether a selector takes one element or several.
+    /// </summary>
+    public enum VelranexSelectionMode
+    {
+        Single,
+        Multiple
+    }
+}

@@ -1,0 +1,152 @@
+// Velranex.Backend — a small in-memory stand-in for the product's own REST backend, which is not
+// in the repository. It serves the paths the client's services call, in the wire format the
+// client fixes (Velranex.Core ApiClientServiceV2, QueryObject): Newtonsoft JSON with enum names,
+// every answer wrapped in BackendResultResponse<T>. State lives in memory only and starts from
+// seed.json beside this file (users with plain passwords, their UI scopes and settings, the
+// default profile picture, collection rows). Generic list/count/get/create/patch/delete paths are
+// mapped with one line each: app.MapCollection("<path>") (Store.cs).
+using System.Security.Cryptography;
+using Newtonsoft.Json.Linq;
+using Velranex.Backend;
+using Velranex.Core.Dtos.Authentication;
+using Velranex.Core.Dtos.General;
+using Velranex.Core.Dtos.UI;
+using Velranex.Core.Dtos.User.Response;
+using Velranex.Core.Shared.General;
+using Velranex.Core.Shared.UI;
+
+var builder = WebApplication.CreateBuilder(args);
+if (string.IsNullOrEmpty(builder.Configuration["urls"]))
+    builder.WebHost.UseUrls("http://127.0.0.1:5080");
+
+var seedPath = Path.Combine(AppContext.BaseDirectory, "seed.json");
+if (!File.Exists(seedPath))
+    seedPath = Path.Combine(builder.Environment.ContentRootPath, "seed.json");
+builder.Services.AddSingleton(_ => Store.Load(seedPath));
+builder.Services.AddCors(o => o.AddDefaultPolicy(p => p.AllowAnyOrigin().AllowAnyHeader().AllowAnyMethod()));
+
+var app = builder.Build();
+app.UseCors();
+
+// Every path except auth/login needs "Authorization: Bearer <token>"; otherwise 401, no body.
+app.Use(async (ctx, next) =>
+{
+    if (HttpMethods.IsOptions(ctx.Request.Method) || ctx.Request.Path.Equals("/auth/login", StringComparison.OrdinalIgnoreCase))
+    {
+        await next();
+        return;
+    }
+    var store = ctx.RequestServices.GetRequiredService<Store>();
+    var header = ctx.Request.Headers.Authorization.ToString();
+    var token = header.StartsWith("Bearer ", StringComparison.OrdinalIgnoreCase) ? header[7..].Trim() : "";
+    JObject? user = null;
+    lock (store.Lock)
+        if (store.Tokens.TryGetValue(token, out var issued) && issued.ValidBy > DateTimeOffset.UtcNow)
+            user = store.Users.FirstOrDefault(u => (int?)u.Prop("EntryId") == issued.UserId);
+    if (user == null)
+    {
+        ctx.Response.StatusCode = StatusCodes.Status401Unauthorized;
+        return;
+    }
+    ctx.Items["user"] = user;
+    await next();
+});
+
+// ---- auth ----
+app.MapPost("/auth/login", async (HttpContext ctx, Store store) =>
+{
+    if (await Api.ReadBody(ctx.Request) is not { } body)
+        return Api.SyntaxError("A JSON object was expected.");
+    var username = (string?)body.Prop("Username") ?? "";
+    var password = (string?)body.Prop("Password") ?? "";
+    var user = store.Users.FirstOrDefault(u => string.Equals((string?)u.Prop("Username"), username.Trim(), StringComparison.OrdinalIgnoreCase));
+    if (user == null || (string?)user.Prop("Password") != password)
+        return Api.Fail(ApiResponseResult.LogicError, ApiResultType.InvalidLogin);
+    if ((bool?)user.Prop("Disabled") == true)
+        return Api.Fail(ApiResponseResult.LogicError, ApiResultType.Error, new() { [ApiResultParameter.ErrorMessageKey] = "UserDisabled" });
+
+    var now = DateTimeOffset.UtcNow;
+    var response = new LoginTokenResponse
+    {
+        Value = Convert.ToHexString(RandomNumberGenerator.GetBytes(32)),
+        IssuedAt = now,
+        ValidBy = now.AddHours(8),
+        MaxValidity = TimeSpan.FromHours(8)
+    };
+    lock (store.Lock)
+        store.Tokens[response.Value] = ((int)user.Prop("EntryId")!, response.ValidBy);
+    return Api.Ok(response);
+});
+
+// ---- UI settings: the caller's scopes (seed Users[].Scopes) and the settings set each names ----
+JArray Scopes(HttpContext ctx) => (JArray?)ctx.Caller().Prop("Scopes") ?? new JArray();
+
+app.MapGet("/ui_settings/scope_types", (HttpContext ctx) =>
+    Api.Ok(Scopes(ctx).Select(s => s.To<ScopeSummaryResponse>().ScopeType).Distinct().ToList()));
+
+app.MapGet("/ui_settings/scopes", (HttpContext ctx) =>
+    Api.Ok(Scopes(ctx).Select(s => s.To<ScopeSummaryResponse>()).ToList()));
+
+app.MapGet("/ui_settings", (HttpContext ctx, Store store, string? scopeType, string? scopeId) =>
+{
+    // The client asks for "Client" when the user's only scope type is NotSelected, so an
+    // unmatched request falls back to the user's NotSelected scope, then to the first one.
+    var scopes = Scopes(ctx).Cast<JObject>().ToList();
+    var scope = scopes.FirstOrDefault(s => string.Equals((string?)s.Prop("ScopeType"), scopeType, StringComparison.OrdinalIgnoreCase)
+                                           && (string?)s.Prop("ScopeId") is var id && (string.IsNullOrEmpty(id) ? string.IsNullOrEmpty(scopeId) : id == scopeId))
+                ?? scopes.FirstOrDefault(s => (string?)s.Prop("ScopeType") == nameof(UIScopeType.NotSelected))
+                ?? scopes.FirstOrDefault();
+    if (scope == null)
+        return Api.NotFound("UiSettings", $"{scopeType}/{scopeId}");
+    var settings = (JObject?)((JObject?)store.Seed["UiSettings"])?.Prop((string?)scope.Prop("UiSettings") ?? "") ?? new JObject();
+    var summary = scope.To<ScopeSummaryResponse>();
+    return Api.Ok(new UiSettingsResponse
+    {
+        Scope = summary.ScopeType,
+        ScopeId = summary.ScopeId,
+        AvailableScopes = scopes.Select(s => s.To<ScopeSummaryResponse>().ScopeType).Distinct().ToList(),
+        RoleIds = ((JObject?)ctx.Caller().At("BaseData.Roles"))?.Properties().Select(p => p.Name).ToList() ?? new(),
+        ModuleSettings = settings.Properties().ToDictionary(p => p.Name, p => p.Value.DeepClone())
+    });
+});
+
+// ---- user ----
+app.MapGet("/user/profile", (HttpContext ctx) =>
+    Api.Ok(ctx.Caller().Prop("Profile")?.To<UserProfileResponse>() ?? new UserProfileResponse { EntryId = ctx.CallerId() }));
+
+app.MapGet("/user/base_data/{id:int}", (int id, Store store) =>
+    store.Users.FirstOrDefault(u => (int?)u.Prop("EntryId") == id)?.Prop("BaseData") is { } data
+        ? Api.Ok(data.To<UserBaseDataResponse>())
+        : Api.NotFound("User", id));
+
+app.MapGet("/user/preferences", (HttpContext ctx, Store store) =>
+{
+    lock (store.Lock)
+        return Api.Ok(ctx.Caller().Prop("Preferences")?.To<UserPreferencesResponse>() ?? new UserPreferencesResponse { EntryId = ctx.CallerId() });
+});
+
+app.MapPatch("/user/preferences/language", async (HttpContext ctx, Store store) =>
+{
+    if ((await Api.ReadBody(ctx.Request))?.To<SingleStringDto>() is not { } dto)
+        return Api.SyntaxError("A JSON object {String} was expected.");
+    lock (store.Lock)
+    {
+        var user = ctx.Caller();
+        if (user.Prop("Preferences") is not JObject preferences)
+            user.Set("Preferences", preferences = new JObject { ["EntryId"] = ctx.CallerId() });
+        preferences.Set("PreferredLanguage", dto.String);
+    }
+    return Api.Ok();
+});
+
+// ---- attachments: raw bytes with their content type, not an envelope ----
+IResult RawFile(JToken? file) => file is JObject f && (string?)f.Prop("Content") is { } base64
+    ? Results.Bytes(Convert.FromBase64String(base64), (string?)f.Prop("ContentType") ?? "application/octet-stream")
+    : Results.NotFound();
+
+app.MapGet("/attachment/default_profile_picture", (Store store) => RawFile(store.Seed["DefaultProfilePicture"]));
+app.MapGet("/attachment/{id:int}", (int id, Store store) => RawFile(store.Find("attachment", id)));
+
+app.Run();
+
+public partial class Program;
