@@ -147,6 +147,13 @@ IResult RawFile(JToken? file) => file is JObject f && (string?)f.Prop("Content")
 app.MapGet("/attachment/default_profile_picture", (Store store) => RawFile(store.Seed["DefaultProfilePicture"]));
 app.MapGet("/attachment/{id:int}", (int id, Store store) => RawFile(store.Find("attachment", id)));
 
+// ---- modules: each module's endpoints are a static class in a file of its own, with a
+// public static void MapEndpoints(WebApplication app) ----
+foreach (var map in typeof(Store).Assembly.GetTypes()
+             .Select(x => x.GetMethod("MapEndpoints", new[] { typeof(WebApplication) }))
+             .Where(x => x is { IsStatic: true }))
+    map!.Invoke(null, new object[] { app });
+
 app.Run();
 
 public partial class Program;

@@ -26,10 +26,22 @@ public class Store
             collections[name] = ((JArray)rows!).Cast<JObject>().ToList();
     }
 
+    /// <summary>
+    /// Reads seed.json and merges each module's seed.&lt;module&gt;.json beside it into it
+    /// (objects merge, arrays of collection rows and users are joined).
+    /// </summary>
     public static Store Load(string path)
     {
+        var seed = Read(path);
+        foreach (var part in Directory.GetFiles(Path.GetDirectoryName(path)!, "seed.*.json").Order())
+            seed.Merge(Read(part), new JsonMergeSettings { MergeArrayHandling = MergeArrayHandling.Concat });
+        return new Store(seed);
+    }
+
+    private static JObject Read(string path)
+    {
         using var reader = new JsonTextReader(File.OpenText(path)) { DateParseHandling = DateParseHandling.None };
-        return new Store(JObject.Load(reader));
+        return JObject.Load(reader);
     }
 
     /// <summary>The rows of a collection; an unknown name starts empty.</summary>

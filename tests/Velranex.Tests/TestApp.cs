@@ -3,6 +3,9 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Mvc.Testing;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.DependencyInjection;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using System.Text;
 using Velranex.App;
 
 namespace Velranex.Tests;
@@ -42,6 +45,18 @@ public sealed class TestApp : IAsyncDisposable
         Context.Services.AddSingleton(configuration);
         Context.Services.AddScoped(_ => Backend.CreateClient());
         Context.Services.UseVelranex().GetAwaiter().GetResult();
+    }
+
+    /// <summary>
+    /// Signs in at the stand-in and keeps the token where the app keeps it for a session that is
+    /// not remembered, as the login page would.
+    /// </summary>
+    public async Task SignIn(string username = "admin", string password = "Admin123!")
+    {
+        var response = await Backend.CreateClient().PostAsync("auth/login",
+            new StringContent(JsonConvert.SerializeObject(new { Username = username, Password = password }), Encoding.UTF8, "application/json"));
+        var token = JObject.Parse(await response.Content.ReadAsStringAsync())["Data"]!;
+        Storage.Session["loginToken"] = token.ToString(Formatting.None);
     }
 
     /// <summary>
