@@ -11,6 +11,7 @@ using Velranex.Backend;
 using Velranex.Core.Dtos.Authentication;
 using Velranex.Core.Dtos.General;
 using Velranex.Core.Dtos.UI;
+using Velranex.Core.Dtos.User.Request;
 using Velranex.Core.Dtos.User.Response;
 using Velranex.Core.Shared.General;
 using Velranex.Core.Shared.UI;
@@ -28,10 +29,13 @@ builder.Services.AddCors(o => o.AddDefaultPolicy(p => p.AllowAnyOrigin().AllowAn
 var app = builder.Build();
 app.UseCors();
 
-// Every path except auth/login needs "Authorization: Bearer <token>"; otherwise 401, no body.
+// Sign-in and the password changes a signed-out user makes need no token.
+string[] anonymousPaths = { "/auth/login", "/user/change_password", "/user/request_password_change", "/user/change_password_with_token" };
+
+// Every other path needs "Authorization: Bearer <token>"; otherwise 401, no body.
 app.Use(async (ctx, next) =>
 {
-    if (HttpMethods.IsOptions(ctx.Request.Method) || ctx.Request.Path.Equals("/auth/login", StringComparison.OrdinalIgnoreCase))
+    if (HttpMethods.IsOptions(ctx.Request.Method) || anonymousPaths.Any(p => ctx.Request.Path.Equals(p, StringComparison.OrdinalIgnoreCase)))
     {
         await next();
         return;
@@ -113,6 +117,71 @@ app.MapGet("/ui_settings", (HttpContext ctx, Store store, string? scopeType, str
 // ---- user ----
 app.MapGet("/user/profile", (HttpContext ctx) =>
     Api.Ok(ctx.Caller().Prop("Profile")?.To<UserProfileResponse>() ?? new UserProfileResponse { EntryId = ctx.CallerId() }));
+
+app.MapGet("/user/own", (HttpContext ctx) =>
+{
+    var user = ctx.Caller();
+    return Api.Ok(new UserResponse
+    {
+        EntryId = ctx.CallerId(),
+        Username = (string)user.Prop("Username")!,
+        Roles = ((JObject?)user.At("BaseData.Roles"))?.Properties().Select(p => p.Name).ToList() ?? new()
+    });
+});
+
+IEnumerable<JObject> BaseData(Store store) => store.Users.Select(u => u.Prop("BaseData")).OfType<JObject>();
+
+app.MapGet("/user/base_data", (HttpContext ctx, Store store) =>
+    store.Query(BaseData(store), ctx.Request.Query) is { } r ? Api.Ok(r.Rows.Select(x => x.To<UserBaseDataResponse>()).ToList()) : Api.SyntaxError("The filter parameter is not a valid filter list."));
+
+app.MapGet("/user/base_data/count", (HttpContext ctx, Store store) =>
+    store.Query(BaseData(store), ctx.Request.Query) is { } r ? Api.Ok(r.Count) : Api.SyntaxError("The filter parameter is not a valid filter list."));
+
+// ---- passwords: change with the old one, or with a reset token from a requested link ----
+JObject? UserByName(Store store, string? username) => store.Users.FirstOrDefault(u => string.Equals((string?)u.Prop("Username"), username?.Trim(), StringComparison.OrdinalIgnoreCase));
+
+app.MapPost("/user/change_password", async (HttpContext ctx, Store store) =>
+{
+    if ((await Api.ReadBody(ctx.Request))?.To<PasswordChangeRequest>() is not { } request)
+        return Api.SyntaxError("A JSON object was expected.");
+    lock (store.Lock)
+    {
+        var user = UserByName(store, request.Username);
+        if (user == null || (string?)user.Prop("Password") != request.OldPassword)
+            return Api.Fail(ApiResponseResult.LogicError, ApiResultType.InvalidLogin);
+        user.Set("Password", request.NewPassword);
+    }
+    return Api.Ok();
+});
+
+// No mail goes out from the stand-in: the reset link is written to its log.
+app.MapPost("/user/request_password_change", async (HttpContext ctx, Store store, ILogger<Store> log) =>
+{
+    if (await Api.ReadBody(ctx.Request) is not { } body)
+        return Api.SyntaxError("A JSON object was expected.");
+    var user = UserByName(store, (string?)body.Prop("Username"));
+    if (user == null)
+        return Api.NotFound("User", (string?)body.Prop("Username") ?? "");
+    var token = Convert.ToHexString(RandomNumberGenerator.GetBytes(16));
+    lock (store.Lock)
+        store.ResetTokens[token] = (int)user.Prop("EntryId")!;
+    var returnUrl = ((string?)body.Prop("ReturnUrl") ?? "").Split('?')[0];
+    log.LogInformation("Password reset link for {User}: {Link}", (string?)user.Prop("Username"), $"{returnUrl}?ResetToken={token}");
+    return Api.Ok();
+});
+
+app.MapPost("/user/change_password_with_token", async (HttpContext ctx, Store store) =>
+{
+    if (await Api.ReadBody(ctx.Request) is not { } body)
+        return Api.SyntaxError("A JSON object was expected.");
+    lock (store.Lock)
+    {
+        if (!store.ResetTokens.Remove((string?)body.Prop("Token") ?? "", out var userId))
+            return Api.Fail(ApiResponseResult.LogicError, ApiResultType.LogicNotFoundError);
+        store.Users.First(u => (int?)u.Prop("EntryId") == userId).Set("Password", (string?)body.Prop("NewPassword"));
+    }
+    return Api.Ok();
+});
 
 app.MapGet("/user/base_data/{id:int}", (int id, Store store) =>
     store.Users.FirstOrDefault(u => (int?)u.Prop("EntryId") == id)?.Prop("BaseData") is { } data

@@ -16,6 +16,7 @@ public class Store
     public JObject Seed { get; }
     public List<JObject> Users { get; }
     public Dictionary<string, (int UserId, DateTimeOffset ValidBy)> Tokens { get; } = new();
+    public Dictionary<string, int> ResetTokens { get; } = new();
     private readonly Dictionary<string, List<JObject>> collections = new(StringComparer.OrdinalIgnoreCase);
 
     public Store(JObject seed)
@@ -110,13 +111,17 @@ public class Store
     /// say; Count is the number that passed the filters. Null when "filter" is not valid JSON.
     /// </summary>
     public (List<JObject> Rows, long Count)? Query(string collection, IQueryCollection query)
+        => Query(Collection(collection), query);
+
+    /// <summary>The same over any rows, such as the users' base data.</summary>
+    public (List<JObject> Rows, long Count)? Query(IEnumerable<JObject> source, IQueryCollection query)
     {
         var filters = Rows.ParseFilters(query[QueryObject.FILTER_PARAM]);
         if (filters == null)
             return null;
         List<JObject> matching;
         lock (Lock)
-            matching = Collection(collection)
+            matching = source
                 .Where(r => filters.All(f => Rows.Matches(r.At(f.Property ?? ""), f.Type, f.Value)))
                 .Select(r => (JObject)r.DeepClone()).ToList();
         long count = matching.Count;

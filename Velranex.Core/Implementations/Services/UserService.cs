@@ -23,6 +23,7 @@ namespace Velranex.Core.Implementations.Services
         private const string OWN_PATH = "own";
         private const string REQUEST_PASSWORD_CHANGE_PATH = "request_password_change";
         private const string CHANGE_PASSWORD_PATH = "change_password";
+        private const string CHANGE_PASSWORD_WITH_TOKEN_PATH = "change_password_with_token";
         private const string ATTACHMENT_PATH = "attachment";
         private const string DEFAULT_PROFILE_PICTURE_PATH = "default_profile_picture";
         private const string DEFAULT_MIME_TYPE = "application/octet-stream";
@@ -74,6 +75,16 @@ namespace Velranex.Core.Implementations.Services
             return result.IsSuccessful ? result.Data : null;
         }
 
+        /// <summary>
+        /// Another user's profile, e.g. a patient's, from "user/profile/{id}".
+        /// </summary>
+        public async Task<UserProfile?> GetUserProfile(int userId, BackendResultDelegate? onSuccess = null, BackendResultDelegate? onLogicError = null, BackendResultDelegate? onSyntaxError = null, BackendResultDelegate? onUnspecifiedError = null)
+        {
+            var result = await apiClient.SendAuthenticatedRequest<UserProfileResponse, UserProfile>(HttpMethod.Get, new List<string> { USER_PATH, PROFILE_PATH, userId.ToString() });
+            await errorService.ProcessCallbacks(result, onSuccess, onLogicError, onSyntaxError, onUnspecifiedError);
+            return result.IsSuccessful ? result.Data : null;
+        }
+
         public async Task<UserBaseData?> GetUserBaseDataById(int entryId, BackendResultDelegate? onSuccess = null, BackendResultDelegate? onLogicError = null, BackendResultDelegate? onSyntaxError = null, BackendResultDelegate? onUnspecifiedError = null)
         {
             var result = await apiClient.SendAuthenticatedRequest<UserBaseDataResponse, UserBaseData>(HttpMethod.Get, new List<string> { USER_PATH, BASE_DATA_PATH, entryId.ToString() });
@@ -103,6 +114,13 @@ namespace Velranex.Core.Implementations.Services
         {
             var request = new PasswordChangeRequest { Username = username, OldPassword = passwordChange.OldPassword, NewPassword = passwordChange.NewPassword };
             var result = await publicApiClient.SendJsonRequest(HttpMethod.Post, new List<string> { USER_PATH, CHANGE_PASSWORD_PATH }, request);
+            await errorService.ProcessCallbacks(result, onSuccess, onLogicError, onSyntaxError, onUnspecifiedError);
+            return result.IsSuccessful;
+        }
+
+        public async Task<bool> ChangePasswordWithToken(string resetToken, string newPassword, BackendResultDelegate? onSuccess = null, BackendResultDelegate? onLogicError = null, BackendResultDelegate? onSyntaxError = null, BackendResultDelegate? onUnspecifiedError = null)
+        {
+            var result = await publicApiClient.SendJsonRequest(HttpMethod.Post, new List<string> { USER_PATH, CHANGE_PASSWORD_WITH_TOKEN_PATH }, new { Token = resetToken, NewPassword = newPassword });
             await errorService.ProcessCallbacks(result, onSuccess, onLogicError, onSyntaxError, onUnspecifiedError);
             return result.IsSuccessful;
         }

@@ -18,6 +18,8 @@ namespace Velranex.Core.Interfaces.Services
 
         Task<UserProfile?> GetUserProfile(BackendResultDelegate? onSuccess = null, BackendResultDelegate? onLogicError = null, BackendResultDelegate? onSyntaxError = null, BackendResultDelegate? onUnspecifiedError = null);
 
+        Task<UserProfile?> GetUserProfile(int userId, BackendResultDelegate? onSuccess = null, BackendResultDelegate? onLogicError = null, BackendResultDelegate? onSyntaxError = null, BackendResultDelegate? onUnspecifiedError = null);
+
         Task<UserBaseData?> GetUserBaseDataById(int entryId, BackendResultDelegate? onSuccess = null, BackendResultDelegate? onLogicError = null, BackendResultDelegate? onSyntaxError = null, BackendResultDelegate? onUnspecifiedError = null);
 
         Task<UserPreferences?> GetOwnUserPreferences(BackendResultDelegate? onSuccess = null, BackendResultDelegate? onLogicError = null, BackendResultDelegate? onSyntaxError = null, BackendResultDelegate? onUnspecifiedError = null);
@@ -25,6 +27,8 @@ namespace Velranex.Core.Interfaces.Services
         Task<bool> SetOwnLanguagePreferences(string language, BackendResultDelegate? onSuccess = null, BackendResultDelegate? onLogicError = null, BackendResultDelegate? onSyntaxError = null, BackendResultDelegate? onUnspecifiedError = null);
 
         Task<bool> ChangePassword(string username, PasswordChange passwordChange, BackendResultDelegate? onSuccess = null, BackendResultDelegate? onLogicError = null, BackendResultDelegate? onSyntaxError = null, BackendResultDelegate? onUnspecifiedError = null);
+
+        Task<bool> ChangePasswordWithToken(string resetToken, string newPassword, BackendResultDelegate? onSuccess = null, BackendResultDelegate? onLogicError = null, BackendResultDelegate? onSyntaxError = null, BackendResultDelegate? onUnspecifiedError = null);
 
         Task<(byte[], string)> GetProfilePicture(int attachmentId);
 
