@@ -30,7 +30,7 @@ namespace Velranex.Communication.Models
         /// Nullable, so it stays empty while Seen is false.
         /// </summary>
         public DateTime? SeenAt { get; set; }
-        public NotificationOpenType OpenType { get; set; }
+        public OpenType OpenType { get; set; }
         public bool IsExternal { get; set; }
         public DateTimeOffset CreatedAt { get; set; }
     }

@@ -30,7 +30,7 @@ var app = builder.Build();
 app.UseCors();
 
 // Sign-in and the password changes a signed-out user makes need no token.
-string[] anonymousPaths = { "/auth/login", "/user/change_password", "/user/request_password_change", "/user/change_password_with_token" };
+string[] anonymousPaths = { "/auth/login", "/user/change_password", "/user/request_password_change", "/user/change_password_with_token", "/registration", "/registration/fields" };
 
 // Every other path needs "Authorization: Bearer <token>"; otherwise 401, no body.
 app.Use(async (ctx, next) =>

@@ -201,6 +201,9 @@ public static class Rows
             case FilterType.Not:
                 return value is JArray notList ? !notList.Any(v => Equal(prop, v)) : !Equal(prop, value);
             case FilterType.In:
+                // A list property (e.g. a relationship's TagIds) matches when one of its items does.
+                if (prop is JArray propItems)
+                    return propItems.Any(i => value is JArray values ? values.Any(v => Equal(i, v)) : Equal(i, value));
                 return value is JArray inList ? inList.Any(v => Equal(prop, v)) : Equal(prop, value);
             case FilterType.Contains:
                 if (value is JArray oneOf)

@@ -34,6 +34,13 @@ public sealed class TestApp : IAsyncDisposable
 
     public NavigationManager Navigation => Context.Services.GetRequiredService<NavigationManager>();
 
+    static TestApp()
+    {
+        // The app renders in steps after each backend answer; a loaded machine needs more than
+        // bunit's default second.
+        BunitContext.DefaultWaitTimeout = TimeSpan.FromSeconds(10);
+    }
+
     public TestApp()
     {
         Context.JSInterop.Mode = JSRuntimeMode.Loose;

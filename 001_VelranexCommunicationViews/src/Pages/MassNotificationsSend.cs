@@ -1,15 +1,12 @@
-using Velranex.Communication.Interfaces.Repositories;
 using Velranex.Communication.Models;
-using Velranex.Communication.Models.Dto;
 using Velranex.Communication.Models.Language;
 using Velranex.Communication.Models.Ui;
 using Velranex.Communication.Views.Components.SendNotification.Steps;
 using Velranex.Core.Interfaces.Services;
+using Velranex.Core.Models.Factoring;
 using Velranex.Core.Models.Technical.Query;
 using Velranex.Core.Models.UI;
 using Velranex.Core.Models.User;
-using Velranex.Core.Models.User.Dtos;
-using Velranex.Core.Views.Attributes;
 using Velranex.Core.Views.Components.Base;
 using Velranex.Core.Views.Components.Wizard;
 using Velranex.Core.Views.Layouts;
@@ -132,7 +129,7 @@ public class MassNotificationsSend : UiElement
                             x.Pages.SelectTemplateStep.Title));
                     __builder2.AddAttribute(32, "ChildContent", (RenderFragment)(__builder3 =>
                     {
-                        __builder3.OpenComponent<SelectTemplateStep>(33);
+                        __builder3.OpenComponent<Components.SendNotification.Steps.SelectTemplateStep>(33);
                         __builder3.AddAttribute(34, "SearchByNameValue", (object)searchString);
                         __builder3.AddAttribute(35, "SearchByNameValueChanged",
                             (object)EventCallback.Factory.Create<string>(this, ChangedSearchString));
@@ -203,7 +200,7 @@ public class MassNotificationsSend : UiElement
                         }));
                         __builder3.CloseComponent();
                         __builder3.AddMarkupContent(67, "\r\n\r\n                ");
-                        __builder3.OpenComponent<SummaryStep>(68);
+                        __builder3.OpenComponent<Components.SendNotification.Steps.SummaryStep>(68);
                         // SummaryStep gets the filter together with Bulk set to true, so
                         // recipients come from the query rather than an explicit list. The list
                         // passed here is never null.

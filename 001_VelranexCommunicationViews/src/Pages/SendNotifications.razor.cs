@@ -212,7 +212,7 @@ public class SendNotifications : UiElement
         builder.AddAttribute(19, "Description", localization.GetString<MassNotificationSendLanguageModel>(x => x.Pages.SelectTemplateStep.Title));
         builder.AddAttribute(20, "ChildContent", (RenderFragment)(stepBuilder =>
         {
-            stepBuilder.OpenComponent<SelectTemplateStep>(21);
+            stepBuilder.OpenComponent<Components.SendNotification.Steps.SelectTemplateStep>(21);
             stepBuilder.AddAttribute(22, "SearchByNameValue", searchString);
             stepBuilder.AddAttribute(23, "SearchByNameValueChanged", EventCallback.Factory.Create<string>(this, ChangedSearchString));
             stepBuilder.AddAttribute(24, "SelectedTemplate", template);
@@ -282,7 +282,7 @@ public class SendNotifications : UiElement
         builder.CloseComponent();
         builder.AddMarkupContent(57, "\r\n\r\n                ");
 
-        builder.OpenComponent<SummaryStep>(58);
+        builder.OpenComponent<Components.SendNotification.Steps.SummaryStep>(58);
         // Bulk is false because this page sends to an explicitly chosen recipient list.
         builder.AddAttribute(59, "Bulk", false);
         builder.AddAttribute(60, "SubjectId", selectedSubjectUserId);

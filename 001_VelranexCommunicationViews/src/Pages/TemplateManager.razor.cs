@@ -59,7 +59,7 @@ public class TemplateManager : UiElement
                     toolBarBuilder.OpenComponent<MudIconButton>(2);
                     toolBarBuilder.AddAttribute(3, "Variant", Variant.Filled);
                     toolBarBuilder.AddAttribute(4, "Color", Color.Tertiary);
-                    toolBarBuilder.AddAttribute(5, "DisableElevation", true);
+                    toolBarBuilder.AddAttribute(5, "DropShadow", false);
                     toolBarBuilder.AddAttribute(6, "Icon", Icons.Material.Filled.Add);
                     toolBarBuilder.AddAttribute(7, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () => OpenTemplateEditorDialog()));
                     toolBarBuilder.CloseComponent();

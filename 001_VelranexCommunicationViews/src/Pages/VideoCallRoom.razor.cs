@@ -182,7 +182,7 @@ public class VideoCallRoom : FendaRaComponentBase
         {
             contentBuilder.OpenComponent<MudIconButton>(5);
             contentBuilder.AddAttribute(6, "Class", "px-4");
-            contentBuilder.AddAttribute(7, "DisableElevation", true);
+            contentBuilder.AddAttribute(7, "DropShadow", false);
             contentBuilder.AddAttribute(8, "Icon", Icons.Material.Filled.ArrowBack);
             contentBuilder.AddAttribute(9, "Variant", Variant.Filled);
             contentBuilder.AddAttribute(10, "Color", Color.Primary);
@@ -192,7 +192,7 @@ public class VideoCallRoom : FendaRaComponentBase
             contentBuilder.AddMarkupContent(13, "\r\n    ");
             contentBuilder.OpenComponent<MudIconButton>(14);
             contentBuilder.AddAttribute(15, "Class", "px-4");
-            contentBuilder.AddAttribute(16, "DisableElevation", true);
+            contentBuilder.AddAttribute(16, "DropShadow", false);
             contentBuilder.AddAttribute(17, "Icon", Icons.Material.Filled.OpenInNew);
             contentBuilder.AddAttribute(18, "Variant", Variant.Filled);
             contentBuilder.AddAttribute(19, "Color", Color.Primary);

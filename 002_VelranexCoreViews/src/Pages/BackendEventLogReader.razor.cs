@@ -188,14 +188,14 @@ public class BackendEventLogReader : UiElement
         builder.OpenComponent<MudIconButton>(11);
         builder.AddAttribute(12, "Color", Color.Primary);
         builder.AddAttribute(13, "Variant", Variant.Filled);
-        builder.AddAttribute(14, "DisableElevation", true);
+        builder.AddAttribute(14, "DropShadow", false);
         builder.AddAttribute(15, "Icon", RefreshIcon);
         builder.AddAttribute(16, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, RefreshData));
         builder.CloseComponent();
 
         builder.OpenComponent<MudExpansionPanel>(18);
         builder.AddAttribute(19, "Icon", FilterPanelIcon);
-        builder.AddAttribute(20, "DisableGutters", true);
+        builder.AddAttribute(20, "Gutters", false);
         builder.AddAttribute(21, "Dense", true);
         builder.AddAttribute(22, "Class", "mt-3");
         builder.AddAttribute(23, "TitleContent", (RenderFragment)(title =>
@@ -311,10 +311,10 @@ public class BackendEventLogReader : UiElement
     {
         builder.OpenComponent<DataGridColumn<BackendEventLogEntry>>(104);
         // Only the id and timestamp columns set Sortable.
-        builder.AddAttribute(105, "Property", (Expression<Func<BackendEventLogEntry, object>>)(t => t.EntryId));
-        builder.AddAttribute(106, "Title", localization.GetString<CoreLanguageModel>(x => x.General.EntryId));
+        builder.AddAttribute(105, "ModelProperty", (Expression<Func<BackendEventLogEntry, object>>)(t => t.EntryId));
+        builder.AddAttribute(106, "ColumnTitle", localization.GetString<CoreLanguageModel>(x => x.General.EntryId));
         builder.AddAttribute(107, "Sortable", true);
-        builder.AddAttribute(108, "CellTemplate", (RenderFragment<BackendEventLogEntry>)(context => cell =>
+        builder.AddAttribute(108, "DisplayTemplate", (RenderFragment<BackendEventLogEntry>)(context => cell =>
         {
             cell.OpenComponent<MudText>(109);
             cell.AddAttribute(110, "Typo", Typo.h6);
@@ -329,9 +329,9 @@ public class BackendEventLogReader : UiElement
         builder.CloseComponent();
 
         builder.OpenComponent<DataGridColumn<BackendEventLogEntry>>(115);
-        builder.AddAttribute(116, "Property", (Expression<Func<BackendEventLogEntry, object>>)(t => t.Level));
-        builder.AddAttribute(117, "Title", localization.GetString<CoreLanguageModel>(x => x.Pages.EventLog.LogLevel));
-        builder.AddAttribute(118, "CellTemplate", (RenderFragment<BackendEventLogEntry>)(context => cell =>
+        builder.AddAttribute(116, "ModelProperty", (Expression<Func<BackendEventLogEntry, object>>)(t => t.Level));
+        builder.AddAttribute(117, "ColumnTitle", localization.GetString<CoreLanguageModel>(x => x.Pages.EventLog.LogLevel));
+        builder.AddAttribute(118, "DisplayTemplate", (RenderFragment<BackendEventLogEntry>)(context => cell =>
         {
             cell.OpenComponent<MudText>(119);
             cell.AddAttribute(120, "Typo", Typo.body2);
@@ -342,19 +342,19 @@ public class BackendEventLogReader : UiElement
         builder.CloseComponent();
 
         builder.OpenComponent<DataGridColumn<BackendEventLogEntry>>(124);
-        builder.AddAttribute(125, "Property", (Expression<Func<BackendEventLogEntry, object>>)(t => t.Source));
-        builder.AddAttribute(126, "Title", localization.GetString<CoreLanguageModel>(x => x.Pages.EventLog.LogSource));
+        builder.AddAttribute(125, "ModelProperty", (Expression<Func<BackendEventLogEntry, object>>)(t => t.Source));
+        builder.AddAttribute(126, "ColumnTitle", localization.GetString<CoreLanguageModel>(x => x.Pages.EventLog.LogSource));
         builder.CloseComponent();
 
         builder.OpenComponent<DataGridColumn<BackendEventLogEntry>>(128);
-        builder.AddAttribute(129, "Property", (Expression<Func<BackendEventLogEntry, object>>)(t => t.Message));
-        builder.AddAttribute(130, "Title", localization.GetString<CoreLanguageModel>(x => x.Pages.EventLog.LogMessage));
+        builder.AddAttribute(129, "ModelProperty", (Expression<Func<BackendEventLogEntry, object>>)(t => t.Message));
+        builder.AddAttribute(130, "ColumnTitle", localization.GetString<CoreLanguageModel>(x => x.Pages.EventLog.LogMessage));
         builder.CloseComponent();
 
         builder.OpenComponent<DataGridColumn<BackendEventLogEntry>>(132);
-        builder.AddAttribute(133, "Property", (Expression<Func<BackendEventLogEntry, object>>)(t => t.UserData));
-        builder.AddAttribute(134, "Title", localization.GetString<CoreLanguageModel>(x => x.Pages.EventLog.ExecutingUser));
-        builder.AddAttribute(135, "CellTemplate", (RenderFragment<BackendEventLogEntry>)(context => cell =>
+        builder.AddAttribute(133, "ModelProperty", (Expression<Func<BackendEventLogEntry, object>>)(t => t.UserData));
+        builder.AddAttribute(134, "ColumnTitle", localization.GetString<CoreLanguageModel>(x => x.Pages.EventLog.ExecutingUser));
+        builder.AddAttribute(135, "DisplayTemplate", (RenderFragment<BackendEventLogEntry>)(context => cell =>
         {
             cell.OpenComponent<UserSummaryCard>(136);
             cell.AddAttribute(137, "UserBaseData", context.UserData);
@@ -367,8 +367,8 @@ public class BackendEventLogReader : UiElement
         builder.CloseComponent();
 
         builder.OpenComponent<DataGridColumn<BackendEventLogEntry>>(141);
-        builder.AddAttribute(142, "Property", (Expression<Func<BackendEventLogEntry, object>>)(t => t.CreatedAt));
-        builder.AddAttribute(143, "Title", localization.GetString<CoreLanguageModel>(x => x.General.Timestamp));
+        builder.AddAttribute(142, "ModelProperty", (Expression<Func<BackendEventLogEntry, object>>)(t => t.CreatedAt));
+        builder.AddAttribute(143, "ColumnTitle", localization.GetString<CoreLanguageModel>(x => x.General.Timestamp));
         builder.AddAttribute(144, "Sortable", true);
         builder.CloseComponent();
     }

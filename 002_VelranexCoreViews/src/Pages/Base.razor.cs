@@ -105,7 +105,7 @@ namespace Velranex.Core.Views.Pages
                             itemBuilder.OpenComponent<MudIconButton>(18);
                             itemBuilder.AddAttribute(19, "Color", Color.Primary);
                             itemBuilder.AddAttribute(20, "Variant", Variant.Filled);
-                            itemBuilder.AddAttribute(21, "DisableElevation", true);
+                            itemBuilder.AddAttribute(21, "DropShadow", false);
                             itemBuilder.AddAttribute(22, "Icon", "<path d=\"M0 0h24v24H0z\" fill=\"none\"/><path d=\"M17.65 6.35C16.2 4.9 14.21 4 12 4c-4.42 0-7.99 3.58-7.99 8s3.57 8 7.99 8c3.73 0 6.84-2.55 7.73-6h-2.08c-.82 2.33-3.04 4-5.65 4-3.31 0-6-2.69-6-6s2.69-6 6-6c1.66 0 3.14.69 4.22 1.78L13 11h7V4l-2.35 2.35z\"/>");
                             // The refresh button reloads the grid's rows. The table selection is
                             // left unchanged.
@@ -160,9 +160,9 @@ namespace Velranex.Core.Views.Pages
                     columnBuilder.AddAttribute(44, "Filterable", false);
                     // The Id column is sortable but not filterable. It shows the id in bold at h6
                     // size.
-                    columnBuilder.AddAttribute(45, "PropertySelector", (Expression<Func<EntityBase, object>>)(u => u.EntryId));
-                    columnBuilder.AddAttribute(46, "Name", localization.GetString<CoreLanguageModel>(x => x.Pages.Bases.Id));
-                    columnBuilder.AddAttribute(47, "ChildContent", (RenderFragment<EntityBase>)(context => cellBuilder =>
+                    columnBuilder.AddAttribute(45, "ModelProperty", (Expression<Func<EntityBase, object>>)(u => u.EntryId));
+                    columnBuilder.AddAttribute(46, "ColumnTitle", localization.GetString<CoreLanguageModel>(x => x.Pages.Bases.Id));
+                    columnBuilder.AddAttribute(47, "DisplayTemplate", (RenderFragment<EntityBase>)(context => cellBuilder =>
                     {
                         cellBuilder.OpenComponent<MudText>(48);
                         cellBuilder.AddAttribute(49, "Typo", Typo.h6);
@@ -177,11 +177,11 @@ namespace Velranex.Core.Views.Pages
                     columnBuilder.CloseComponent();
                     columnBuilder.AddMarkupContent(53, "\r\n\r\n            ");
                     columnBuilder.OpenComponent<Components.DataGrid.DataGridColumn<EntityBase>>(54);
-                    columnBuilder.AddAttribute(55, "PropertySelector", (Expression<Func<EntityBase, object>>)(u => u.CreatedAt));
-                    columnBuilder.AddAttribute(56, "Name", localization.GetString<CoreLanguageModel>(x => x.Pages.Bases.Created));
+                    columnBuilder.AddAttribute(55, "ModelProperty", (Expression<Func<EntityBase, object>>)(u => u.CreatedAt));
+                    columnBuilder.AddAttribute(56, "ColumnTitle", localization.GetString<CoreLanguageModel>(x => x.Pages.Bases.Created));
                     // The creation date column starts hidden, and the user can show it from the
                     // grid.
-                    columnBuilder.AddAttribute(57, "Initially_visible", false);
+                    columnBuilder.AddAttribute(57, "InitiallyVisible", false);
                     columnBuilder.AddAttribute(58, "Filterable", false);
                     columnBuilder.CloseComponent();
                 }));

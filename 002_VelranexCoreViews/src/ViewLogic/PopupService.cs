@@ -168,7 +168,7 @@ namespace Velranex.Core.Views.ViewLogic
                 // given. The same holds for toastSeverities just below.
                 toastSettings.Message = localizationService.GetString(defaultToastMessages[toastSettings.Type]);
             }
-            snackbar.Add(toastSettings.Message, toastSeverities[toastSettings.Type],
+            snackbar.Add(new MarkupString(toastSettings.Message), toastSeverities[toastSettings.Type],
                 x =>
                 {
                     // When ManualClose is set, the toast stays until the user closes it instead of

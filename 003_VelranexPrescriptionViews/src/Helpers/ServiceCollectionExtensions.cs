@@ -69,8 +69,8 @@ namespace Velranex.Prescription.Views.Helpers
                 MajorVersion = MajorVersion,
                 MinorVersion = MinorVersion,
                 PatchVersion = PatchVersion,
-                LanguageModelTypes = new List<Type> { typeof(CoreLanguageModel) },
-                UiSettingsModelType = typeof(CoreUiSettingsModel)
+                LanguageModelTypes = new List<Type> { typeof(PrescriptionLanguageModel), typeof(ReportLanguageModel) },
+                UiSettingsModelType = typeof(PrescriptionUiSettingsModel)
             });
 
             //Kapott nyelvi modellek regisztrálása

@@ -1,14 +1,10 @@
 using Velranex.Core.Interfaces.Services;
-using Velranex.Core.Shared.Enums;
 using Velranex.Core.Views.Components.Base;
-using Velranex.Core.Views.Components.Form;
 using Velranex.Core.Views.Layouts;
 using Velranex.Core.Views.ViewLogic;
 using Velranex.Prescription.Interfaces.Services;
 using Velranex.Prescription.Models.Language;
-using Velranex.Prescription.Models.Search.Prescription;
 using Velranex.Prescription.Models.UI;
-using Velranex.Prescription.Shared.Enums.PrescriptionModel;
 using Velranex.Prescription.Views.Components.Prescription;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Components;

@@ -59,7 +59,7 @@ public partial class TagDialog
             data = new Models.Tag()
             {
                 Type = TagType,
-                ColorCode = Colors.Grey.Default
+                ColorCode = Colors.Gray.Default
             };
 
             SelectedLanguages = localization.AvailableLanguages.Select(x => new LanguageData
@@ -92,7 +92,7 @@ public partial class TagDialog
         {
             CloseOnEscapeKey = false,
             MaxWidth = MaxWidth.Large,
-            DisableBackdropClick = true,
+            BackdropClick = false,
             Position = DialogPosition.Center,
             CloseButton = false
         };

@@ -151,9 +151,9 @@ public class ExcelImportResultEntityList : ComponentBase
     private static void AddColumn(RenderTreeBuilder builder, int sequence, Expression<Func<ExcelImportEntityResult, object>> field, string title, RenderFragment<ExcelImportEntityResult> template)
     {
         builder.OpenComponent<DataGridColumn<ExcelImportEntityResult>>(sequence);
-        builder.AddAttribute(sequence + 1, "Field", field);
-        builder.AddAttribute(sequence + 2, "Title", title);
-        builder.AddAttribute(sequence + 3, "Template", template);
+        builder.AddAttribute(sequence + 1, "ModelProperty", field);
+        builder.AddAttribute(sequence + 2, "ColumnTitle", title);
+        builder.AddAttribute(sequence + 3, "DisplayTemplate", template);
         builder.CloseComponent();
     }
 

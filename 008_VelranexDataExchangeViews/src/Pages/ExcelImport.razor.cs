@@ -6,7 +6,6 @@ using Velranex.Core.Views.ViewLogic;
 using Velranex.DataExchange.Interfaces.Services;
 using Velranex.DataExchange.Models.ExcelImportPlan;
 using Velranex.DataExchange.Models.ExcelImportResult;
-using Velranex.DataExchange.Models.Include;
 using Velranex.DataExchange.Models.Languages;
 using Velranex.DataExchange.Models.UI;
 using Velranex.DataExchange.Views.Components;

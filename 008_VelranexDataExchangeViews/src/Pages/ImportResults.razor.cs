@@ -3,7 +3,6 @@ using Velranex.Core.Views.Components.Base;
 using Velranex.Core.Views.Layouts;
 using Velranex.DataExchange.Interfaces.Services;
 using Velranex.DataExchange.Models.ExcelImportResult;
-using Velranex.DataExchange.Models.Include;
 using Velranex.DataExchange.Models.Languages;
 using Velranex.DataExchange.Models.UI;
 using Velranex.DataExchange.Views.Components;

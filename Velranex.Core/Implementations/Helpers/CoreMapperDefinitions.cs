@@ -29,6 +29,11 @@ namespace Velranex.Core.Implementations.Helpers
                 if (model != null)
                     CreateMap(dto, model);
             }
+
+            // The two names that differ from the rule, and the models the relationship services send.
+            CreateMap<Dtos.Logging.EventLogEntryResponse, Models.Logging.BackendEventLogEntry>();
+            CreateMap<Models.UserRelationship.UserRelationship, Dtos.UserRelationship.UserRelationshipRequest>();
+            CreateMap<Models.UserRelationship.UserRelationshipType, Dtos.UserRelationship.UserRelationshipTypeRequest>();
         }
     }
 }

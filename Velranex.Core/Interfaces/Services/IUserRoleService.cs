@@ -1,3 +1,6 @@
+using Velranex.Core.Models.Technical.Query;
+using Velranex.Core.Models.User;
+
 namespace Velranex.Core.Interfaces.Services
 {
     /// <summary>
@@ -5,5 +8,6 @@ namespace Velranex.Core.Interfaces.Services
     /// </summary>
     public interface IUserRoleService
     {
+        Task<List<UserRole>> Get(QueryObject? query = null, BackendResultDelegate? onSuccess = null, BackendResultDelegate? onLogicError = null, BackendResultDelegate? onSyntaxError = null, BackendResultDelegate? onUnspecifiedError = null);
     }
 }

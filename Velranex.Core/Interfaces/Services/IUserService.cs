@@ -2,6 +2,8 @@ using Velranex.Core.Models.Technical.Query;
 using Velranex.Core.Models.User;
 using Velranex.Core.Models.User.Preferences;
 using Velranex.Core.Models.User.Profile;
+using Velranex.Core.Shared.User;
+using Velranex.Core.Models.UserCreationPackage;
 
 namespace Velranex.Core.Interfaces.Services
 {
@@ -33,5 +35,44 @@ namespace Velranex.Core.Interfaces.Services
         Task<(byte[], string)> GetProfilePicture(int attachmentId);
 
         Task<(byte[], string)> GetDefaultProfilePicture();
+
+        /// <summary>
+        /// Users (id, username, role ids) that the query's filters select.
+        /// </summary>
+        Task<List<User>> GetUsers(QueryObject query, BackendResultDelegate? onSuccess = null, BackendResultDelegate? onLogicError = null, BackendResultDelegate? onSyntaxError = null, BackendResultDelegate? onUnspecifiedError = null);
+
+        /// <summary>
+        /// Stores the user's profile: with the original only the parts that differ from it are
+        /// sent, without it the whole profile.
+        /// </summary>
+        Task<bool> UpdateUserProfile(int userId, UserProfile? originalUserProfile = null, UserProfile? UserProfile = null, BackendResultDelegate? onSuccess = null, BackendResultDelegate? onLogicError = null, BackendResultDelegate? onSyntaxError = null, BackendResultDelegate? onUnspecifiedError = null);
+
+        Task<bool> SetNotificationPreferences(int userId, NotificationSettings? notificationSettings, BackendResultDelegate? onSuccess = null, BackendResultDelegate? onLogicError = null, BackendResultDelegate? onSyntaxError = null, BackendResultDelegate? onUnspecifiedError = null);
+
+        Task<bool> EditUsername(int userId, string newUsername, BackendResultDelegate? onSuccess = null, BackendResultDelegate? onLogicError = null, BackendResultDelegate? onSyntaxError = null, BackendResultDelegate? onUnspecifiedError = null);
+
+        Task<long> GetUserBaseDataCount(QueryObject query, BackendResultDelegate? onSuccess = null, BackendResultDelegate? onLogicError = null, BackendResultDelegate? onSyntaxError = null, BackendResultDelegate? onUnspecifiedError = null);
+
+        /// <summary>
+        /// Another user's preferences, e.g. to edit their notification settings.
+        /// </summary>
+        Task<UserPreferences?> GetUserPreferences(int userId, BackendResultDelegate? onSuccess = null, BackendResultDelegate? onLogicError = null, BackendResultDelegate? onSyntaxError = null, BackendResultDelegate? onUnspecifiedError = null);
+
+        /// <summary>
+        /// Gives the user a new generated password and returns it, or null when the call fails.
+        /// </summary>
+        Task<string?> ResetPassword(int userId, BackendResultDelegate? onSuccess = null, BackendResultDelegate? onLogicError = null, BackendResultDelegate? onSyntaxError = null, BackendResultDelegate? onUnspecifiedError = null);
+
+        /// <summary>
+        /// Creates a user with the given roles; returns the new user, or null when the call fails.
+        /// </summary>
+        Task<User?> CreateUser(CreateUser user, List<string> roles, BackendResultDelegate? onSuccess = null, BackendResultDelegate? onLogicError = null, BackendResultDelegate? onSyntaxError = null, BackendResultDelegate? onUnspecifiedError = null);
+
+        /// <summary>
+        /// Registers a user through a user creation package, with the relationships and the tags
+        /// the package's form selected. Returns the password the backend generated (empty when the
+        /// registration gave one), or null when the call fails.
+        /// </summary>
+        Task<string?> RegisterUser(UserCreationPackage package, UserRegistration registration, BackendResultDelegate? onSuccess = null, BackendResultDelegate? onLogicError = null, BackendResultDelegate? onSyntaxError = null, BackendResultDelegate? onUnspecifiedError = null);
     }
 }

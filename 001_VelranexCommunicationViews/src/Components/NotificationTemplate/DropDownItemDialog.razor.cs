@@ -71,7 +71,7 @@ public partial class DropDownItemDialog
         {
             CloseOnEscapeKey = false,
             MaxWidth = MaxWidth.Small,
-            DisableBackdropClick = true,
+            BackdropClick = false,
             Position = DialogPosition.Center,
             CloseButton = false
         };

@@ -68,7 +68,7 @@ namespace Velranex.Communication.Views.Components.NotificationTemplate
                     toolbar.OpenComponent<MudIconButton>(8);
                     toolbar.AddAttribute(9, "Variant", Variant.Filled);
                     toolbar.AddAttribute(10, "Color", Color.Tertiary);
-                    toolbar.AddAttribute(11, "DisableElevation", true);
+                    toolbar.AddAttribute(11, "DropShadow", false);
                     toolbar.AddAttribute(12, "Icon", AddIcon);
                     toolbar.AddAttribute(13, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, AddParameter));
                     toolbar.CloseComponent();
@@ -77,32 +77,32 @@ namespace Velranex.Communication.Views.Components.NotificationTemplate
             builder.AddAttribute(14, "DataGridColumns", (RenderFragment)(columns =>
             {
                 columns.OpenComponent<DataGridColumn<KeyValuePair<string, TemplateVariable>>>(15);
-                columns.AddAttribute(16, "Title", localization.GetString<MassNotificationSendLanguageModel>(x => x.Components.ManualParameter.ParameterKey));
-                columns.AddAttribute(17, "Property", (System.Linq.Expressions.Expression<Func<KeyValuePair<string, TemplateVariable>, object>>)(x => x.Key));
+                columns.AddAttribute(16, "ColumnTitle", localization.GetString<MassNotificationSendLanguageModel>(x => x.Components.ManualParameter.ParameterKey));
+                columns.AddAttribute(17, "ModelProperty", (System.Linq.Expressions.Expression<Func<KeyValuePair<string, TemplateVariable>, object>>)(x => x.Key));
                 columns.CloseComponent();
 
                 columns.OpenComponent<DataGridColumn<KeyValuePair<string, TemplateVariable>>>(19);
-                columns.AddAttribute(20, "Title", localization.GetString<MassNotificationSendLanguageModel>(x => x.Components.ManualParameter.ParameterType));
-                columns.AddAttribute(21, "Property", (System.Linq.Expressions.Expression<Func<KeyValuePair<string, TemplateVariable>, object>>)(x => x.Value.Type));
-                columns.AddAttribute(22, "CellTemplate", (RenderFragment<KeyValuePair<string, TemplateVariable>>)(context => cell =>
+                columns.AddAttribute(20, "ColumnTitle", localization.GetString<MassNotificationSendLanguageModel>(x => x.Components.ManualParameter.ParameterType));
+                columns.AddAttribute(21, "ModelProperty", (System.Linq.Expressions.Expression<Func<KeyValuePair<string, TemplateVariable>, object>>)(x => x.Value.Type));
+                columns.AddAttribute(22, "DisplayTemplate", (RenderFragment<KeyValuePair<string, TemplateVariable>>)(context => cell =>
                 {
                     cell.AddContent(23, localization.GetEnumAsString<NotificationTemplateLanguageModel, Velranex.Communication.Shared.InputType>(context.Value.Type));
                 }));
                 columns.CloseComponent();
 
                 columns.OpenComponent<DataGridColumn<KeyValuePair<string, TemplateVariable>>>(25);
-                columns.AddAttribute(26, "Title", localization.GetString<MassNotificationSendLanguageModel>(x => x.Components.ManualParameter.ParameterType));
-                columns.AddAttribute(27, "Property", (System.Linq.Expressions.Expression<Func<KeyValuePair<string, TemplateVariable>, object>>)(x => x.Value.VariableType));
-                columns.AddAttribute(28, "CellTemplate", (RenderFragment<KeyValuePair<string, TemplateVariable>>)(context => cell =>
+                columns.AddAttribute(26, "ColumnTitle", localization.GetString<MassNotificationSendLanguageModel>(x => x.Components.ManualParameter.ParameterType));
+                columns.AddAttribute(27, "ModelProperty", (System.Linq.Expressions.Expression<Func<KeyValuePair<string, TemplateVariable>, object>>)(x => x.Value.VariableType));
+                columns.AddAttribute(28, "DisplayTemplate", (RenderFragment<KeyValuePair<string, TemplateVariable>>)(context => cell =>
                 {
                     cell.AddContent(29, localization.GetEnumAsString<NotificationTemplateLanguageModel, InputVariableType>(context.Value.VariableType));
                 }));
                 columns.CloseComponent();
 
                 columns.OpenComponent<DataGridColumn<KeyValuePair<string, TemplateVariable>>>(31);
-                columns.AddAttribute(32, "Title", localization.GetString<MassNotificationSendLanguageModel>(x => x.Components.ManualParameter.ParameterName));
-                columns.AddAttribute(33, "Property", (System.Linq.Expressions.Expression<Func<KeyValuePair<string, TemplateVariable>, object>>)(x => x.Value.Name));
-                columns.AddAttribute(34, "CellTemplate", (RenderFragment<KeyValuePair<string, TemplateVariable>>)(context => cell =>
+                columns.AddAttribute(32, "ColumnTitle", localization.GetString<MassNotificationSendLanguageModel>(x => x.Components.ManualParameter.ParameterName));
+                columns.AddAttribute(33, "ModelProperty", (System.Linq.Expressions.Expression<Func<KeyValuePair<string, TemplateVariable>, object>>)(x => x.Value.Name));
+                columns.AddAttribute(34, "DisplayTemplate", (RenderFragment<KeyValuePair<string, TemplateVariable>>)(context => cell =>
                 {
                     // One row of flag and text is rendered per language entry of the name, in the
                     // dictionary's order.
@@ -132,9 +132,9 @@ namespace Velranex.Communication.Views.Components.NotificationTemplate
                 columns.CloseComponent();
 
                 columns.OpenComponent<DataGridColumn<KeyValuePair<string, TemplateVariable>>>(49);
-                columns.AddAttribute(50, "Title", localization.GetString<MassNotificationSendLanguageModel>(x => x.Components.ManualParameter.ParameterDescription));
-                columns.AddAttribute(51, "Property", (System.Linq.Expressions.Expression<Func<KeyValuePair<string, TemplateVariable>, object>>)(x => x.Value.Description));
-                columns.AddAttribute(52, "CellTemplate", (RenderFragment<KeyValuePair<string, TemplateVariable>>)(context => cell =>
+                columns.AddAttribute(50, "ColumnTitle", localization.GetString<MassNotificationSendLanguageModel>(x => x.Components.ManualParameter.ParameterDescription));
+                columns.AddAttribute(51, "ModelProperty", (System.Linq.Expressions.Expression<Func<KeyValuePair<string, TemplateVariable>, object>>)(x => x.Value.Description));
+                columns.AddAttribute(52, "DisplayTemplate", (RenderFragment<KeyValuePair<string, TemplateVariable>>)(context => cell =>
                 {
                     // Description may be null, in which case the cell stays empty.
                     if (context.Value.Description is not null)
@@ -170,7 +170,7 @@ namespace Velranex.Communication.Views.Components.NotificationTemplate
                 {
                     actions.OpenComponent<MudIconButton>(67);
                     actions.AddAttribute(68, "Icon", EditIcon);
-                    actions.AddAttribute(69, "DisableElevation", true);
+                    actions.AddAttribute(69, "DropShadow", false);
                     actions.AddAttribute(70, "Size", Size.Small);
                     actions.AddAttribute(71, "Color", Color.Info);
                     actions.AddAttribute(72, "Variant", Variant.Outlined);
@@ -179,7 +179,7 @@ namespace Velranex.Communication.Views.Components.NotificationTemplate
 
                     actions.OpenComponent<MudIconButton>(75);
                     actions.AddAttribute(76, "Icon", DeleteIcon);
-                    actions.AddAttribute(77, "DisableElevation", true);
+                    actions.AddAttribute(77, "DropShadow", false);
                     actions.AddAttribute(78, "Size", Size.Small);
                     actions.AddAttribute(79, "Color", Color.Error);
                     actions.AddAttribute(80, "Variant", Variant.Outlined);
@@ -188,7 +188,7 @@ namespace Velranex.Communication.Views.Components.NotificationTemplate
 
                     actions.OpenComponent<MudIconButton>(83);
                     actions.AddAttribute(84, "Icon", CopyIcon);
-                    actions.AddAttribute(85, "DisableElevation", true);
+                    actions.AddAttribute(85, "DropShadow", false);
                     actions.AddAttribute(86, "Size", Size.Small);
                     actions.AddAttribute(87, "Color", Color.Default);
                     actions.AddAttribute(88, "Variant", Variant.Outlined);
@@ -248,7 +248,7 @@ namespace Velranex.Communication.Views.Components.NotificationTemplate
             PopupDialogResult result;
             (string key, TemplateVariable? value)? parameter;
             (result, parameter) = await popupService.ShowDialog<ManualParametersEditor, (string key, TemplateVariable? templateVariable)>(
-                    data: new Dictionary<string, object?>
+                    parameters: new Dictionary<string, object?>
                     {
                         { nameof(ManualParametersEditor.Data), (string.Empty, templateVariable) },
                         { nameof(ManualParametersEditor.ParameterKeys), Data?.Keys.ToList() ?? new List<string>() }
@@ -279,7 +279,7 @@ namespace Velranex.Communication.Views.Components.NotificationTemplate
             PopupDialogResult result;
             (string key, TemplateVariable? value)? parameter;
             (result, parameter) = await popupService.ShowDialog<ManualParametersEditor, (string key, TemplateVariable? templateVariable)>(
-                    data: new Dictionary<string, object?>
+                    parameters: new Dictionary<string, object?>
                     {
                         { nameof(ManualParametersEditor.Data), (param.Key, param.Value) },
                         { nameof(ManualParametersEditor.ParameterKeys), Data?.Keys.ToList() ?? new List<string>() }

@@ -210,7 +210,7 @@ namespace Velranex.Communication.Views.Components.NotificationTemplate
                                 toolbar.OpenComponent<MudIconButton>(78);
                                 toolbar.AddAttribute(79, "Variant", Variant.Filled);
                                 toolbar.AddAttribute(80, "Color", Color.Tertiary);
-                                toolbar.AddAttribute(81, "DisableElevation", true);
+                                toolbar.AddAttribute(81, "DropShadow", false);
                                 toolbar.AddAttribute(82, "Icon", Icons.Material.Filled.Add);
                                 toolbar.AddAttribute(83, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, AddDropDownItem));
                                 toolbar.CloseComponent();
@@ -278,7 +278,7 @@ namespace Velranex.Communication.Views.Components.NotificationTemplate
                                 {
                                     cell.OpenComponent<MudIconButton>(123);
                                     cell.AddAttribute(124, "Icon", Icons.Material.Filled.Edit);
-                                    cell.AddAttribute(125, "DisableElevation", true);
+                                    cell.AddAttribute(125, "DropShadow", false);
                                     cell.AddAttribute(126, "Size", Size.Small);
                                     cell.AddAttribute(127, "Color", Color.Info);
                                     cell.AddAttribute(128, "Variant", Variant.Outlined);
@@ -289,7 +289,7 @@ namespace Velranex.Communication.Views.Components.NotificationTemplate
 
                                     cell.OpenComponent<MudIconButton>(131);
                                     cell.AddAttribute(132, "Icon", Icons.Material.Filled.Delete);
-                                    cell.AddAttribute(133, "DisableElevation", true);
+                                    cell.AddAttribute(133, "DropShadow", false);
                                     cell.AddAttribute(134, "Size", Size.Small);
                                     cell.AddAttribute(135, "Color", Color.Error);
                                     cell.AddAttribute(136, "Variant", Variant.Outlined);
@@ -328,7 +328,7 @@ namespace Velranex.Communication.Views.Components.NotificationTemplate
                 actions.AddAttribute(144, "Disabled", ParameterKeys.Contains(_data.Key) && _data.Key != edittingElementKey);
                 actions.AddAttribute(145, "Variant", Variant.Filled);
                 actions.AddAttribute(146, "Color", Color.Primary);
-                actions.AddAttribute(147, "DisableElevation", true);
+                actions.AddAttribute(147, "DropShadow", false);
                 // Confirming goes through Add, which normalises empty options before closing the
                 // dialog with the data.
                 actions.AddAttribute(148, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, Add));
@@ -339,7 +339,7 @@ namespace Velranex.Communication.Views.Components.NotificationTemplate
                 actions.OpenComponent<MudButton>(152);
                 actions.AddAttribute(153, "Variant", Variant.Filled);
                 actions.AddAttribute(154, "Color", Color.Default);
-                actions.AddAttribute(155, "DisableElevation", true);
+                actions.AddAttribute(155, "DropShadow", false);
                 actions.AddAttribute(156, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, Cancel));
                 actions.AddAttribute(157, "ChildContent", (RenderFragment)(button =>
                     button.AddContent(158, localization.GetString<CoreLanguageModel>(x => x.General.Cancel))));

@@ -219,8 +219,8 @@ public class NotificationTemplateEditorDialog : ComponentBase
         builder.AddAttribute(1, "ReadOnly", Disabled);
         builder.AddAttribute(2, "Disabled", Disabled);
         builder.AddAttribute(3, "Color", Color.Primary);
-        builder.AddAttribute(4, "Checked", isChecked);
-        builder.AddAttribute(5, "CheckedChanged", EventCallback.Factory.Create<bool>(this, checkedChanged));
+        builder.AddAttribute(4, "Value", isChecked);
+        builder.AddAttribute(5, "ValueChanged", EventCallback.Factory.Create<bool>(this, checkedChanged));
         builder.AddAttribute(6, "ChildContent", new RenderFragment(text =>
         {
             text.OpenComponent<MudText>(0);
@@ -331,7 +331,7 @@ public class NotificationTemplateEditorDialog : ComponentBase
             builder.AddAttribute(1, "Variant", Variant.Filled);
             builder.AddAttribute(2, "Color", Color.Primary);
             builder.AddAttribute(3, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, Save));
-            builder.AddAttribute(4, "DisableElevation", true);
+            builder.AddAttribute(4, "DropShadow", false);
             builder.AddAttribute(5, "ChildContent", new RenderFragment(content =>
                 content.AddContent(0, localization.GetString<CoreLanguageModel>(x => x.General.Save))));
             builder.CloseComponent();
@@ -342,7 +342,7 @@ public class NotificationTemplateEditorDialog : ComponentBase
         builder.AddAttribute(8, "Color", Color.Default);
         builder.AddAttribute(9, "OnClick",
             EventCallback.Factory.Create<MouseEventArgs>(this, () => MudDialog?.Cancel()));
-        builder.AddAttribute(10, "DisableElevation", true);
+        builder.AddAttribute(10, "DropShadow", false);
         builder.AddAttribute(11, "ChildContent", new RenderFragment(content =>
             content.AddContent(0, localization.GetString<CoreLanguageModel>(x => x.General.Cancel))));
         builder.CloseComponent();

@@ -164,7 +164,7 @@ public class ExternalContactDialog : ComponentBase
             actionsBuilder.AddAttribute(42, "Color", Color.Primary);
             actionsBuilder.AddAttribute(43, "Variant", Variant.Filled);
             actionsBuilder.AddAttribute(44, "Disabled", DisabledAddContact);
-            actionsBuilder.AddAttribute(45, "DisableElevation", true);
+            actionsBuilder.AddAttribute(45, "DropShadow", false);
             actionsBuilder.AddAttribute(46, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, AddContact));
             actionsBuilder.AddAttribute(47, "ChildContent", (RenderFragment)(buttonBuilder =>
             {
@@ -174,7 +174,7 @@ public class ExternalContactDialog : ComponentBase
             actionsBuilder.AddMarkupContent(49, "\r\n        ");
             actionsBuilder.OpenComponent<MudButton>(50);
             actionsBuilder.AddAttribute(51, "Variant", Variant.Filled);
-            actionsBuilder.AddAttribute(52, "DisableElevation", true);
+            actionsBuilder.AddAttribute(52, "DropShadow", false);
             // Cancel closes with a cancelled result, so the caller never receives a contact from
             // this button.
             actionsBuilder.AddAttribute(53, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () => MudDialog?.Cancel()));
@@ -199,7 +199,7 @@ public class ExternalContactDialog : ComponentBase
             // Removing the close button, backdrop click and Escape key leaves Ok and Cancel as the
             // only ways to close, so every close goes through AddContact or Cancel.
             MudDialog.Options.CloseButton = false;
-            MudDialog.Options.DisableBackdropClick = true;
+            MudDialog.Options.BackdropClick = false;
             MudDialog.Options.MaxWidth = MaxWidth.Small;
             MudDialog.Options.CloseOnEscapeKey = false;
             // The changed options only take effect once they are passed back through SetOptions.

@@ -163,20 +163,20 @@ public class ResendNotificationDialog : ComponentBase
                 grid.AddAttribute(19, "sm", 6);
                 grid.AddAttribute(20, "ChildContent", (RenderFragment)(item =>
                 {
-                    // The checkboxes have no bound Checked value, so each one keeps its own ticked
-                    // state. The filter list is kept in step only through CheckedChanged.
+                    // The checkboxes have no bound Value, so each one keeps its own ticked
+                    // state. The filter list is kept in step only through ValueChanged.
                     item.OpenComponent<MudCheckBox<bool>>(21);
                     // Each label comes from the localized enum text, so the shown names follow the
                     // current language.
                     item.AddAttribute(22, "Label", localization.GetEnumAsString<SentNotificationLanguageModel, ResendFilterType>(ResendFilterType.NotConfirmed));
                     item.AddAttribute(23, "Style", "width:fit-content");
-                    item.AddAttribute(24, "CheckedChanged", EventCallback.Factory.Create<bool>(this, x => ChangeFilterType(x, ResendFilterType.NotConfirmed)));
+                    item.AddAttribute(24, "ValueChanged", EventCallback.Factory.Create<bool>(this, x => ChangeFilterType(x, ResendFilterType.NotConfirmed)));
                     item.CloseComponent();
 
                     item.OpenComponent<MudCheckBox<bool>>(25);
                     item.AddAttribute(26, "Label", localization.GetEnumAsString<SentNotificationLanguageModel, ResendFilterType>(ResendFilterType.NotRead));
                     item.AddAttribute(27, "Style", "width:fit-content");
-                    item.AddAttribute(28, "CheckedChanged", EventCallback.Factory.Create<bool>(this, x => ChangeFilterType(x, ResendFilterType.NotRead)));
+                    item.AddAttribute(28, "ValueChanged", EventCallback.Factory.Create<bool>(this, x => ChangeFilterType(x, ResendFilterType.NotRead)));
                     item.CloseComponent();
                 }));
                 grid.CloseComponent();
@@ -189,13 +189,13 @@ public class ResendNotificationDialog : ComponentBase
                     item.OpenComponent<MudCheckBox<bool>>(33);
                     item.AddAttribute(34, "Label", localization.GetEnumAsString<SentNotificationLanguageModel, ResendFilterType>(ResendFilterType.Failed));
                     item.AddAttribute(35, "Style", "width:fit-content");
-                    item.AddAttribute(36, "CheckedChanged", EventCallback.Factory.Create<bool>(this, x => ChangeFilterType(x, ResendFilterType.Failed)));
+                    item.AddAttribute(36, "ValueChanged", EventCallback.Factory.Create<bool>(this, x => ChangeFilterType(x, ResendFilterType.Failed)));
                     item.CloseComponent();
 
                     item.OpenComponent<MudCheckBox<bool>>(37);
                     item.AddAttribute(38, "Label", localization.GetEnumAsString<SentNotificationLanguageModel, ResendFilterType>(ResendFilterType.NotDelivered));
                     item.AddAttribute(39, "Style", "width:fit-content");
-                    item.AddAttribute(40, "CheckedChanged", EventCallback.Factory.Create<bool>(this, x => ChangeFilterType(x, ResendFilterType.NotDelivered)));
+                    item.AddAttribute(40, "ValueChanged", EventCallback.Factory.Create<bool>(this, x => ChangeFilterType(x, ResendFilterType.NotDelivered)));
                     item.CloseComponent();
                 }));
                 grid.CloseComponent();
@@ -213,14 +213,14 @@ public class ResendNotificationDialog : ComponentBase
                         item.OpenComponent<Switch<PredicateOperator>>(44);
                         item.AddAttribute(45, "Color", Color.Primary);
                         item.AddAttribute(46, "Label", localization.GetString<SentNotificationLanguageModel>(x => x.Components.ResendNotification.FiltersPredicateLogic));
-                        item.AddAttribute(47, "FirstValue", PredicateOperator.And);
-                        item.AddAttribute(48, "FirstText", localization.GetEnumAsString<CoreLanguageModel, PredicateOperator>(PredicateOperator.And));
-                        item.AddAttribute(49, "SecondValue", PredicateOperator.Or);
-                        item.AddAttribute(50, "SecondText", localization.GetEnumAsString<CoreLanguageModel, PredicateOperator>(PredicateOperator.Or));
+                        item.AddAttribute(47, "FalseValue", PredicateOperator.And);
+                        item.AddAttribute(48, "FalseValueText", localization.GetEnumAsString<CoreLanguageModel, PredicateOperator>(PredicateOperator.And));
+                        item.AddAttribute(49, "TrueValue", PredicateOperator.Or);
+                        item.AddAttribute(50, "TrueValueText", localization.GetEnumAsString<CoreLanguageModel, PredicateOperator>(PredicateOperator.Or));
                         // Value is bound back from the field, so the switch keeps its last choice
                         // if it is hidden and shown again.
-                        item.AddAttribute(51, "Value", operation);
-                        item.AddAttribute(52, "ValueChanged", EventCallback.Factory.Create<PredicateOperator>(this, value => operation = value));
+                        item.AddAttribute(51, "SelectedValue", operation);
+                        item.AddAttribute(52, "SelectedValueChanged", EventCallback.Factory.Create<PredicateOperator>(this, value => operation = value));
                         item.CloseComponent();
                     }));
                     grid.CloseComponent();
@@ -255,7 +255,7 @@ public class ResendNotificationDialog : ComponentBase
         builder.AddAttribute(66, "DialogActions", (RenderFragment)(actions =>
         {
             actions.OpenComponent<MudButton>(67);
-            actions.AddAttribute(68, "DisableElevation", true);
+            actions.AddAttribute(68, "DropShadow", false);
             // Send is async, and the event callback re-renders the component after the task
             // completes.
             actions.AddAttribute(69, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, Send));
@@ -266,7 +266,7 @@ public class ResendNotificationDialog : ComponentBase
             actions.CloseComponent();
 
             actions.OpenComponent<MudButton>(74);
-            actions.AddAttribute(75, "DisableElevation", true);
+            actions.AddAttribute(75, "DropShadow", false);
             actions.AddAttribute(76, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, Close));
             actions.AddAttribute(77, "Variant", Variant.Filled);
             actions.AddAttribute(78, "ChildContent", (RenderFragment)(text =>

@@ -40,7 +40,7 @@ public class SentEmailPreviewDialog : FendaRaComponentBase
         if (MudDialog is not null)
         {
             MudDialog.Options.CloseButton = false;
-            MudDialog.Options.DisableBackdropClick = true;
+            MudDialog.Options.BackdropClick = false;
             MudDialog.Options.MaxWidth = MaxWidth.Medium;
             MudDialog.SetOptions(MudDialog.Options);
         }
@@ -165,7 +165,7 @@ public class SentEmailPreviewDialog : FendaRaComponentBase
     private void BuildDialogActions(RenderTreeBuilder builder)
     {
         builder.OpenComponent<MudButton>(65);
-        builder.AddAttribute(66, "DisableElevation", true);
+        builder.AddAttribute(66, "DropShadow", false);
         builder.AddAttribute(67, "Variant", Variant.Filled);
         builder.AddAttribute(68, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, Close));
         builder.AddAttribute(69, "ChildContent", (RenderFragment)(button =>

@@ -237,8 +237,8 @@ public class SentNotificationList : UiElement
         // inside can repeat for each column.
         builder.OpenRegion(sequence);
         builder.OpenComponent<DataGridColumn<Models.SentNotification>>(0);
-        builder.AddAttribute(1, "Property", property);
-        builder.AddAttribute(2, "Title", title);
+        builder.AddAttribute(1, "ModelProperty", property);
+        builder.AddAttribute(2, "ColumnTitle", title);
         // When the value is null, neither attribute is set and the grid's own defaults apply. The
         // Pieces column relies on this.
         if (sortableAndFilterable != null)
@@ -246,7 +246,7 @@ public class SentNotificationList : UiElement
             builder.AddAttribute(3, "Sortable", sortableAndFilterable.Value);
             builder.AddAttribute(4, "Filterable", sortableAndFilterable.Value);
         }
-        builder.AddAttribute(5, "CellTemplate", cellTemplate);
+        builder.AddAttribute(5, "DisplayTemplate", cellTemplate);
         builder.CloseComponent();
         builder.CloseRegion();
     }
@@ -326,7 +326,7 @@ public class SentNotificationList : UiElement
             tooltipBuilder.OpenComponent<MudIconButton>(0);
             tooltipBuilder.AddAttribute(1, "Variant", Variant.Outlined);
             tooltipBuilder.AddAttribute(2, "Icon", ResendIcon);
-            tooltipBuilder.AddAttribute(3, "DisableElevation", true);
+            tooltipBuilder.AddAttribute(3, "DropShadow", false);
             tooltipBuilder.AddAttribute(4, "Size", Size.Small);
             tooltipBuilder.AddAttribute(5, "Color", Color.Info);
             tooltipBuilder.AddAttribute(6, "OnClick",
@@ -373,15 +373,15 @@ public class SentNotificationList : UiElement
         }
         if (filterRecipientId != null)
         {
-            query.AddFilter(nameof(Models.SentNotification.RecipientId), filterRecipientId);
+            query.AddFilter(Models.SentNotification.GET_QUERY_RECIPIENT_ID, filterRecipientId);
         }
         if (!string.IsNullOrEmpty(filterRecipientEmail))
         {
-            query.AddFilter(nameof(Models.SentNotification.Email), filterRecipientEmail);
+            query.AddFilter(Models.SentNotification.GET_QUERY_EMAIL, filterRecipientEmail);
         }
         if (!string.IsNullOrEmpty(filterRecipientPhone))
         {
-            query.AddFilter(nameof(Models.SentNotification.Phone), filterRecipientPhone);
+            query.AddFilter(Models.SentNotification.GET_QUERY_PHONE, filterRecipientPhone);
         }
 
         return query;

@@ -52,7 +52,7 @@ namespace Velranex.Communication.Views.Components.SentNotification
                 MudDialog.Options.CloseButton = true;
                 // Backdrop clicks are ignored, so the close button is the only way out of this
                 // dialog.
-                MudDialog.Options.DisableBackdropClick = true;
+                MudDialog.Options.BackdropClick = false;
                 MudDialog.Options.MaxWidth = MaxWidth.Medium;
                 MudDialog.SetOptions(MudDialog.Options);
             }

@@ -58,7 +58,7 @@ namespace Velranex.Communication.Views.Components.SentNotification
                 MudDialog.Options.CloseButton = true;
                 // Backdrop clicks are ignored, so the dialog closes only through the close button
                 // or the cancel action.
-                MudDialog.Options.DisableBackdropClick = true;
+                MudDialog.Options.BackdropClick = false;
                 MudDialog.Options.MaxWidth = MaxWidth.Medium;
                 MudDialog.SetOptions(MudDialog.Options);
             }
@@ -163,7 +163,7 @@ namespace Velranex.Communication.Views.Components.SentNotification
             builder.AddAttribute(45, "DialogActions", (RenderFragment)(actionsBuilder =>
             {
                 actionsBuilder.OpenComponent<MudButton>(46);
-                actionsBuilder.AddAttribute(47, "DisableElevation", true);
+                actionsBuilder.AddAttribute(47, "DropShadow", false);
                 actionsBuilder.AddAttribute(48, "Variant", Variant.Filled);
                 actionsBuilder.AddAttribute(49, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, Close));
                 actionsBuilder.AddAttribute(50, "ChildContent", (RenderFragment)(buttonBuilder =>

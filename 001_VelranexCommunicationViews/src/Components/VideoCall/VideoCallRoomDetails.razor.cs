@@ -183,16 +183,16 @@ public class VideoCallRoomDetails : UiElement
 
         builder.OpenComponent<MudExpansionPanel>(0);
         builder.AddAttribute(1, "Text", localization.GetString<VideoCallLanguageModel>(x => x.VideoCallRoom.Participants));
-        builder.AddAttribute(2, "IsExpanded", true);
+        builder.AddAttribute(2, "Expanded", true);
         builder.AddAttribute(3, "ChildContent", (RenderFragment)RenderParticipantPanel);
         builder.CloseComponent();
 
         builder.OpenComponent<MudExpansionPanel>(4);
         builder.AddAttribute(5, "Text", localization.GetString<VideoCallLanguageModel>(x => x.VideoCallRoom.Events));
-        builder.AddAttribute(6, "IsExpanded", eventIsExpanded);
+        builder.AddAttribute(6, "Expanded", eventIsExpanded);
         // The events panel is controlled, with expansion kept in eventIsExpanded, so the lazy
         // participant lookup in EventsOpenChanged runs on the first open.
-        builder.AddAttribute(7, "IsExpandedChanged", EventCallback.Factory.Create<bool>(this, EventsOpenChanged));
+        builder.AddAttribute(7, "ExpandedChanged", EventCallback.Factory.Create<bool>(this, EventsOpenChanged));
         builder.AddAttribute(8, "ChildContent", (RenderFragment)RenderEventTable);
         builder.CloseComponent();
     }
@@ -218,7 +218,7 @@ public class VideoCallRoomDetails : UiElement
                 actions.OpenComponent<MudIconButton>(0);
                 actions.AddAttribute(1, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () => RemoveParticipant(participant)));
                 actions.AddAttribute(2, "Size", Size.Medium);
-                actions.AddAttribute(3, "DisableElevation", true);
+                actions.AddAttribute(3, "DropShadow", false);
                 actions.AddAttribute(4, "Color", Color.Error);
                 actions.AddAttribute(5, "Variant", Variant.Filled);
                 actions.AddAttribute(6, "Icon", PersonRemoveIcon);
@@ -294,7 +294,7 @@ public class VideoCallRoomDetails : UiElement
             item.OpenComponent<MudIconButton>(0);
             item.AddAttribute(1, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, AddParticipant));
             item.AddAttribute(2, "Size", Size.Medium);
-            item.AddAttribute(3, "DisableElevation", true);
+            item.AddAttribute(3, "DropShadow", false);
             item.AddAttribute(4, "Color", Color.Tertiary);
             item.AddAttribute(5, "Variant", Variant.Filled);
             item.AddAttribute(6, "Icon", AddIcon);

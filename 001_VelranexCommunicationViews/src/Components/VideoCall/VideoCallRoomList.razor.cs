@@ -11,7 +11,6 @@ using Velranex.Core.Models.General.Popup;
 using Velranex.Core.Models.Language;
 using Velranex.Core.Models.Technical.Query;
 using Velranex.Core.Models.UI;
-using Velranex.Core.Shared.Permission;
 using Velranex.Core.Shared.UI;
 using Velranex.Core.Shared.User;
 using Velranex.Core.Views.Components.Base;
@@ -137,7 +136,7 @@ public class VideoCallRoomList : UiElement
         // A single participant id is sent with the In filter type against the ParticipantIds
         // collection. Rooms whose participant list contains that id match.
         if (filterParticipantId != null)
-            query.AddFilter(nameof(VideoCallRoom.ParticipantIds), filterParticipantId, FilterType.In);
+            query.AddFilter(VideoCallRoom.FILTER_PARTICIPANTIDS, filterParticipantId, FilterType.In);
 
         return query;
     }
@@ -448,9 +447,9 @@ public class VideoCallRoomList : UiElement
     private void BuildColumns(RenderTreeBuilder builder)
     {
         builder.OpenComponent<DataGridColumn<VideoCallRoomHeader>>(85);
-        builder.AddAttribute(86, "Property", (Expression<Func<VideoCallRoomHeader, object>>)(x => x.Name));
-        builder.AddAttribute(87, "Title", localization.GetString<VideoCallLanguageModel>(x => x.VideoCallRoomList.RoomNameDescription));
-        builder.AddAttribute(88, "CellTemplate", (RenderFragment<VideoCallRoomHeader>)(context => cellBuilder =>
+        builder.AddAttribute(86, "ModelProperty", (Expression<Func<VideoCallRoomHeader, object>>)(x => x.Name));
+        builder.AddAttribute(87, "ColumnTitle", localization.GetString<VideoCallLanguageModel>(x => x.VideoCallRoomList.RoomNameDescription));
+        builder.AddAttribute(88, "DisplayTemplate", (RenderFragment<VideoCallRoomHeader>)(context => cellBuilder =>
         {
             cellBuilder.OpenComponent<MudText>(89);
             cellBuilder.AddAttribute(90, "ChildContent", (RenderFragment)(textBuilder =>
@@ -474,10 +473,10 @@ public class VideoCallRoomList : UiElement
         builder.CloseComponent();
 
         builder.OpenComponent<DataGridColumn<VideoCallRoomHeader>>(99);
-        builder.AddAttribute(100, "Property", (Expression<Func<VideoCallRoomHeader, object>>)(x => x.StartTimestamp));
+        builder.AddAttribute(100, "ModelProperty", (Expression<Func<VideoCallRoomHeader, object>>)(x => x.StartTimestamp));
         builder.AddAttribute(101, "Sortable", true);
-        builder.AddAttribute(102, "Title", localization.GetString<CoreLanguageModel>(x => x.General.Timestamp));
-        builder.AddAttribute(103, "CellTemplate", (RenderFragment<VideoCallRoomHeader>)(context => cellBuilder =>
+        builder.AddAttribute(102, "ColumnTitle", localization.GetString<CoreLanguageModel>(x => x.General.Timestamp));
+        builder.AddAttribute(103, "DisplayTemplate", (RenderFragment<VideoCallRoomHeader>)(context => cellBuilder =>
         {
             cellBuilder.OpenComponent<VelranexIconText>(104);
             cellBuilder.AddAttribute(105, "Icon", Icons.Material.Filled.Start);
@@ -494,18 +493,18 @@ public class VideoCallRoomList : UiElement
         builder.CloseComponent();
 
         builder.OpenComponent<DataGridColumn<VideoCallRoomHeader>>(114);
-        builder.AddAttribute(115, "Property", (Expression<Func<VideoCallRoomHeader, object>>)(x => x.Status));
-        builder.AddAttribute(116, "Title", localization.GetString<VideoCallLanguageModel>(x => x.VideoCallRoomList.Status));
-        builder.AddAttribute(117, "CellTemplate", (RenderFragment<VideoCallRoomHeader>)(context => cellBuilder =>
+        builder.AddAttribute(115, "ModelProperty", (Expression<Func<VideoCallRoomHeader, object>>)(x => x.Status));
+        builder.AddAttribute(116, "ColumnTitle", localization.GetString<VideoCallLanguageModel>(x => x.VideoCallRoomList.Status));
+        builder.AddAttribute(117, "DisplayTemplate", (RenderFragment<VideoCallRoomHeader>)(context => cellBuilder =>
         {
             cellBuilder.AddContent(118, localization.GetEnumAsString<VideoCallLanguageModel, VideoCallRoomStatus>(context.Status));
         }));
         builder.CloseComponent();
 
         builder.OpenComponent<DataGridColumn<VideoCallRoomHeader>>(120);
-        builder.AddAttribute(121, "Property", (Expression<Func<VideoCallRoomHeader, object>>)(x => x.CurrentyInCallCount));
-        builder.AddAttribute(122, "Title", localization.GetString<VideoCallLanguageModel>(x => x.VideoCallRoomList.CurrentParticipantCount));
-        builder.AddAttribute(123, "CellTemplate", (RenderFragment<VideoCallRoomHeader>)(context => cellBuilder =>
+        builder.AddAttribute(121, "ModelProperty", (Expression<Func<VideoCallRoomHeader, object>>)(x => x.CurrentyInCallCount));
+        builder.AddAttribute(122, "ColumnTitle", localization.GetString<VideoCallLanguageModel>(x => x.VideoCallRoomList.CurrentParticipantCount));
+        builder.AddAttribute(123, "DisplayTemplate", (RenderFragment<VideoCallRoomHeader>)(context => cellBuilder =>
         {
             cellBuilder.OpenComponent<VelranexIconText>(124);
             cellBuilder.AddAttribute(125, "Icon", Icons.Material.Filled.People);
@@ -517,9 +516,9 @@ public class VideoCallRoomList : UiElement
         builder.CloseComponent();
 
         builder.OpenComponent<DataGridColumn<VideoCallRoomHeader>>(128);
-        builder.AddAttribute(129, "Property", (Expression<Func<VideoCallRoomHeader, object>>)(x => x.UserCount));
-        builder.AddAttribute(130, "Title", localization.GetString<VideoCallLanguageModel>(x => x.VideoCallRoomList.ParticipantCount));
-        builder.AddAttribute(131, "CellTemplate", (RenderFragment<VideoCallRoomHeader>)(context => cellBuilder =>
+        builder.AddAttribute(129, "ModelProperty", (Expression<Func<VideoCallRoomHeader, object>>)(x => x.UserCount));
+        builder.AddAttribute(130, "ColumnTitle", localization.GetString<VideoCallLanguageModel>(x => x.VideoCallRoomList.ParticipantCount));
+        builder.AddAttribute(131, "DisplayTemplate", (RenderFragment<VideoCallRoomHeader>)(context => cellBuilder =>
         {
             cellBuilder.OpenComponent<VelranexIconText>(132);
             cellBuilder.AddAttribute(133, "Icon", Icons.Material.Filled.People);

@@ -79,7 +79,7 @@ public class CustomUserList : UiElement
                     stack.AddAttribute(23, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, AddUser));
                     stack.AddAttribute(24, "Color", Color.Tertiary);
                     stack.AddAttribute(25, "Size", Size.Medium);
-                    stack.AddAttribute(26, "DisableElevation", true);
+                    stack.AddAttribute(26, "DropShadow", false);
                     stack.AddAttribute(27, "Variant", Variant.Filled);
                     stack.AddAttribute(28, "Icon", Filled.Add);
                     stack.CloseComponent();
@@ -144,7 +144,7 @@ public class CustomUserList : UiElement
                 cell.AddAttribute(81, "Size", Size.Small);
                 cell.AddAttribute(82, "Color", Color.Error);
                 cell.AddAttribute(83, "Variant", Variant.Outlined);
-                cell.AddAttribute(84, "DisableElevation", true);
+                cell.AddAttribute(84, "DropShadow", false);
                 cell.AddAttribute(85, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () => RemoveUser(user)));
                 cell.CloseComponent();
             }));

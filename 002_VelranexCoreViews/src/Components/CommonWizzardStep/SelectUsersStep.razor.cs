@@ -109,27 +109,27 @@ namespace Velranex.Core.Views.Components.CommonWizzardStep
                 columnsBuilder.OpenComponent<DataGridColumn<UserBaseData>>(19);
                 columnsBuilder.AddAttribute(20, "Sortable", true);
                 columnsBuilder.AddAttribute(21, "Filterable", true);
-                columnsBuilder.AddAttribute(22, "Property", (Expression<Func<UserBaseData, object>>)(u => u.EntryId));
-                columnsBuilder.AddAttribute(23, "Title", localization.GetString<CoreLanguageModel>(x => x.CommonWizardStep.SelectUserListData.UserId));
-                columnsBuilder.AddAttribute(24, "CellTemplate", (RenderFragment<UserBaseData>)(user => cellBuilder => cellBuilder.AddContent(25, user.EntryId)));
+                columnsBuilder.AddAttribute(22, "ModelProperty", (Expression<Func<UserBaseData, object>>)(u => u.EntryId));
+                columnsBuilder.AddAttribute(23, "ColumnTitle", localization.GetString<CoreLanguageModel>(x => x.CommonWizardStep.SelectUserListData.UserId));
+                columnsBuilder.AddAttribute(24, "DisplayTemplate", (RenderFragment<UserBaseData>)(user => cellBuilder => cellBuilder.AddContent(25, user.EntryId)));
                 columnsBuilder.CloseComponent();
 
                 columnsBuilder.OpenComponent<DataGridColumn<UserBaseData>>(27);
-                columnsBuilder.AddAttribute(28, "Property", (Expression<Func<UserBaseData, object>>)(u => u.PersonName));
-                columnsBuilder.AddAttribute(29, "Title", localization.GetString<CoreLanguageModel>(x => x.CommonWizardStep.SelectUserListData.UserName));
-                columnsBuilder.AddAttribute(30, "CellTemplate", (RenderFragment<UserBaseData>)(user => cellBuilder => cellBuilder.AddContent(31, user.PersonName)));
+                columnsBuilder.AddAttribute(28, "ModelProperty", (Expression<Func<UserBaseData, object>>)(u => u.PersonName));
+                columnsBuilder.AddAttribute(29, "ColumnTitle", localization.GetString<CoreLanguageModel>(x => x.CommonWizardStep.SelectUserListData.UserName));
+                columnsBuilder.AddAttribute(30, "DisplayTemplate", (RenderFragment<UserBaseData>)(user => cellBuilder => cellBuilder.AddContent(31, user.PersonName)));
                 columnsBuilder.CloseComponent();
 
                 columnsBuilder.OpenComponent<DataGridColumn<UserBaseData>>(33);
-                columnsBuilder.AddAttribute(34, "Property", (Expression<Func<UserBaseData, object>>)(u => u.Contact));
-                columnsBuilder.AddAttribute(35, "Title", localization.GetString<CoreLanguageModel>(x => x.CommonWizardStep.SelectUserListData.UserMailAddress));
-                columnsBuilder.AddAttribute(36, "CellTemplate", (RenderFragment<UserBaseData>)(user => cellBuilder => cellBuilder.AddContent(37, user.Contact?.Email)));
+                columnsBuilder.AddAttribute(34, "ModelProperty", (Expression<Func<UserBaseData, object>>)(u => u.Contact));
+                columnsBuilder.AddAttribute(35, "ColumnTitle", localization.GetString<CoreLanguageModel>(x => x.CommonWizardStep.SelectUserListData.UserMailAddress));
+                columnsBuilder.AddAttribute(36, "DisplayTemplate", (RenderFragment<UserBaseData>)(user => cellBuilder => cellBuilder.AddContent(37, user.Contact?.Email)));
                 columnsBuilder.CloseComponent();
 
                 columnsBuilder.OpenComponent<DataGridColumn<UserBaseData>>(39);
-                columnsBuilder.AddAttribute(40, "Property", (Expression<Func<UserBaseData, object>>)(u => u.DateOfBirth));
-                columnsBuilder.AddAttribute(41, "Title", localization.GetString<CoreLanguageModel>(x => x.CommonWizardStep.SelectUserListData.UserBirthOfDate));
-                columnsBuilder.AddAttribute(42, "CellTemplate", (RenderFragment<UserBaseData>)(user => cellBuilder => cellBuilder.AddContent(43, user.DateOfBirth)));
+                columnsBuilder.AddAttribute(40, "ModelProperty", (Expression<Func<UserBaseData, object>>)(u => u.DateOfBirth));
+                columnsBuilder.AddAttribute(41, "ColumnTitle", localization.GetString<CoreLanguageModel>(x => x.CommonWizardStep.SelectUserListData.UserBirthOfDate));
+                columnsBuilder.AddAttribute(42, "DisplayTemplate", (RenderFragment<UserBaseData>)(user => cellBuilder => cellBuilder.AddContent(43, user.DateOfBirth)));
                 columnsBuilder.CloseComponent();
             }));
             builder.CloseComponent();

@@ -12,7 +12,7 @@ namespace Velranex.Core.Views.Components.DataGrid
     /// cascading grid, which renders HeaderTemplate and the cells. It needs a parent IDataGrid,
     /// otherwise OnInitialized fails on the null ParentGrid.
     /// </summary>
-    public class DataGridColumn<GridModel> : ComponentBase, IDataGridColumn<GridModel>
+    public class DataGridColumn<TRow> : ComponentBase, IDataGridColumn<TRow>
     {
         /// <summary>
         /// Left empty on purpose so that the column's markup renders no output inline; the grid
@@ -34,7 +34,7 @@ namespace Velranex.Core.Views.Components.DataGrid
         public string BindProperty { get; private set; } = string.Empty;
 
         [Parameter, EditorRequired]
-        public Expression<Func<GridModel, object>> ModelProperty { get; set; } = null!;
+        public Expression<Func<TRow, object>> ModelProperty { get; set; } = null!;
 
         /// <summary>
         /// Alias for the column, which is used for filtering
@@ -58,7 +58,7 @@ namespace Velranex.Core.Views.Components.DataGrid
         public string? ColumnTitle { get; set; }
 
         [Parameter]
-        public RenderFragment<GridModel>? DisplayTemplate { get; set; }
+        public RenderFragment<TRow>? DisplayTemplate { get; set; }
 
         [Parameter]
         public bool Sortable { get; set; } = false;
@@ -68,6 +68,18 @@ namespace Velranex.Core.Views.Components.DataGrid
 
         [Parameter]
         public bool DisableColumnMenu { get; set; } = false;
+
+        /// <summary>
+        /// Whether the menu offers hiding the column.
+        /// </summary>
+        [Parameter]
+        public bool Hideable { get; set; } = true;
+
+        /// <summary>
+        /// False makes the column start hidden; the user can show it from the grid.
+        /// </summary>
+        [Parameter]
+        public bool InitiallyVisible { get; set; } = true;
 
         /// <summary>
         /// This field is not read by the dialog code below, which builds its own options.
@@ -84,7 +96,7 @@ namespace Velranex.Core.Views.Components.DataGrid
         public Type? EnumLanguageType { get; set; }
 
         [CascadingParameter]
-        public IDataGrid<GridModel>? ParentGrid { get; set; } = null;
+        public IDataGrid<TRow>? ParentGrid { get; set; } = null;
 
         /// <summary>
         /// A new fragment is built on every access, so the filter icon and menu items follow the
@@ -102,15 +114,15 @@ namespace Velranex.Core.Views.Components.DataGrid
                     // numbers so the diff does not mix the two shapes.
                     if (DefaultSortingDirection != null)
                     {
-                        builder.OpenComponent<MudTableSortLabel<GridModel>>(2);
+                        builder.OpenComponent<MudTableSortLabel<TRow>>(2);
                         builder.AddAttribute(3, "InitialDirection", DefaultSortingDirection.Value);
-                        builder.AddAttribute(4, nameof(MudTableSortLabel<GridModel>.SortDirectionChanged), EventCallback.Factory.Create<SortDirection>(this, sd =>
+                        builder.AddAttribute(4, nameof(MudTableSortLabel<TRow>.SortDirectionChanged), EventCallback.Factory.Create<SortDirection>(this, sd =>
                         {
                             // The key is SortingAlias when one is set, otherwise BindProperty. It
                             // must match the key the grid uses for sorting.
                             return ParentGrid!.SortChanged((SortingAlias ?? BindProperty, sd));
                         }));
-                        builder.AddAttribute(5, nameof(MudTableSortLabel<GridModel>.SortLabel), (SortingAlias ?? BindProperty));
+                        builder.AddAttribute(5, nameof(MudTableSortLabel<TRow>.SortLabel), (SortingAlias ?? BindProperty));
                         builder.AddAttribute(6, "ChildContent", (RenderFragment)(builder2 =>
                         {
                             builder2.OpenComponent<MudText>(7);
@@ -128,12 +140,12 @@ namespace Velranex.Core.Views.Components.DataGrid
                     }
                     else
                     {
-                        builder.OpenComponent<MudTableSortLabel<GridModel>>(12);
-                        builder.AddAttribute(13, nameof(MudTableSortLabel<GridModel>.SortDirectionChanged), EventCallback.Factory.Create<SortDirection>(this, sd =>
+                        builder.OpenComponent<MudTableSortLabel<TRow>>(12);
+                        builder.AddAttribute(13, nameof(MudTableSortLabel<TRow>.SortDirectionChanged), EventCallback.Factory.Create<SortDirection>(this, sd =>
                         {
                             return ParentGrid!.SortChanged((SortingAlias ?? BindProperty, sd));
                         }));
-                        builder.AddAttribute(14, nameof(MudTableSortLabel<GridModel>.SortLabel), (SortingAlias ?? BindProperty));
+                        builder.AddAttribute(14, nameof(MudTableSortLabel<TRow>.SortLabel), (SortingAlias ?? BindProperty));
                         builder.AddAttribute(15, "ChildContent", (RenderFragment)(builder2 =>
                         {
                             builder2.OpenComponent<MudText>(16);
@@ -224,6 +236,8 @@ namespace Velranex.Core.Views.Components.DataGrid
                                 builder3.CloseComponent();
                             }
 
+                            if (Hideable)
+                            {
                             builder3.OpenComponent<MudMenuItem>(59);
                             builder3.AddAttribute(60, nameof(MudMenuItem.IconSize), Size.Small);
                             builder3.AddAttribute(61, nameof(MudMenuItem.IconColor), Color.Primary);
@@ -239,6 +253,7 @@ namespace Velranex.Core.Views.Components.DataGrid
                                 builder4.AddContent(65, DataGridLocalizationSettings.HideColumnText);
                             }));
                             builder3.CloseComponent();
+                            }
 
                         }));
                         builder2.CloseComponent();
@@ -257,6 +272,7 @@ namespace Velranex.Core.Views.Components.DataGrid
         protected override void OnInitialized()
         {
             BindProperty = ExpressionHelper.GetPropertyName(ModelProperty);
+            Visible = InitiallyVisible;
 
             ParentGrid!.AddColumn(this);
 
@@ -283,7 +299,7 @@ namespace Velranex.Core.Views.Components.DataGrid
             {
                 [nameof(DataGridColumnFilterDialog.ColumnName)] = ColumnTitle ?? BindProperty,
                 [nameof(DataGridColumnFilterDialog.Title)] = title,
-                [nameof(DataGridColumnFilterDialog.ColumnType)] = typeof(GridModel).GetProperty(BindProperty)?.PropertyType,
+                [nameof(DataGridColumnFilterDialog.ColumnType)] = (ModelProperty.Body is UnaryExpression { NodeType: ExpressionType.Convert } boxed ? boxed.Operand : ModelProperty.Body).Type,
                 [nameof(DataGridColumnFilterDialog.ConfiguredFilter)] = ParentGrid!.GetFilterForColumn(FilterAlias ?? BindProperty),
                 [nameof(DataGridColumnFilterDialog.EnumLanguageType)] = EnumLanguageType
             };

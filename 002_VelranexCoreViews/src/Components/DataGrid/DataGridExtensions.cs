@@ -31,7 +31,7 @@ namespace Velranex.Core.Views.Components.DataGrid
     /// </summary>
     public interface IDataGrid<T>
     {
-        (Expression<Func<T, object>>, SortDirection)? DefaultSorting { get; set; }
+        (Expression<Func<T, object>> ModelProperty, SortDirection SortDirection)? DefaultSorting { get; set; }
 
         Task RefreshData();
         Task RefreshPageData();

@@ -56,6 +56,8 @@ namespace Velranex.Core.Views.Components.General
         private string searchedValue;
         private int? listMaxCount;
         private TData selectedElement;
+        private TValue boundValue;
+        private IEnumerable<TData> boundItems;
 
         #endregion
         #region Load
@@ -72,6 +74,31 @@ namespace Velranex.Core.Views.Components.General
             else
             {
                 list = new List<TData>();
+            }
+        }
+
+        /// <summary>
+        /// A value bound from outside (a form opened with its data) shows as the selection in
+        /// single mode when the items are the values themselves; a later outside change replaces it.
+        /// Items given later (loaded after the first render) replace the list.
+        /// </summary>
+        protected override void OnParametersSet()
+        {
+            base.OnParametersSet();
+
+            if (SearchFunc == null && Items != null && !ReferenceEquals(Items, boundItems))
+            {
+                boundItems = Items;
+                list = Items.ToList();
+            }
+
+            if (SelectionMode == VelranexSelectionMode.Single && !EqualityComparer<TValue>.Default.Equals(SelectedValue, boundValue))
+            {
+                boundValue = SelectedValue;
+                if (SelectedValue is TData data)
+                    selectedElement = data;
+                else if (SelectedValue == null)
+                    selectedElement = default;
             }
         }
 

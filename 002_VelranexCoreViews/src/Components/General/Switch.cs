@@ -12,11 +12,14 @@ public partial class Switch<T> : MudSwitch<bool>
     /// </summary>
     private T? _tempValue;
     
+    /// <summary>
+    /// The chosen value; the inherited bool Value is the switch's own on/off state.
+    /// </summary>
     [Parameter]
-    public T Value { get; set; } = default!;
+    public T SelectedValue { get; set; } = default!;
 
     [Parameter]
-    public EventCallback<T> ValueChanged { get; set; }
+    public EventCallback<T> SelectedValueChanged { get; set; }
     
     /// <summary>
     /// Just in case some choices are not boolean and cannot use to map to check value
@@ -90,8 +93,8 @@ public partial class Switch<T> : MudSwitch<bool>
         // The inherited MudSwitch parameters are forwarded to the inner switch, which does the
         // actual rendering.
         builder.OpenComponent<MudSwitch<bool>>(13);
-        builder.AddAttribute(14, "Checked", Checked);
-        builder.AddAttribute(15, "CheckedChanged", EventCallback.Factory.Create<bool>(this, SwitchChanged));
+        builder.AddAttribute(14, "Value", Value);
+        builder.AddAttribute(15, "ValueChanged", EventCallback.Factory.Create<bool>(this, SwitchChanged));
         builder.AddAttribute(16, "Label", GetEndText());
         builder.AddAttribute(17, "LabelPosition", LabelPosition.End);
         builder.AddAttribute(18, "For", For);
@@ -105,8 +108,8 @@ public partial class Switch<T> : MudSwitch<bool>
         builder.AddAttribute(26, "ReadOnly", ReadOnly);
         builder.AddAttribute(27, "StopClickPropagation", StopClickPropagation);
         builder.AddAttribute(28, "Color", Color);
-        builder.AddAttribute(29, "UnCheckedColor", UnCheckedColor);
-        builder.AddAttribute(30, "DisableRipple", DisableRipple);
+        builder.AddAttribute(29, "UncheckedColor", UncheckedColor);
+        builder.AddAttribute(30, "Ripple", Ripple);
         builder.AddAttribute(31, "Size", Size);
         builder.AddAttribute(32, "ThumbIcon", ThumbIcon);
         builder.AddAttribute(33, "ThumbIconColor", ThumbIconColor);
@@ -132,8 +135,8 @@ public partial class Switch<T> : MudSwitch<bool>
     protected override void OnParametersSet()
     {
         // handle changes whether from outside, changed value id different to _tempValue
-        if ((_tempValue == null && Value == null) 
-            || (_tempValue != null && _tempValue.Equals(Value) ))
+        if ((_tempValue == null && SelectedValue == null) 
+            || (_tempValue != null && _tempValue.Equals(SelectedValue) ))
         {
             return;
         }
@@ -142,31 +145,31 @@ public partial class Switch<T> : MudSwitch<bool>
         // example, a null Value comes back as FalseValue.
         LoadValue();
         
-        ValueChanged.InvokeAsync(Value);
+        SelectedValueChanged.InvokeAsync(SelectedValue);
         
-        CheckedChanged.InvokeAsync(Checked);
+        ValueChanged.InvokeAsync(Value);
     }
 
     private void LoadValue()
     {
         // A null Value is replaced by FalseValue and shows the switch as off.
-        if (Value == null)
+        if (SelectedValue == null)
         {
-            Value = FalseValue;
-            Checked = false;
+            SelectedValue = FalseValue;
+            Value = false;
         }
-        else if (Value.Equals(TrueValue))
+        else if (SelectedValue.Equals(TrueValue))
         {
-            Checked = true;
+            Value = true;
         }
-        else if (Value.Equals(FalseValue))
+        else if (SelectedValue.Equals(FalseValue))
         {
-            Checked = false;
+            Value = false;
         }
         
         // This is recorded last so the next OnParametersSet compares against the value actually
         // held.
-        _tempValue = Value;
+        _tempValue = SelectedValue;
     }
 
     /// <summary>
@@ -175,13 +178,27 @@ public partial class Switch<T> : MudSwitch<bool>
     /// </summary>
     private void SwitchChanged(bool value)
     {
-        Checked = value;
+        Value = value;
         
-        Value = value ? TrueValue : FalseValue;
+        SelectedValue = value ? TrueValue : FalseValue;
         
-        ValueChanged.InvokeAsync(Value);
+        SelectedValueChanged.InvokeAsync(SelectedValue);
 
-        CheckedChanged.InvokeAsync(Checked);
+        ValueChanged.InvokeAsync(Value);
+        _tempValue = SelectedValue;
+    }
+
+    /// <summary>
+    /// A bool switch needs no mapping: unless TrueValue and FalseValue are given, true is on and
+    /// false is off.
+    /// </summary>
+    private void LoadTrueFalseValues()
+    {
+        if ((typeof(T) == typeof(bool) || typeof(T) == typeof(bool?)) && EqualityComparer<T>.Default.Equals(TrueValue, FalseValue))
+        {
+            TrueValue = (T)(object)true;
+            FalseValue = (T)(object)false;
+        }
     }
 
     private string GetEndText()

@@ -136,8 +136,9 @@ public partial class VelranexDateTimePicker : ComponentBase
             #endregion
 
             // Splits a full DateValue into the time picker so both halves show the same moment,
-            // e.g. 2023-05-04 14:30 gives TimeValue 14:30.
-            if (DateValue.HasValue && ControlType == VelranexDateTimeType.DateTime)
+            // e.g. 2023-05-04 14:30 gives TimeValue 14:30; a time already taken from
+            // DateTimeValue (whose DateValue holds the date only) is kept.
+            if (DateValue.HasValue && ControlType == VelranexDateTimeType.DateTime && TimeValue == null)
             {
                 TimeValue = DateValue.Value.TimeOfDay;
             }

@@ -377,7 +377,7 @@ namespace Velranex.Core.Views.Components.Profile
 #line hidden
 #nullable disable
                         ));
-                        __builder4.AddAttribute(78, "Checked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>(
+                        __builder4.AddAttribute(78, "Value", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>(
 #nullable restore
 #line 55 "C:\Stuff\C#\HighScoresAdvanced\Velranex.Core.Views\Components\Profile\PersonalProfileForm.razor"
                                            NotificationPreferences.Sms
@@ -386,7 +386,7 @@ namespace Velranex.Core.Views.Components.Profile
 #line hidden
 #nullable disable
                         ));
-                        __builder4.AddAttribute(79, "CheckedChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Boolean>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, 
+                        __builder4.AddAttribute(79, "ValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Boolean>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, 
 #nullable restore
 #line 55 "C:\Stuff\C#\HighScoresAdvanced\Velranex.Core.Views\Components\Profile\PersonalProfileForm.razor"
                                                                                                              __value => NotificationPreferences.Sms = __value, NotificationPreferences.Sms))
@@ -433,7 +433,7 @@ namespace Velranex.Core.Views.Components.Profile
 #line hidden
 #nullable disable
                         ));
-                        __builder4.AddAttribute(93, "Checked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>(
+                        __builder4.AddAttribute(93, "Value", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>(
 #nullable restore
 #line 65 "C:\Stuff\C#\HighScoresAdvanced\Velranex.Core.Views\Components\Profile\PersonalProfileForm.razor"
                                             NotificationPreferences.Push
@@ -442,7 +442,7 @@ namespace Velranex.Core.Views.Components.Profile
 #line hidden
 #nullable disable
                         ));
-                        __builder4.AddAttribute(94, "CheckedChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Boolean>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, 
+                        __builder4.AddAttribute(94, "ValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Boolean>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, 
 #nullable restore
 #line 65 "C:\Stuff\C#\HighScoresAdvanced\Velranex.Core.Views\Components\Profile\PersonalProfileForm.razor"
                                                                                                               __value => NotificationPreferences.Push = __value, NotificationPreferences.Push))
@@ -489,7 +489,7 @@ namespace Velranex.Core.Views.Components.Profile
 #line hidden
 #nullable disable
                         ));
-                        __builder4.AddAttribute(108, "Checked", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>(
+                        __builder4.AddAttribute(108, "Value", Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>(
 #nullable restore
 #line 74 "C:\Stuff\C#\HighScoresAdvanced\Velranex.Core.Views\Components\Profile\PersonalProfileForm.razor"
                                              NotificationPreferences.Email
@@ -498,7 +498,7 @@ namespace Velranex.Core.Views.Components.Profile
 #line hidden
 #nullable disable
                         ));
-                        __builder4.AddAttribute(109, "CheckedChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Boolean>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, 
+                        __builder4.AddAttribute(109, "ValueChanged", Microsoft.AspNetCore.Components.EventCallback.Factory.Create<System.Boolean>(this, Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.CreateInferredEventCallback(this, 
 #nullable restore
 #line 74 "C:\Stuff\C#\HighScoresAdvanced\Velranex.Core.Views\Components\Profile\PersonalProfileForm.razor"
                                                                                                                __value => NotificationPreferences.Email = __value, NotificationPreferences.Email))
@@ -2862,7 +2862,7 @@ namespace Velranex.Core.Views.Components.Profile
             if (user != null)
             {
                 await popupService.ShowDialog<Velranex.Core.Views.Components.Profile.PasswordChange>(
-                dialogElementProperties: new Dictionary<string, object>
+                parameters: new Dictionary<string, object>
                 {
                     {nameof(Velranex.Core.Views.Components.Profile.PasswordChange.Username), user.Username}
                 });
@@ -2880,7 +2880,7 @@ namespace Velranex.Core.Views.Components.Profile
             if (user != null)
             {
                 await popupService.ShowDialog<Velranex.Core.Views.Components.Profile.EditUsername>(
-                dialogElementProperties: new Dictionary<string, object>
+                parameters: new Dictionary<string, object>
                 {
                     {nameof(Velranex.Core.Views.Components.Profile.EditUsername.Username), user.Username},
                     {nameof(Velranex.Core.Views.Components.Profile.EditUsername.UserId), UserProfile.EntryId}

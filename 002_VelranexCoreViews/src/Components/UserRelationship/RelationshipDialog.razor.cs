@@ -189,7 +189,7 @@ public class RelationshipDialog : UiElement
                 actionsBuilder.OpenComponent<MudButton>(61);
                 actionsBuilder.AddAttribute(62, "Color", Color.Primary);
                 actionsBuilder.AddAttribute(63, "Variant", Variant.Filled);
-                actionsBuilder.AddAttribute(64, "DisableElevation", true);
+                actionsBuilder.AddAttribute(64, "DropShadow", false);
                 actionsBuilder.AddAttribute(65, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, SaveData));
                 actionsBuilder.AddAttribute(66, "ChildContent", (RenderFragment)(buttonBuilder =>
                 {
@@ -199,7 +199,7 @@ public class RelationshipDialog : UiElement
             }
             actionsBuilder.OpenComponent<MudButton>(68);
             actionsBuilder.AddAttribute(69, "Variant", Variant.Filled);
-            actionsBuilder.AddAttribute(70, "DisableElevation", true);
+            actionsBuilder.AddAttribute(70, "DropShadow", false);
             // Cancel closes without saving. Because formData is a clone, any unsaved edits are
             // simply dropped.
             actionsBuilder.AddAttribute(71, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () => MudDialog.Cancel()));

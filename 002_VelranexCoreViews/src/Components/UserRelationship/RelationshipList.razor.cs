@@ -110,7 +110,7 @@ public class RelationshipList : UiElement
                     item.OpenComponent<MudIconButton>(17);
                     item.AddAttribute(18, "Variant", Variant.Filled);
                     item.AddAttribute(19, "Color", Color.Primary);
-                    item.AddAttribute(20, "DisableElevation", true);
+                    item.AddAttribute(20, "DropShadow", false);
                     item.AddAttribute(21, "Icon", Icons.Material.Filled.Refresh);
                     item.AddAttribute(22, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, DataGridRefresh));
                     item.CloseComponent();
@@ -125,7 +125,7 @@ public class RelationshipList : UiElement
                         item.AddAttribute(24, "Variant", Variant.Filled);
                         item.AddAttribute(25, "Class", "ml-2");
                         item.AddAttribute(26, "Color", Color.Tertiary);
-                        item.AddAttribute(27, "DisableElevation", true);
+                        item.AddAttribute(27, "DropShadow", false);
                         item.AddAttribute(28, "Icon", Icons.Material.Filled.Add);
                         item.AddAttribute(29, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, OpenCreateDialog));
                         item.CloseComponent();
@@ -137,7 +137,7 @@ public class RelationshipList : UiElement
 
             toolBar.OpenComponent<MudExpansionPanel>(30);
             toolBar.AddAttribute(31, "Icon", Icons.Material.Filled.Gamepad);
-            toolBar.AddAttribute(32, "DisableGutters", true);
+            toolBar.AddAttribute(32, "Gutters", false);
             toolBar.AddAttribute(33, "Dense", true);
             toolBar.AddAttribute(34, "Class", "mt-3");
             toolBar.AddAttribute(35, "TitleContent", (RenderFragment)(title =>
@@ -241,9 +241,9 @@ public class RelationshipList : UiElement
         builder.AddAttribute(91, "DataGridColumns", (RenderFragment)(columns =>
         {
             columns.OpenComponent<DataGridColumn<UserRelationship>>(92);
-            columns.AddAttribute(93, "Property", (Expression<Func<UserRelationship, object>>)(x => x.EntryId));
-            columns.AddAttribute(94, "Title", localization.GetString<CoreLanguageModel>(x => x.Pages.UserRelationship.RelationshipComp.Identifier));
-            columns.AddAttribute(95, "CellTemplate", (RenderFragment<UserRelationship>)(context => cell =>
+            columns.AddAttribute(93, "ModelProperty", (Expression<Func<UserRelationship, object>>)(x => x.EntryId));
+            columns.AddAttribute(94, "ColumnTitle", localization.GetString<CoreLanguageModel>(x => x.Pages.UserRelationship.RelationshipComp.Identifier));
+            columns.AddAttribute(95, "DisplayTemplate", (RenderFragment<UserRelationship>)(context => cell =>
             {
                 cell.OpenComponent<MudText>(96);
                 cell.AddAttribute(97, "Typo", Typo.subtitle1);
@@ -258,9 +258,9 @@ public class RelationshipList : UiElement
             columns.CloseComponent();
 
             columns.OpenComponent<DataGridColumn<UserRelationship>>(101);
-            columns.AddAttribute(102, "Property", (Expression<Func<UserRelationship, object>>)(x => x.UpperId));
-            columns.AddAttribute(103, "Title", localization.GetString<CoreLanguageModel>(x => x.Pages.UserRelationship.RelationshipComp.Participants));
-            columns.AddAttribute(104, "CellTemplate", (RenderFragment<UserRelationship>)(context => cell =>
+            columns.AddAttribute(102, "ModelProperty", (Expression<Func<UserRelationship, object>>)(x => x.UpperId));
+            columns.AddAttribute(103, "ColumnTitle", localization.GetString<CoreLanguageModel>(x => x.Pages.UserRelationship.RelationshipComp.Participants));
+            columns.AddAttribute(104, "DisplayTemplate", (RenderFragment<UserRelationship>)(context => cell =>
             {
                 cell.OpenComponent<MudGrid>(105);
                 cell.AddAttribute(106, "ChildContent", (RenderFragment)(grid =>
@@ -310,9 +310,9 @@ public class RelationshipList : UiElement
             columns.CloseComponent();
 
             columns.OpenComponent<DataGridColumn<UserRelationship>>(131);
-            columns.AddAttribute(132, "Property", (Expression<Func<UserRelationship, object>>)(x => x.TypeId));
-            columns.AddAttribute(133, "Title", localization.GetString<CoreLanguageModel>(x => x.Pages.UserRelationship.RelationshipComp.Type));
-            columns.AddAttribute(134, "CellTemplate", (RenderFragment<UserRelationship>)(context => cell =>
+            columns.AddAttribute(132, "ModelProperty", (Expression<Func<UserRelationship, object>>)(x => x.TypeId));
+            columns.AddAttribute(133, "ColumnTitle", localization.GetString<CoreLanguageModel>(x => x.Pages.UserRelationship.RelationshipComp.Type));
+            columns.AddAttribute(134, "DisplayTemplate", (RenderFragment<UserRelationship>)(context => cell =>
             {
                 cell.OpenComponent<TypeColumnCard>(135);
                 cell.AddAttribute(136, "RelationshipType", context.Type);

@@ -138,7 +138,7 @@ public class RelationshipTypeDialog : ComponentBase
                 actions.OpenComponent<MudButton>(89);
                 actions.AddAttribute(90, "Color", Color.Primary);
                 actions.AddAttribute(91, "Variant", Variant.Filled);
-                actions.AddAttribute(92, "DisableElevation", true);
+                actions.AddAttribute(92, "DropShadow", false);
                 actions.AddAttribute(93, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, SaveData));
                 actions.AddAttribute(94, "ChildContent", (RenderFragment)(button =>
                     button.AddContent(95, localization.GetString<CoreLanguageModel>(x => x.General.Save))));
@@ -147,7 +147,7 @@ public class RelationshipTypeDialog : ComponentBase
 
             actions.OpenComponent<MudButton>(96);
             actions.AddAttribute(97, "Variant", Variant.Filled);
-            actions.AddAttribute(98, "DisableElevation", true);
+            actions.AddAttribute(98, "DropShadow", false);
             actions.AddAttribute(99, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, () => MudDialog.Cancel()));
             actions.AddAttribute(100, "ChildContent", (RenderFragment)(button =>
                 button.AddContent(101, localization.GetString<CoreLanguageModel>(x => x.General.Cancel))));

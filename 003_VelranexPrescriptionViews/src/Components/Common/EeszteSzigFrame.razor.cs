@@ -8,6 +8,8 @@ using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
 using MudBlazor;
+using Microsoft.Extensions.Configuration;
+using Velranex.Prescription.Implementations.Settings;
 
 namespace Velranex.Prescription.Views.Components.Common;
 
@@ -31,6 +33,7 @@ public class EeszteSzigFrame : FendaRaComponentBase
     [Inject] private NavigationManager navigationManager { get; set; } = default!;
     [Inject] private IEesztAuthenticationService eesztAuthenticationService { get; set; } = default!;
     [Inject] private IJavaScriptService javaScriptService { get; set; } = default!;
+    [Inject] private IConfiguration config { get; set; } = default!;
 
     #endregion
 
@@ -126,8 +129,10 @@ public class EeszteSzigFrame : FendaRaComponentBase
                                                                                 , null);
 
         // If authorizationUri is absolute, the Uri constructor takes it as it is and the local
-        // client address is ignored. Only a relative result is sent to the local card client.
-        AuthorizationUrl = CombineUriToString(ESZIG_CLIENT_ADDRESS, authorizationUri);
+        // client address is ignored. Only a relative result is sent to the local card client,
+        // whose address the Mdp:EszigClientAddress setting may give instead of the default.
+        string clientAddress = config.GetSection(MdpSettings.CONFIG_MDP_SECTION_NAME).Get<MdpSettings>()?.EszigClientAddress ?? ESZIG_CLIENT_ADDRESS;
+        AuthorizationUrl = CombineUriToString(clientAddress, authorizationUri);
     }
 
     #endregion

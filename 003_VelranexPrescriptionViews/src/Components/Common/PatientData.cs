@@ -13,7 +13,6 @@ using Velranex.Core.Views.Components.Base;
 using Velranex.Core.Views.Components.General;
 using Velranex.Core.Views.Components.User;
 using Velranex.Core.Views.Helpers.Converters;
-using Velranex.Core.Views.Resources;
 using Velranex.Core.Views.ViewLogic;
 using Velranex.Prescription.Models.Language;
 using Velranex.Prescription.Models.Mdp;

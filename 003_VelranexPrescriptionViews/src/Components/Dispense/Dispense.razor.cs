@@ -6,7 +6,6 @@ using Velranex.Prescription.Models.Mdp;
 using Microsoft.AspNetCore.Components;
 using MudBlazor;
 
-using Velranex.Core.Views.Helpers.Validators;
 using Velranex.Core.Views.Components.Base;
 using Velranex.Prescription.Validators;
 using Velranex.Prescription.Models.Language;
@@ -146,7 +145,7 @@ namespace Velranex.Prescription.Views.Components.Dispense
             if (!mudform.IsValid)
             {
                 // Opens every panel so the invalid fields inside collapsed items become visible.
-                ProductsPanels.ExpandAll();
+                await ProductsPanels.ExpandAllAsync();
             }
         }
     }

@@ -6,8 +6,6 @@ using Velranex.Core.Models.Bases.Eeszt;
 using Velranex.Core.Models.General.BaseClasses;
 using Velranex.Core.Models.Language;
 using Velranex.Core.Models.Technical.Query;
-using Velranex.Core.Shared.Lib;
-using Velranex.Core.Shared.Lib.Enums;
 using Velranex.Core.Validators.Base;
 using Velranex.Core.Views.Components.Base;
 using Velranex.Core.Views.Components.General;

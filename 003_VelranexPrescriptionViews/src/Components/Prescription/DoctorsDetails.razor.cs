@@ -156,7 +156,7 @@ namespace Velranex.Prescription.Views.Components.Prescription
             builder.OpenComponent<MudForm>(4);
             // Form-level validation runs on every change because ValidationDelay is 0. Errors flow
             // back into the Errors parameter through ErrorsChanged.
-            builder.AddAttribute(5, "Validation", new Func<object, string, Task<IEnumerable<string>>>(prescriptionValidator.ValidateValue));
+            builder.AddAttribute(5, "Validation", new Func<object, string, Task<IEnumerable<string>>>(prescriptionDoctorValidator.ValidateValue));
             builder.AddAttribute(6, "ValidationDelay", 0);
             builder.AddAttribute(7, "Model", Data);
             builder.AddAttribute(8, "Errors", Errors);
@@ -562,8 +562,8 @@ namespace Velranex.Prescription.Views.Components.Prescription
             builder.AddAttribute(259, "ChildContent", (RenderFragment)(itemBuilder =>
             {
                 itemBuilder.OpenComponent<MudTextField<string>>(260);
-                // This field runs the doctor-specific validator in addition to the form-level one.
-                // The For expression lets that validator tell which property it is checking.
+                // The form runs the same doctor validator on this field; the For expression lets
+                // it tell which property it is checking.
                 itemBuilder.AddAttribute(261, "Validation", new Func<object, string, Task<IEnumerable<string>>>(prescriptionDoctorValidator.ValidateValue));
                 itemBuilder.AddAttribute(262, "Label", localizationService.GetString<PrescriptionLanguageModel>(x => x.Dialogs.PrescriptionDialog.DoctorsDetail.Phone));
                 itemBuilder.AddAttribute(263, "Placeholder", localizationService.GetString<PrescriptionLanguageModel>(x => x.CommonOperation.PatientData.PlaceholderPhoneNumber));

@@ -1,10 +1,9 @@
 using Velranex.Core.Models.Bases.Eeszt;
+using Velranex.Core.Models.General.BaseClasses;
 using Velranex.Core.Models.Language;
 using Velranex.Core.Models.Technical.Query;
-using Velranex.Core.Shared.Utils;
 using Velranex.Core.Views.Components.General;
 using Velranex.Core.Views.Helpers.Converters;
-using Velranex.Core.Views.Resources;
 using Velranex.Core.Views.ViewLogic;
 using Velranex.Prescription.Models.Language;
 using Velranex.Prescription.Models.Mdp;
@@ -133,10 +132,10 @@ public class PrescriptionBaseData : ComponentBase
             itemBuilder.AddAttribute(6, "SearchFunc", (Func<string, Task<IEnumerable<EesztBno10>>>)GetBno10Base);
             itemBuilder.AddAttribute(7, "Variant", ReadOnly ? Variant.Filled : Variant.Outlined);
             itemBuilder.AddAttribute(8, "Margin", Margin.Dense);
-            itemBuilder.AddAttribute(9, "ReadOnly", ReadOnly);
+            itemBuilder.AddAttribute(9, "Disabled", ReadOnly);
             itemBuilder.AddAttribute(10, "RequiredError", localizationService.GetString<CoreLanguageModel>(x => x.General.MustBeFilled));
-            itemBuilder.AddAttribute(11, "Value", SelectedBno10);
-            itemBuilder.AddAttribute(12, "ValueChanged", EventCallback.Factory.Create<EesztBno10>(this, value => SelectedBno10 = value));
+            itemBuilder.AddAttribute(11, "SelectedValue", SelectedBno10);
+            itemBuilder.AddAttribute(12, "SelectedValueChanged", EventCallback.Factory.Create<EesztBno10>(this, value => SelectedBno10 = value));
             itemBuilder.CloseComponent();
         });
 
@@ -165,10 +164,10 @@ public class PrescriptionBaseData : ComponentBase
             itemBuilder.AddAttribute(6, "Items", prescriptionTypeList);
             itemBuilder.AddAttribute(7, "Variant", ReadOnly ? Variant.Filled : Variant.Outlined);
             itemBuilder.AddAttribute(8, "Margin", Margin.Dense);
-            itemBuilder.AddAttribute(9, "ReadOnly", ReadOnly);
+            itemBuilder.AddAttribute(9, "Disabled", ReadOnly);
             itemBuilder.AddAttribute(10, "RequiredError", localizationService.GetString<CoreLanguageModel>(x => x.General.MustBeFilled));
-            itemBuilder.AddAttribute(11, "Value", SelectedPrescriptionType);
-            itemBuilder.AddAttribute(12, "ValueChanged", EventCallback.Factory.Create<EesztPrescriptionType>(this, value => SelectedPrescriptionType = value));
+            itemBuilder.AddAttribute(11, "SelectedValue", SelectedPrescriptionType);
+            itemBuilder.AddAttribute(12, "SelectedValueChanged", EventCallback.Factory.Create<EesztPrescriptionType>(this, value => SelectedPrescriptionType = value));
             itemBuilder.CloseComponent();
         });
 
@@ -183,10 +182,10 @@ public class PrescriptionBaseData : ComponentBase
             itemBuilder.AddAttribute(6, "Items", productTypeList);
             itemBuilder.AddAttribute(7, "Variant", ReadOnly ? Variant.Filled : Variant.Outlined);
             itemBuilder.AddAttribute(8, "Margin", Margin.Dense);
-            itemBuilder.AddAttribute(9, "ReadOnly", ReadOnly);
+            itemBuilder.AddAttribute(9, "Disabled", ReadOnly);
             itemBuilder.AddAttribute(10, "RequiredError", localizationService.GetString<CoreLanguageModel>(x => x.General.MustBeFilled));
-            itemBuilder.AddAttribute(11, "Value", SelectedProductType);
-            itemBuilder.AddAttribute(12, "ValueChanged", EventCallback.Factory.Create<EesztProductType>(this, value => SelectedProductType = value));
+            itemBuilder.AddAttribute(11, "SelectedValue", SelectedProductType);
+            itemBuilder.AddAttribute(12, "SelectedValueChanged", EventCallback.Factory.Create<EesztProductType>(this, value => SelectedProductType = value));
             itemBuilder.CloseComponent();
         });
     }

@@ -1,5 +1,6 @@
 using Velranex.Core.Interfaces.Services;
 using Velranex.Core.Models.Bases.Eeszt;
+using Velranex.Core.Models.General.BaseClasses;
 using Velranex.Core.Models.Language;
 using Velranex.Core.Models.Technical.Query;
 using Velranex.Core.Views.Components.General;
@@ -18,7 +19,7 @@ using System.Linq.Expressions;
 
 namespace Velranex.Prescription.Views.Components.Prescription
 {
-    public partial class PrescriptionProduct
+    public partial class PrescriptionProduct : ComponentBase
     {
         [Parameter]
         public ProductBase<Models.Mdp.PrescriptionProduct> Data { get; set; } = null!;
@@ -631,7 +632,7 @@ namespace Velranex.Prescription.Views.Components.Prescription
         private void BuildAmountPanel(RenderTreeBuilder builder)
         {
             builder.OpenComponent<MudExpansionPanel>(140);
-            builder.AddAttribute(141, "IsInitiallyExpanded", true);
+            builder.AddAttribute(141, "Expanded", true);
             builder.AddAttribute(142, "TitleContent", (RenderFragment)(titleBuilder =>
                 AddPanelTitle(titleBuilder, 143, PrescriptionText(x => x.General.Amount))));
             builder.AddAttribute(146, "ChildContent", (RenderFragment)(panelBuilder =>
@@ -687,7 +688,7 @@ namespace Velranex.Prescription.Views.Components.Prescription
             builder.OpenComponent<MudExpansionPanel>(187);
             // The panel starts expanded only when a dosage type is already set. New lines
             // therefore open with it collapsed.
-            builder.AddAttribute(188, "IsInitiallyExpanded", SelectedDosageType is not null && Data.Product.Usage is not null);
+            builder.AddAttribute(188, "Expanded", SelectedDosageType is not null && Data.Product.Usage is not null);
             builder.AddAttribute(189, "TitleContent", (RenderFragment)(titleBuilder =>
                 AddPanelTitle(titleBuilder, 190, PrescriptionText(x => x.Dialogs.PrescriptionDialog.PrescriptionProductPage.DosageType))));
             builder.AddAttribute(193, "ChildContent", (RenderFragment)(panelBuilder =>
@@ -767,6 +768,19 @@ namespace Velranex.Prescription.Views.Components.Prescription
                     panelBuilder.CloseComponent();
                 }
             }));
+            builder.CloseComponent();
+        }
+
+        /// <summary>
+        /// The substitutability panel, like the other Build…Panel methods: its title and the
+        /// select with the reason field. It starts open when a reason is due.
+        /// </summary>
+        private void BuildSubstitutablePanel(RenderTreeBuilder builder)
+        {
+            builder.OpenComponent<MudExpansionPanel>(251);
+            builder.AddAttribute(252, "Expanded", Data.Product.Substitutable == false);
+            builder.AddAttribute(253, "TitleContent", (RenderFragment)BuildSubstitutableTitle);
+            builder.AddAttribute(262, "ChildContent", (RenderFragment)BuildSubstitutableContent);
             builder.CloseComponent();
         }
 

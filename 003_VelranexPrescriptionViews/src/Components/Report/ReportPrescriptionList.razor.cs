@@ -218,9 +218,9 @@ public class ReportPrescriptionList : ComponentBase
         builder.AddAttribute(63, "DataGridColumns", (RenderFragment)(columns =>
         {
             columns.OpenComponent<DataGridColumn<FinanceReportPrescription>>(64);
-            columns.AddAttribute(65, "Title", localization.GetString<ReportLanguageModel>(x => x.Report.PrescriptionId));
-            columns.AddAttribute(66, "Property", (Expression<Func<FinanceReportPrescription, object>>)(x => x.PrescriptionEntryId));
-            columns.AddAttribute(67, "CellTemplate", (RenderFragment<FinanceReportPrescription>)(context => cell =>
+            columns.AddAttribute(65, "ColumnTitle", localization.GetString<ReportLanguageModel>(x => x.Report.PrescriptionId));
+            columns.AddAttribute(66, "ModelProperty", (Expression<Func<FinanceReportPrescription, object>>)(x => x.PrescriptionEntryId));
+            columns.AddAttribute(67, "DisplayTemplate", (RenderFragment<FinanceReportPrescription>)(context => cell =>
             {
                 cell.OpenComponent<MudGrid>(68);
                 cell.AddAttribute(69, "ChildContent", (RenderFragment)(cellGrid =>
@@ -274,9 +274,9 @@ public class ReportPrescriptionList : ComponentBase
             columns.CloseComponent();
 
             columns.OpenComponent<DataGridColumn<FinanceReportPrescription>>(98);
-            columns.AddAttribute(99, "Title", localization.GetString<ReportLanguageModel>(x => x.Report.PrescriptionFinancialBaseData));
-            columns.AddAttribute(100, "Property", (Expression<Func<FinanceReportPrescription, object>>)(x => x.DoctorStampNumber));
-            columns.AddAttribute(101, "CellTemplate", (RenderFragment<FinanceReportPrescription>)(context => cell =>
+            columns.AddAttribute(99, "ColumnTitle", localization.GetString<ReportLanguageModel>(x => x.Report.PrescriptionFinancialBaseData));
+            columns.AddAttribute(100, "ModelProperty", (Expression<Func<FinanceReportPrescription, object>>)(x => x.DoctorStampNumber));
+            columns.AddAttribute(101, "DisplayTemplate", (RenderFragment<FinanceReportPrescription>)(context => cell =>
             {
                 cell.OpenComponent<MudGrid>(102);
                 cell.AddAttribute(103, "ChildContent", (RenderFragment)(cellGrid =>
@@ -374,9 +374,9 @@ public class ReportPrescriptionList : ComponentBase
             columns.CloseComponent();
 
             columns.OpenComponent<DataGridColumn<FinanceReportPrescription>>(163);
-            columns.AddAttribute(164, "Title", localization.GetString<ReportLanguageModel>(x => x.Report.DispensedProducts));
-            columns.AddAttribute(165, "Property", (Expression<Func<FinanceReportPrescription, object>>)(x => x.Products));
-            columns.AddAttribute(166, "CellTemplate", (RenderFragment<FinanceReportPrescription>)(context => cell =>
+            columns.AddAttribute(164, "ColumnTitle", localization.GetString<ReportLanguageModel>(x => x.Report.DispensedProducts));
+            columns.AddAttribute(165, "ModelProperty", (Expression<Func<FinanceReportPrescription, object>>)(x => x.Products));
+            columns.AddAttribute(166, "DisplayTemplate", (RenderFragment<FinanceReportPrescription>)(context => cell =>
             {
                 cell.OpenComponent<MudGrid>(167);
                 cell.AddAttribute(168, "ChildContent", (RenderFragment)(cellGrid =>
@@ -470,9 +470,9 @@ public class ReportPrescriptionList : ComponentBase
             details.AddAttribute(205, "DataGridColumns", (RenderFragment)(productColumns =>
             {
                 productColumns.OpenComponent<DataGridColumn<FinanceReportProduct>>(206);
-                productColumns.AddAttribute(207, "Title", localization.GetString<ReportLanguageModel>(x => x.ReportPrescriptionList.ProductBaseData));
-                productColumns.AddAttribute(208, "Property", (Expression<Func<FinanceReportProduct, object>>)(x => x.DispensedTtt));
-                productColumns.AddAttribute(209, "CellTemplate", (RenderFragment<FinanceReportProduct>)(context => cell =>
+                productColumns.AddAttribute(207, "ColumnTitle", localization.GetString<ReportLanguageModel>(x => x.ReportPrescriptionList.ProductBaseData));
+                productColumns.AddAttribute(208, "ModelProperty", (Expression<Func<FinanceReportProduct, object>>)(x => x.DispensedTtt));
+                productColumns.AddAttribute(209, "DisplayTemplate", (RenderFragment<FinanceReportProduct>)(context => cell =>
                 {
                     cell.OpenComponent<MudGrid>(210);
                     cell.AddAttribute(211, "ChildContent", (RenderFragment)(cellGrid =>
@@ -511,9 +511,9 @@ public class ReportPrescriptionList : ComponentBase
                 productColumns.CloseComponent();
 
                 productColumns.OpenComponent<DataGridColumn<FinanceReportProduct>>(231);
-                productColumns.AddAttribute(232, "Title", localization.GetString<ReportLanguageModel>(x => x.ReportPrescriptionList.FinancialData));
-                productColumns.AddAttribute(233, "Property", (Expression<Func<FinanceReportProduct, object>>)(x => x.FinancialCode));
-                productColumns.AddAttribute(234, "CellTemplate", (RenderFragment<FinanceReportProduct>)(context => cell =>
+                productColumns.AddAttribute(232, "ColumnTitle", localization.GetString<ReportLanguageModel>(x => x.ReportPrescriptionList.FinancialData));
+                productColumns.AddAttribute(233, "ModelProperty", (Expression<Func<FinanceReportProduct, object>>)(x => x.FinancialCode));
+                productColumns.AddAttribute(234, "DisplayTemplate", (RenderFragment<FinanceReportProduct>)(context => cell =>
                 {
                     cell.OpenComponent<MudGrid>(235);
                     cell.AddAttribute(236, "ChildContent", (RenderFragment)(cellGrid =>

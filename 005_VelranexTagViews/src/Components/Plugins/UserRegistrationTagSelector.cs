@@ -58,10 +58,10 @@ public class UserRegistrationTagSelector<T> : UIDialogFormFieldPluginBase<T> whe
                         __builder3.AddAttribute(12, "Dense", true);
                         // Mandatory tags come in disabled and checked, so they cannot be unticked.
                         __builder3.AddAttribute(13, "Disabled", item.Disabled);
-                        __builder3.AddAttribute(14, "Checked", item.Checked);
+                        __builder3.AddAttribute(14, "Value", item.Checked);
                         // The handler gets a copy of the current item list, so selection is
                         // computed from the items shown at this render.
-                        __builder3.AddAttribute(15, "CheckedChanged", EventCallback.Factory.Create<bool>(this, (bool x) => OnCheckedChange(x, item, relation, tagItems.ToList())));
+                        __builder3.AddAttribute(15, "ValueChanged", EventCallback.Factory.Create<bool>(this, (bool x) => OnCheckedChange(x, item, relation, tagItems.ToList())));
                         __builder3.AddAttribute(16, "ChildContent", (RenderFragment)(__builder4 =>
                         {
                             __builder4.OpenComponent<MudText>(17);

@@ -24,7 +24,7 @@ namespace Velranex.Tag.Views.Components.Plugins
         /// <summary>
         /// Shown only where the PatientTag UI setting allows it, matching the tag column.
         /// </summary>
-        public override Func<IReadOnlyDictionary<string, Models.UI.UiSettingsModel>, object> UiSettingsSelector => CreateUiSettingsSelector<Models.UI.TagUiSettingsModel>(x => x?.PatientTag);
+        public override Func<IReadOnlyDictionary<string, Core.Models.UI.UiSettingsModel>, object> UiSettingsSelector => CreateUiSettingsSelector<Models.UI.TagUiSettingsModel>(x => x?.PatientTag);
         public override RenderFragment<int?> FilterFieldRenderer => context => __builder =>
         {
             __builder.OpenComponent<Autocomplete<int?, Models.Tag>>(0);

@@ -16,12 +16,15 @@ namespace Velranex.Core.Models.Language
     public class CoreDialogsCreateUserLM
     {
         public string Email { get; set; } = nameof(Email);
+        public string Package { get; set; } = nameof(Package);
         public string Password { get; set; } = nameof(Password);
         public string PasswordRule { get; set; } = nameof(PasswordRule);
         public string PersonName { get; set; } = nameof(PersonName);
+        public string Title { get; set; } = nameof(Title);
         public string Username { get; set; } = nameof(Username);
         public string ValidationUserRelationships { get; set; } = nameof(ValidationUserRelationships);
         public string ValidationUserRelationshipsWithSameUser { get; set; } = nameof(ValidationUserRelationshipsWithSameUser);
+        public string WithoutPackage { get; set; } = nameof(WithoutPackage);
     }
 
     /// <summary>

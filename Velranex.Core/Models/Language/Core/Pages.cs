@@ -74,6 +74,7 @@ namespace Velranex.Core.Models.Language
         public CorePagesProfileEditUsernameComponentLM EditUsernameComponent { get; set; } = new();
         public CorePagesProfileEesztProfileLM EesztProfile { get; set; } = new();
         public CorePagesProfileHealthProfessionalProfileLM HealthProfessionalProfile { get; set; } = new();
+        public CorePagesProfileMedicalProfileLM MedicalProfile { get; set; } = new();
         public CorePagesProfileNotificationLM Notification { get; set; } = new();
         public CorePagesProfilePersonalProfileLM PersonalProfile { get; set; } = new();
         public string AddAddressToProfile { get; set; } = nameof(AddAddressToProfile);
@@ -167,6 +168,25 @@ namespace Velranex.Core.Models.Language
     }
 
     /// <summary>
+    /// Texts of the medical history part of the profile: its title and the titles of its lists.
+    /// </summary>
+    public class CorePagesProfileMedicalProfileLM
+    {
+        public string Allergy { get; set; } = nameof(Allergy);
+        public string ChildhoodDisease { get; set; } = nameof(ChildhoodDisease);
+        public string ChronicDisease { get; set; } = nameof(ChronicDisease);
+        public string DrugSensitivity { get; set; } = nameof(DrugSensitivity);
+        public string FamilyAnamnesis { get; set; } = nameof(FamilyAnamnesis);
+        public string Implant { get; set; } = nameof(Implant);
+        public string LongtermMedication { get; set; } = nameof(LongtermMedication);
+        public string Pregnancy { get; set; } = nameof(Pregnancy);
+        public string PreviousDisease { get; set; } = nameof(PreviousDisease);
+        public string PreviousProcedure { get; set; } = nameof(PreviousProcedure);
+        public string Title { get; set; } = nameof(Title);
+        public string Vaccination { get; set; } = nameof(Vaccination);
+    }
+
+    /// <summary>
     /// Names of the notification channels.
     /// </summary>
     public class CorePagesProfileNotificationLM
@@ -225,6 +245,7 @@ namespace Velranex.Core.Models.Language
         public string PasswordRule { get; set; } = nameof(PasswordRule);
         public string PhoneNumber { get; set; } = nameof(PhoneNumber);
         public string RegistrationCode { get; set; } = nameof(RegistrationCode);
+        public string RegistrationSuccess { get; set; } = nameof(RegistrationSuccess);
         public string SocialSecurityNumber { get; set; } = nameof(SocialSecurityNumber);
         public string StudentIdCardNumber { get; set; } = nameof(StudentIdCardNumber);
         public string StudentIdValidBy { get; set; } = nameof(StudentIdValidBy);

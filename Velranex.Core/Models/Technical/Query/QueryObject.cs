@@ -1,3 +1,4 @@
+using System.Linq.Expressions;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
@@ -23,6 +24,8 @@ namespace Velranex.Core.Models.Technical.Query
         public QueryOffset? Offset { get; set; }
 
         public QueryLimit? Limit { get; set; }
+
+        public static QueryObject CreateNew() => new();
 
         /// <summary>
         /// Builds a query from the data grid's parts: per property a list of (grid filter type,
@@ -57,6 +60,12 @@ namespace Velranex.Core.Models.Technical.Query
         }
 
         /// <summary>
+        /// Builds a query from the data grid's filters alone, e.g. for counting the filtered rows.
+        /// </summary>
+        public static QueryObject FromBasicParts(Dictionary<string, IEnumerable<(string, string)>>? filters)
+            => FromBasicParts(filters, null, null, null);
+
+        /// <summary>
         /// Adds a filter; with overwrite the property's earlier filters are dropped first.
         /// </summary>
         public QueryObject AddFilter(string propertyName, object? value, FilterType filterType = FilterType.Equal, bool overwrite = true)
@@ -71,6 +80,38 @@ namespace Velranex.Core.Models.Technical.Query
                 Value = value == null ? JValue.CreateNull() : JToken.FromObject(value, JsonSerializer.CreateDefault())
             });
             return this;
+        }
+
+        /// <summary>
+        /// Adds an ordering. The wire carries one ordering, so an ordering already in the query
+        /// (the grid's) stays first and this one applies only when none is set.
+        /// </summary>
+        public QueryObject AddOrder(string propertyName, OrderDirection direction)
+        {
+            Sorting ??= new QuerySorting { Property = propertyName, Direction = direction == OrderDirection.Desc ? "Descending" : "Ascending" };
+            return this;
+        }
+
+        /// <summary>
+        /// Adds an ascending ordering (see the overload with a direction).
+        /// </summary>
+        public QueryObject AddOrder(string propertyName) => AddOrder(propertyName, OrderDirection.Asc);
+
+        /// <summary>
+        /// Adds a filter on the property path the expression names, e.g. x => x.PrescriptionData.EesztId
+        /// filters on "PrescriptionData.EesztId".
+        /// </summary>
+        public QueryObject AddFilter<T>(Expression<Func<T, object>> property, object? value, FilterType filterType = FilterType.Equal)
+        {
+            var names = new List<string>();
+            var member = (property.Body is UnaryExpression unary ? unary.Operand : property.Body) as MemberExpression;
+            while (member != null)
+            {
+                names.Insert(0, member.Member.Name);
+                member = member.Expression as MemberExpression;
+            }
+
+            return AddFilter(string.Join(".", names), value, filterType);
         }
 
         public QueryObject AddLimit(int limit)

@@ -8,6 +8,7 @@ using Microsoft.AspNetCore.Components.Rendering;
 using MudBlazor;
 using System.Collections.Generic;
 using System.Linq;
+using InputType = Velranex.Communication.Shared.InputType;
 
 namespace Velranex.Communication.Views.Components.SendNotification.Steps;
 
@@ -85,8 +86,8 @@ public class AddManualParametersValuesStep : ComponentBase
                     }
 
                     // A select parameter with null options renders an empty grid cell, and so does
-                    // any type other than Text or Select.
-                    if (item.Value.Type == InputType.Select && (Dictionary<object, LocalizedString>)item.Value.Options is not null)
+                    // any type other than Text or DropDown.
+                    if (item.Value.Type == InputType.DropDown && (Dictionary<object, LocalizedString>)item.Value.Options is not null)
                     {
                         itemBuilder.OpenComponent<MudSelect<object>>(14);
                         itemBuilder.AddAttribute(15, "Label", item.Key + " - " + localization.GetString(item.Value.Name));

@@ -97,7 +97,7 @@ public class CustomNotificationUserList : UiElement
             button.OpenComponent<MudIconButton>(0);
             button.AddAttribute(1, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, OpenExternalUserDialog));
             button.AddAttribute(2, "Size", Size.Medium);
-            button.AddAttribute(3, "DisableElevation", true);
+            button.AddAttribute(3, "DropShadow", false);
             button.AddAttribute(4, "Variant", Variant.Filled);
             button.AddAttribute(5, "Color", Color.Tertiary);
             button.AddAttribute(6, "Icon", AddIcon);
@@ -121,7 +121,7 @@ public class CustomNotificationUserList : UiElement
         stack.OpenComponent<MudIconButton>(6);
         stack.AddAttribute(7, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, AddUser));
         stack.AddAttribute(8, "Size", Size.Medium);
-        stack.AddAttribute(9, "DisableElevation", true);
+        stack.AddAttribute(9, "DropShadow", false);
         stack.AddAttribute(10, "Color", Color.Tertiary);
         stack.AddAttribute(11, "Variant", Variant.Filled);
         stack.AddAttribute(12, "Icon", AddIcon);
@@ -237,7 +237,7 @@ public class CustomNotificationUserList : UiElement
             cell.AddAttribute(2, "Size", Size.Small);
             cell.AddAttribute(3, "Color", Color.Error);
             cell.AddAttribute(4, "Variant", Variant.Outlined);
-            cell.AddAttribute(5, "DisableElevation", true);
+            cell.AddAttribute(5, "DropShadow", false);
             cell.AddAttribute(6, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, onDelete));
             cell.CloseComponent();
         }));

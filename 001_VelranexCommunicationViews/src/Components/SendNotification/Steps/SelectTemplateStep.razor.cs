@@ -96,9 +96,9 @@ public class SelectTemplateStep : FendaRaComponentBase
 
         builder.OpenComponent<MudExpansionPanel>(0);
         builder.AddAttribute(1, "Icon", Icons.Material.Filled.Games);
-        builder.AddAttribute(2, "DisableGutters", true);
+        builder.AddAttribute(2, "Gutters", false);
         builder.AddAttribute(3, "Dense", true);
-        builder.AddAttribute(4, "IsExpanded", true);
+        builder.AddAttribute(4, "Expanded", true);
         builder.AddAttribute(5, "Class", "mt-3");
         builder.AddAttribute(6, "TitleContent", (RenderFragment)(title =>
         {
@@ -215,15 +215,15 @@ public class SelectTemplateStep : FendaRaComponentBase
         RenderFragment<NotificationTemplateModel> cellTemplate, bool sortable, bool filterable, bool? hideable = null)
     {
         builder.OpenComponent<DataGridColumn<NotificationTemplateModel>>(0);
-        builder.AddAttribute(1, "Property", property);
-        builder.AddAttribute(2, "Title", title);
+        builder.AddAttribute(1, "ModelProperty", property);
+        builder.AddAttribute(2, "ColumnTitle", title);
         builder.AddAttribute(3, "Sortable", sortable);
         builder.AddAttribute(4, "Filterable", filterable);
         if (hideable.HasValue)
         {
             builder.AddAttribute(5, "Hideable", hideable.Value);
         }
-        builder.AddAttribute(6, "CellTemplate", cellTemplate);
+        builder.AddAttribute(6, "DisplayTemplate", cellTemplate);
         builder.CloseComponent();
     }
 

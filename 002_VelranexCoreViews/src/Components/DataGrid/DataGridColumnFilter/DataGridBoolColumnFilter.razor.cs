@@ -55,9 +55,9 @@ namespace Velranex.Core.Views.Components.DataGrid.DataGridColumnFilter
                     itemBuilder.OpenComponent<MudSwitch<bool>>(20);
                     itemBuilder.AddAttribute(21, "Class", "mt-2 pt-2");
                     itemBuilder.AddAttribute(22, "Color", Color.Primary);
-                    itemBuilder.AddAttribute(23, "UnCheckedColor", Color.Default);
-                    itemBuilder.AddAttribute(24, "Checked", BoolFilterValue);
-                    itemBuilder.AddAttribute(25, "CheckedChanged", EventCallback.Factory.Create<bool>(this, value => { BoolFilterValue = value; }));
+                    itemBuilder.AddAttribute(23, "UncheckedColor", Color.Default);
+                    itemBuilder.AddAttribute(24, "Value", BoolFilterValue);
+                    itemBuilder.AddAttribute(25, "ValueChanged", EventCallback.Factory.Create<bool>(this, value => { BoolFilterValue = value; }));
                     itemBuilder.CloseComponent();
                 }));
                 gridBuilder.CloseComponent();

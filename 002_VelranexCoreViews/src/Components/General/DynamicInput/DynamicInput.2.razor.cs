@@ -48,8 +48,8 @@ public class DynamicInput : ComponentBase
     public MudBlazor.Variant Variant { get; set; }
 
     /// <summary>
-    /// Tracks whether the inner field reports its current text as invalid; the inner field sets it
-    /// through ErrorChanged, and it is passed back as that field's Error.
+    /// Passed to the inner field as its Error (MudBlazor 7 fields report no error change back, so
+    /// it keeps the value set here).
     /// </summary>
     public bool InvalidValue { get; set; }
 
@@ -126,7 +126,6 @@ public class DynamicInput : ComponentBase
             builder.AddAttribute(11, "ReadOnly", ReadOnly);
             builder.AddAttribute(12, "autocomplete", AutocompleteAttributeValue);
             builder.AddAttribute(13, "Error", InvalidValue);
-            builder.AddAttribute(14, "ErrorChanged", EventCallback.Factory.Create<bool>(this, invalid => InvalidValue = invalid));
             builder.AddAttribute(15, "Value", decimalValue);
             builder.AddAttribute(16, "ValueChanged", EventCallback.Factory.Create<decimal?>(this, newValue => decimalValue = newValue));
             builder.CloseComponent();
@@ -147,7 +146,6 @@ public class DynamicInput : ComponentBase
             builder.AddAttribute(28, "ReadOnly", ReadOnly);
             builder.AddAttribute(29, "autocomplete", AutocompleteAttributeValue);
             builder.AddAttribute(30, "Error", InvalidValue);
-            builder.AddAttribute(31, "ErrorChanged", EventCallback.Factory.Create<bool>(this, invalid => InvalidValue = invalid));
             builder.AddAttribute(32, "Value", longValue);
             builder.AddAttribute(33, "ValueChanged", EventCallback.Factory.Create<long?>(this, newValue => longValue = newValue));
             builder.CloseComponent();
@@ -174,7 +172,6 @@ public class DynamicInput : ComponentBase
         builder.AddAttribute(15, "Value", stringValue);
         builder.AddAttribute(16, "ValueChanged", EventCallback.Factory.Create<string>(this, newValue => stringValue = newValue));
         builder.AddAttribute(17, "Error", InvalidValue);
-        builder.AddAttribute(18, "ErrorChanged", EventCallback.Factory.Create<bool>(this, invalid => InvalidValue = invalid));
         builder.CloseComponent();
     };
     private RenderFragment dateTimeRenderTemplate => builder =>
@@ -221,10 +218,10 @@ public class DynamicInput : ComponentBase
     {
         builder.OpenComponent<MudBlazor.MudSwitch<bool>>(0);
         builder.AddAttribute(1, "Class", Class);
-        builder.AddAttribute(2, "Checked", boolValue);
-        builder.AddAttribute(3, "CheckedChanged", EventCallback.Factory.Create<bool>(this, CheckedChanged));
+        builder.AddAttribute(2, "Value", boolValue);
+        builder.AddAttribute(3, "ValueChanged", EventCallback.Factory.Create<bool>(this, CheckedChanged));
         builder.AddAttribute(4, "Color", MudBlazor.Color.Primary);
-        builder.AddAttribute(5, "UnCheckedColor", MudBlazor.Color.Default);
+        builder.AddAttribute(5, "UncheckedColor", MudBlazor.Color.Default);
         builder.AddAttribute(6, "Label", Label);
         builder.AddAttribute(7, "ReadOnly", ReadOnly);
         builder.AddAttribute(8, "autocomplete", AutocompleteAttributeValue);

@@ -27,7 +27,7 @@ public partial class DiseaseDiagnosisDialog : DynamicFormDialogBase
     /// Feeds the catalogue autocomplete. An empty or null search text adds no filter, so the first
     /// 100 catalogue entries are returned unfiltered.
     /// </summary>
-    private async Task<IEnumerable<Disease>> Search(string value)
+    private async Task<IEnumerable<Disease>> Search(string value, CancellationToken token)
     {
         QueryObject queryObject = new QueryObject()
             .AddLimit(100);
@@ -35,7 +35,7 @@ public partial class DiseaseDiagnosisDialog : DynamicFormDialogBase
         // Filters on the name in the current UI language, e.g. "Name.de", so matches follow the
         // language the user sees.
         if (!string.IsNullOrEmpty(value))
-            queryObject.AddFilter("Name." + localization.ChoseLanguage().TwoLetterISOLanguageName, value);
+            queryObject.AddFilter("Name." + localization.ChoseLanguage().TwoLetterISOLanguageName, value, FilterType.Contains);
 
         return await baseService.GetBase<Disease>(queryObject);
     }

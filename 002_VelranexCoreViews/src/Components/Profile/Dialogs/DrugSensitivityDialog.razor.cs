@@ -27,13 +27,13 @@ public partial class DrugSensitivityDialog : DynamicFormDialogBase
     /// Same query as the diagnosis search: at most 100 agents, filtered on the current-language
     /// name only when search text is present.
     /// </summary>
-    private async Task<IEnumerable<MedicineAgent>> Search(string value)
+    private async Task<IEnumerable<MedicineAgent>> Search(string value, CancellationToken token)
     {
         QueryObject queryObject = new QueryObject()
             .AddLimit(100);
 
         if (!string.IsNullOrEmpty(value))
-            queryObject.AddFilter("Name." + localization.ChoseLanguage().TwoLetterISOLanguageName, value);
+            queryObject.AddFilter("Name." + localization.ChoseLanguage().TwoLetterISOLanguageName, value, FilterType.Contains);
 
         return await baseService.GetBase<MedicineAgent>(queryObject);
     }

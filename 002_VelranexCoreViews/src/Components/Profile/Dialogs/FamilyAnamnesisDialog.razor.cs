@@ -72,7 +72,7 @@ public partial class FamilyAnamnesisDialog : DynamicFormDialogBase
     ///     Asynchronous method for getting bases filtered by the input value
     /// </summary>
     /// <param name="value">Search input</param>
-    private async Task<IEnumerable<Disease>> Search(string value)
+    private async Task<IEnumerable<Disease>> Search(string value, CancellationToken token)
     {
         // Create query object
         var queryObject = new QueryObject().AddLimit(100);
@@ -85,7 +85,7 @@ public partial class FamilyAnamnesisDialog : DynamicFormDialogBase
             // 100-row limit and returns the first entries unfiltered.
             queryObject.AddFilter(
                 $"Name.{localization.ChoseLanguage().TwoLetterISOLanguageName}",
-                value);
+                value, FilterType.Contains);
         }
 
         // Get bases which are meet the filter parameters

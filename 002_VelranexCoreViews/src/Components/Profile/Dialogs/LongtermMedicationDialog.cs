@@ -47,7 +47,7 @@ public class LongtermMedicationDialog : DynamicFormDialogBase
 			contentBuilder.AddAttribute(14, "Value", selectedBaseMedicine);
 			contentBuilder.AddAttribute(15, "ValueChanged", EventCallback.Factory.Create<Velranex.Core.Models.Bases.Medicine>(this, args => selectBaseMedicine(args, tempLongtermMedication)));
 			contentBuilder.AddAttribute(16, "ToStringFunc", new Func<Velranex.Core.Models.Bases.Medicine, string>(e => localization.GetString(e.Name)));
-			contentBuilder.AddAttribute(17, "SearchFunc", new Func<string, Task<IEnumerable<Velranex.Core.Models.Bases.Medicine>>>(Search));
+			contentBuilder.AddAttribute(17, "SearchFunc", new Func<string, CancellationToken, Task<IEnumerable<Velranex.Core.Models.Bases.Medicine>>>(Search));
 			// With CoerceText set, the box text is replaced by ToStringFunc of the picked entry,
 			// so it always shows the localized catalogue name.
 			contentBuilder.AddAttribute(18, "CoerceText", true);
@@ -113,7 +113,7 @@ public class LongtermMedicationDialog : DynamicFormDialogBase
 	/// Called by the autocomplete as the user types. An empty or null text returns the first 100
 	/// entries unfiltered.
 	/// </summary>
-	private async Task<IEnumerable<Velranex.Core.Models.Bases.Medicine>> Search(string value)
+	private async Task<IEnumerable<Velranex.Core.Models.Bases.Medicine>> Search(string value, CancellationToken token)
 	{
 		var query = new Velranex.Core.Models.Technical.Query.QueryObject().AddLimit(100);
 
@@ -121,7 +121,7 @@ public class LongtermMedicationDialog : DynamicFormDialogBase
 		{
 			// The filter field follows the current language, e.g. "Name.de" for German, so
 			// matching uses the localized name.
-			query.AddFilter("Name." + localization.ChoseLanguage().TwoLetterISOLanguageName, value);
+			query.AddFilter("Name." + localization.ChoseLanguage().TwoLetterISOLanguageName, value, Velranex.Core.Models.Technical.Query.FilterType.Contains);
 		}
 
 		return await baseService.GetBase<Velranex.Core.Models.Bases.Medicine>(query);

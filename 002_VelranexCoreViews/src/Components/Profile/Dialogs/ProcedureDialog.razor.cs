@@ -36,7 +36,7 @@ namespace Velranex.Core.Views.Components.Profile.Dialogs
             }
         }
 
-        private async Task<IEnumerable<Bases.Procedure>> Search(string value)
+        private async Task<IEnumerable<Bases.Procedure>> Search(string value, CancellationToken token)
         {
             // Results are capped at 100 entries; with an empty search text no name filter is
             // added, so the first 100 catalogue entries come back.
@@ -45,13 +45,13 @@ namespace Velranex.Core.Views.Components.Profile.Dialogs
             {
                 // The filter field follows the chosen UI language, e.g. "Name.de" for German, so
                 // matches are made against the localized name.
-                query.AddFilter("Name." + localization.ChoseLanguage().TwoLetterISOLanguageName, value);
+                query.AddFilter("Name." + localization.ChoseLanguage().TwoLetterISOLanguageName, value, FilterType.Contains);
             }
 
             return await baseService.GetBase<Bases.Procedure>(query);
         }
 
-        private void SelectBaseProcedure(Bases.Procedure selectedValue)
+        private void SelectBaseProcedure(Bases.Procedure selectedValue, Procedure tempPreviousProcedure)
         {
             selectedBaseProcedure = selectedValue;
             // Clearing the selection keeps the previously copied id, name and code, so a typed or

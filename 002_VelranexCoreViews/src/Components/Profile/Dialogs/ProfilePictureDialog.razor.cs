@@ -24,6 +24,11 @@ namespace Velranex.Core.Views.Components.Profile.Dialogs
 
         private byte[] Picture { get; set; }
 
+        /// <summary>
+        /// Set once a file is picked or the picture is removed; until then OK changes nothing.
+        /// </summary>
+        private bool pictureChanged;
+
         protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
             builder.OpenComponent<MudBlazor.MudDialog>(0);
@@ -126,15 +131,19 @@ namespace Velranex.Core.Views.Components.Profile.Dialogs
 
         private void Confirm()
         {
-            // The dialog result carries the new bytes, or null when the picture was cleared or
-            // left unchanged.
+            // The dialog result carries the new bytes, or null when the picture was cleared; an
+            // unchanged picture closes like Cancel, so the stored one stays.
+            if (!pictureChanged)
+            {
+                MudDialog.Cancel();
+                return;
+            }
             MudDialog.Close(DialogResult.Ok(Picture));
         }
 
         /// <summary>
         /// The img starts with the static default path and is replaced through JavaScript once the
-        /// stored or default picture loads; Picture stays null here, so confirming without a change
-        /// returns null.
+        /// stored or default picture loads; Picture stays null here until a file is picked.
         /// </summary>
         protected override async Task OnInitializedAsync()
         {
@@ -172,6 +181,7 @@ namespace Velranex.Core.Views.Components.Profile.Dialogs
                 // the buffer sized from resizedImage.Size.
                 await resizedImage.OpenReadStream(512000).ReadExactlyAsync(tempPicture);
                 Picture = tempPicture;
+                pictureChanged = true;
             }
 
             // The upload was converted to PNG, so the fixed content type matches the bytes being
@@ -188,6 +198,7 @@ namespace Velranex.Core.Views.Components.Profile.Dialogs
             // A null Picture is what Confirm returns to mean the default picture, and
             // SetProfilePicture falls back to the default image when given null.
             Picture = null;
+            pictureChanged = true;
             await SetProfilePicture(Picture, null);
         }
 

@@ -4,6 +4,7 @@ using Velranex.Core.Interfaces.Services;
 using Velranex.Core.Models.General;
 using Velranex.Core.Models.Language;
 using Velranex.Core.Models.General.Popup;
+using Velranex.Core.Shared.Helpers;
 using Velranex.Core.Views.Components.General;
 using Velranex.Core.Views.ViewLogic;
 using Velranex.Prescription.Interfaces.Services;
@@ -51,6 +52,12 @@ public class DispenseDialog : ComponentBase
 
     private Dispense dispenseComp = default!;
 
+    /// <summary>
+    /// The dispense and its products as opened, to find what an edit changed.
+    /// </summary>
+    private DispenseData originalDispenseData;
+    private List<DispenseProduct> originalProducts = new();
+
     protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
         builder.OpenComponent<MudBlazor.MudDialog>(0);
@@ -96,7 +103,7 @@ public class DispenseDialog : ComponentBase
             if (Operation != default(Dispense.DispenseOperation))
             {
                 actions.OpenComponent<MudButton>(19);
-                actions.AddAttribute(20, "DisableElevation", true);
+                actions.AddAttribute(20, "DropShadow", false);
                 actions.AddAttribute(21, "Variant", Variant.Filled);
                 actions.AddAttribute(22, "Color", Color.Primary);
                 actions.AddAttribute(23, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, Save));
@@ -106,7 +113,7 @@ public class DispenseDialog : ComponentBase
             }
 
             actions.OpenComponent<MudButton>(26);
-            actions.AddAttribute(27, "DisableElevation", true);
+            actions.AddAttribute(27, "DropShadow", false);
             actions.AddAttribute(28, "Variant", Variant.Filled);
             actions.AddAttribute(29, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, Cancel));
             actions.AddAttribute(30, "ChildContent", (RenderFragment)(text =>
@@ -118,13 +125,16 @@ public class DispenseDialog : ComponentBase
 
     protected override void OnInitialized()
     {
+        originalDispenseData = DispenseData.Clone();
+        originalProducts = DispensedProducts.Select(x => x.Product.Clone()).ToList();
+
         // Escape, backdrop click and the close button are disabled, so the dialog can close only
         // through Save or Cancel and unsaved input is not lost by accident.
         DialogOptions options = new()
         {
             MaxWidth = MaxWidth.Large,
             CloseOnEscapeKey = false,
-            DisableBackdropClick = true,
+            BackdropClick = false,
             Position = DialogPosition.TopCenter,
             CloseButton = false
 
@@ -144,7 +154,7 @@ public class DispenseDialog : ComponentBase
         {
             if (Operation == Dispense.DispenseOperation.Booking)
             {
-                Dictionary<string, object>? editDispense=ObjectDiffGenerator.GetChangedProperties(DispenseData, DispenseData);
+                Dictionary<string, object>? editDispense=ObjectDiffGenerator.GetChangedProperties(originalDispenseData, DispenseData);
                 await dispenseService.EditDispense(PrescriptionId, editDispense, ProcessSucceded);
             }
             else if (Operation == Dispense.DispenseOperation.Create)
@@ -160,7 +170,7 @@ public class DispenseDialog : ComponentBase
             }
             else if (Operation == Dispense.DispenseOperation.Edit)
             {
-                Dictionary<string, object>? editDispense = ObjectDiffGenerator.GetChangedProperties(DispenseData, DispenseData);
+                Dictionary<string, object>? editDispense = ObjectDiffGenerator.GetChangedProperties(originalDispenseData, DispenseData);
                 bool res1 = await dispenseService.EditDispense(PrescriptionId, editDispense!);
                 bool res2 = await HandleDispenseProductsOperation(PrescriptionId, DispensedProducts);
                 // On any failure the dialog stays open and no success toast is shown, so the user
@@ -200,7 +210,7 @@ public class DispenseDialog : ComponentBase
         if (editedList.Count > 0)
         {
             var edited =
-                editedList.Select(p => (p.EntryId, ObjectDiffGenerator.GetChangedProperties(p, p, new Expression<Func<DispenseProduct, object>>[] { x => x.IsInvalid }))).ToList();
+                editedList.Select(p => (p.EntryId, ObjectDiffGenerator.GetChangedProperties(originalProducts.FirstOrDefault(o => o.EntryId == p.EntryId), p, new Expression<Func<DispenseProduct, object>>[] { x => x.IsInvalid }))).ToList();
             res = res & await dispenseService.EditDispenseProducts(prescriptionEntryId, edited);
         }
 

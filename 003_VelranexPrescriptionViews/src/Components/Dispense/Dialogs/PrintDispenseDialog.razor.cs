@@ -1,18 +1,11 @@
-using Velranex.Core.Interfaces.Enums;
-using Velranex.Core.Interfaces.Models;
 using Velranex.Core.Interfaces.Services;
 using Velranex.Core.Models;
 using Velranex.Core.Views.ViewLogic;
 using Velranex.Prescription.Interfaces;
-using Velranex.Prescription.Interfaces.Enums;
-using Velranex.Prescription.Interfaces.Models;
-using Velranex.Prescription.Interfaces.Validators;
 using Velranex.Prescription.Models;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Web;
 using MudBlazor;
-using PharmaDto = Velranex.Core.Shared.Dtos;
-using PrescriptionDto = Velranex.Prescription.Shared.Dtos;
 using System.Drawing;
 using Append.Blazor.Printing;
 
@@ -80,7 +73,7 @@ namespace Velranex.Prescription.Views.Components.Dispense.Dialogs
             __builder.AddAttribute(15, "DialogActions", (RenderFragment)((__builder2) =>
             {
                 __builder2.OpenComponent<MudButton>(16);
-                __builder2.AddAttribute(17, "DisableElevation", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>(true));
+                __builder2.AddAttribute(17, "DropShadow", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>(false));
                 __builder2.AddAttribute(18, "Variant", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::MudBlazor.Variant>(global::MudBlazor.Variant.Filled));
                 __builder2.AddAttribute(19, "OnClick", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Microsoft.AspNetCore.Components.Web.MouseEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, Cancel)));
                 __builder2.AddAttribute(20, "ChildContent", (RenderFragment)((__builder3) =>
@@ -91,7 +84,7 @@ namespace Velranex.Prescription.Views.Components.Dispense.Dialogs
                 __builder2.CloseComponent();
                 __builder2.AddMarkupContent(22, "\r\n\r\n        ");
                 __builder2.OpenComponent<MudButton>(23);
-                __builder2.AddAttribute(24, "DisableElevation", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>(true));
+                __builder2.AddAttribute(24, "DropShadow", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<System.Boolean>(false));
                 __builder2.AddAttribute(25, "Color", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::MudBlazor.Color>(global::MudBlazor.Color.Primary));
                 __builder2.AddAttribute(26, "Variant", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<global::MudBlazor.Variant>(global::MudBlazor.Variant.Filled));
                 __builder2.AddAttribute(27, "OnClick", global::Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<Microsoft.AspNetCore.Components.EventCallback<Microsoft.AspNetCore.Components.Web.MouseEventArgs>>(Microsoft.AspNetCore.Components.EventCallback.Factory.Create<Microsoft.AspNetCore.Components.Web.MouseEventArgs>(this, Submit)));
@@ -129,7 +122,7 @@ namespace Velranex.Prescription.Views.Components.Dispense.Dialogs
             {
                 FullScreen = true,
                 CloseOnEscapeKey = false,
-                DisableBackdropClick = true,
+                BackdropClick = false,
                 Position = DialogPosition.Center,
                 CloseButton = false,
             };

@@ -8,7 +8,6 @@ using Velranex.Core.Shared;
 using Velranex.Core.Shared.Eeszt;
 using Velranex.Core.Shared.User;
 using Velranex.Core.Views.Components.Base;
-using Velranex.Core.Views.Components.CollectionView.CollectionView;
 using Velranex.Core.Views.Components.General;
 using Velranex.Core.Views.Components.General.EnumSelect;
 using Velranex.Core.Views.Components.User;
@@ -26,12 +25,13 @@ using Microsoft.AspNetCore.Components.Web;
 using Microsoft.JSInterop;
 using MudBlazor;
 using System.Linq.Expressions;
-using Velranex.Prescription.Models.Patient;
 using Velranex.Prescription.Shared.Common;
 using Microsoft.Extensions.Configuration;
 
 namespace Velranex.Prescription.Views.Components.Prescription.Dialogs
 {
+    using EesztPrescription = Velranex.Prescription.Models.Mdp.Eeszt.EesztPrescription;
+
     /// <summary>
     /// Three-step wizard dialog: pick a patient, choose prescriptions from the listing for a date
     /// range, then import them. It closes with true only when every selected prescription was
@@ -72,8 +72,8 @@ namespace Velranex.Prescription.Views.Components.Prescription.Dialogs
 
         private string searchString;
         private MedicalDevicePrescriptionStatus? medicalDevicePrescriptionStatus;
-        private DateTime filterStartDate;
-        private DateTime filterEndDate;
+        private DateTime filterStartDate = DateTime.Today.AddYears(-2);
+        private DateTime filterEndDate = DateTime.Today;
         private bool invalidPrescription = false;
         private string invalidPrescriptionEesztIds = "";
         private MdpSettings mdpSettings;
@@ -548,8 +548,8 @@ namespace Velranex.Prescription.Views.Components.Prescription.Dialogs
             builder.AddAttribute(289, "ChildContent", (RenderFragment)(stack =>
             {
                 stack.OpenComponent<MudRadioGroup<bool>>(290);
-                stack.AddAttribute(291, "SelectedOption", justImport);
-                stack.AddAttribute(292, "SelectedOptionChanged", EventCallback.Factory.Create<bool>(this, value => justImport = value));
+                stack.AddAttribute(291, "Value", justImport);
+                stack.AddAttribute(292, "ValueChanged", EventCallback.Factory.Create<bool>(this, value => justImport = value));
                 stack.AddAttribute(293, "ChildContent", (RenderFragment)(group =>
                 {
                     // When no settings section is configured, both import options are offered.
@@ -557,7 +557,7 @@ namespace Velranex.Prescription.Views.Components.Prescription.Dialogs
                     {
                         group.OpenComponent<MudRadio<bool>>(294);
                         group.AddAttribute(295, "Size", Size.Small);
-                        group.AddAttribute(296, "Option", true);
+                        group.AddAttribute(296, "Value", true);
                         group.AddAttribute(297, "Color", Color.Primary);
                         group.AddAttribute(298, "Dense", true);
                         group.AddAttribute(299, "ChildContent", (RenderFragment)(radio =>
@@ -571,7 +571,7 @@ namespace Velranex.Prescription.Views.Components.Prescription.Dialogs
                     {
                         group.OpenComponent<MudRadio<bool>>(301);
                         group.AddAttribute(302, "Size", Size.Small);
-                        group.AddAttribute(303, "Option", false);
+                        group.AddAttribute(303, "Value", false);
                         group.AddAttribute(304, "Color", Color.Primary);
                         group.AddAttribute(305, "Dense", true);
                         group.AddAttribute(306, "ChildContent", (RenderFragment)(radio =>
@@ -639,7 +639,7 @@ namespace Velranex.Prescription.Views.Components.Prescription.Dialogs
                     stack.OpenComponent<MudButton>(338);
                     stack.AddAttribute(339, "Disabled", disableImportButton);
                     stack.AddAttribute(340, "Variant", Variant.Filled);
-                    stack.AddAttribute(341, "DisableElevation", true);
+                    stack.AddAttribute(341, "DropShadow", false);
                     stack.AddAttribute(342, "Color", Color.Primary);
                     stack.AddAttribute(343, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, OnImportStart));
                     stack.AddAttribute(344, "ChildContent", (RenderFragment)(button =>
@@ -668,7 +668,7 @@ namespace Velranex.Prescription.Views.Components.Prescription.Dialogs
         private void BuildDialogActions(RenderTreeBuilder builder)
         {
             builder.OpenComponent<MudButton>(355);
-            builder.AddAttribute(356, "DisableElevation", true);
+            builder.AddAttribute(356, "DropShadow", false);
             builder.AddAttribute(357, "Variant", Variant.Filled);
             builder.AddAttribute(358, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, Cancel));
             builder.AddAttribute(359, "ChildContent", (RenderFragment)(button =>
@@ -703,7 +703,7 @@ namespace Velranex.Prescription.Views.Components.Prescription.Dialogs
             {
                 MaxWidth = MaxWidth.Medium,
                 CloseOnEscapeKey = false,
-                DisableBackdropClick = true,
+                BackdropClick = false,
                 Position = DialogPosition.TopCenter,
                 CloseButton = false
             };

@@ -16,7 +16,7 @@ public class EesztPrescriptionDialog : FendaRaComponentBase
     protected override void BuildRenderTree(Microsoft.AspNetCore.Components.Rendering.RenderTreeBuilder __builder)
     {
         __builder.OpenComponent<global::MudBlazor.MudDialog>(0);
-        __builder.AddAttribute(1, "DisableSidePadding", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(true));
+        __builder.AddAttribute(1, "Gutters", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(false));
         __builder.AddAttribute(2, "TitleContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder2) => {
             __builder2.OpenComponent<global::Velranex.Core.Views.Components.General.ContentHeader>(3);
             __builder2.AddAttribute(4, "HeaderText", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<string>(localization.GetString((global::System.Linq.Expressions.Expression<global::System.Func<PrescriptionLanguageModel, string>>)(x => x.Dialogs.PrescriptionDialog.EesztPrescription.Title))));
@@ -32,7 +32,7 @@ public class EesztPrescriptionDialog : FendaRaComponentBase
                 __builder3.OpenComponent<global::Microsoft.AspNetCore.Components.CascadingValue<global::Velranex.Prescription.Models.Mdp.Eeszt.EesztPrescription>>(9);
                 __builder3.AddAttribute(10, "Value", Data);
                 __builder3.AddAttribute(11, "ChildContent", (Microsoft.AspNetCore.Components.RenderFragment)((__builder4) => {
-                    __builder4.OpenComponent<global::Velranex.Prescription.Views.Components.Prescription.Dialogs.EesztPrescription>(12);
+                    __builder4.OpenComponent<global::Velranex.Prescription.Views.Components.Prescription.EesztPrescription>(12);
                     // ReadOnly passes straight through, so the same details view serves both
                     // viewing and editing.
                     __builder4.AddAttribute(13, "ReadOnly", (object)Microsoft.AspNetCore.Components.CompilerServices.RuntimeHelpers.TypeCheck<bool>(ReadOnly));
@@ -90,7 +90,7 @@ public class EesztPrescriptionDialog : FendaRaComponentBase
         {
             CloseOnEscapeKey = false,
             MaxWidth = MaxWidth.Large,
-            DisableBackdropClick = false
+            BackdropClick = true
         });
     }
 }

@@ -1,12 +1,10 @@
 using Velranex.Core.Interfaces.Services;
 using Velranex.Core.Models.General.Popup;
 using Velranex.Core.Models.Language;
-using Velranex.Core.Shared.Configuration;
 using Velranex.Core.Validators.Base;
 using Velranex.Core.Views.Components.Base;
 using Velranex.Core.Views.ViewLogic;
 using Velranex.Prescription.Interfaces.Services;
-using Velranex.Prescription.Models.Exceptions;
 using Velranex.Prescription.Models.Language;
 using Velranex.Prescription.Models.Mdp;
 using Velranex.Prescription.Validators;
@@ -19,6 +17,8 @@ using System.Threading.Tasks;
 
 namespace Velranex.Prescription.Views.Components.Prescription.Dialogs
 {
+    using Dispense = Velranex.Prescription.Models.Mdp.Dispense;
+
     /// <summary>
     /// A dialog for PrescriptionBook
     /// </summary>
@@ -108,7 +108,7 @@ namespace Velranex.Prescription.Views.Components.Prescription.Dialogs
             MudDialog.SetOptions(new MudBlazor.DialogOptions
             {
                 CloseOnEscapeKey = false,
-                DisableBackdropClick = false,
+                BackdropClick = true,
                 MaxWidth = MudBlazor.MaxWidth.Large
             });
 

@@ -2,6 +2,7 @@ using Velranex.Core.Implementations.Helpers;
 using Velranex.Core.Interfaces.Services;
 using Velranex.Core.Models.General;
 using Velranex.Core.Models.Language;
+using Velranex.Core.Shared.Helpers;
 using Velranex.Core.Shared.General;
 using Velranex.Core.Views.Components.Base;
 using Velranex.Core.Views.Components.General;
@@ -16,6 +17,8 @@ using MudBlazor;
 
 namespace Velranex.Prescription.Views.Components.Prescription.Dialogs
 {
+    using PrescriptionProduct = Velranex.Prescription.Models.Mdp.PrescriptionProduct;
+
     public class PrescriptionDialog : FendaRaComponentBase
     {
         [Inject]
@@ -44,10 +47,15 @@ namespace Velranex.Prescription.Views.Components.Prescription.Dialogs
 
         private Prescription? prescription;
 
+        /// <summary>
+        /// The products as opened, to find what an edit changed.
+        /// </summary>
+        private List<PrescriptionProduct> originalProducts = new();
+
         protected override void BuildRenderTree(RenderTreeBuilder builder)
         {
             builder.OpenComponent<MudBlazor.MudDialog>(0);
-            builder.AddAttribute(1, "DisableSidePadding", true);
+            builder.AddAttribute(1, "Gutters", false);
             builder.AddAttribute(2, "TitleContent", (RenderFragment)(titleBuilder =>
             {
                 titleBuilder.OpenComponent<ContentHeader>(3);
@@ -86,7 +94,7 @@ namespace Velranex.Prescription.Views.Components.Prescription.Dialogs
                 if (!ReadOnly)
                 {
                     actionsBuilder.OpenComponent<MudButton>(22);
-                    actionsBuilder.AddAttribute(23, "DisableElevation", true);
+                    actionsBuilder.AddAttribute(23, "DropShadow", false);
                     actionsBuilder.AddAttribute(24, "Variant", Variant.Filled);
                     actionsBuilder.AddAttribute(25, "Color", Color.Primary);
                     // Save is disabled when the list is empty or every product is marked Delete,
@@ -101,7 +109,7 @@ namespace Velranex.Prescription.Views.Components.Prescription.Dialogs
                 }
 
                 actionsBuilder.OpenComponent<MudButton>(30);
-                actionsBuilder.AddAttribute(31, "DisableElevation", true);
+                actionsBuilder.AddAttribute(31, "DropShadow", false);
                 actionsBuilder.AddAttribute(32, "Variant", Variant.Filled);
                 actionsBuilder.AddAttribute(33, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, Cancel));
                 actionsBuilder.AddAttribute(34, "ChildContent", (RenderFragment)(buttonBuilder =>
@@ -198,7 +206,7 @@ namespace Velranex.Prescription.Views.Components.Prescription.Dialogs
             {
                 // Each edited product is sent as its EntryId paired with a dictionary of changed
                 // properties.
-                var productDictionaries = editedList.Select(p => (p.EntryId, ObjectDiffGenerator.GetChangedProperties(p, p))).ToList();
+                var productDictionaries = editedList.Select(p => (p.EntryId, ObjectDiffGenerator.GetChangedProperties(originalProducts.FirstOrDefault(o => o.EntryId == p.EntryId), p))).ToList();
 
                 result = await prescriptionService.EditPrescriptionProducts(prescriptionEntryId, productDictionaries);
 
@@ -230,13 +238,15 @@ namespace Velranex.Prescription.Views.Components.Prescription.Dialogs
         }
         protected override void OnInitialized()
         {
+            originalProducts = Products.Select(x => x.Product.Clone()).ToList();
+
             // The Escape key and backdrop clicks cannot close the dialog, so unsaved edits are
             // dropped only through Cancel.
             MudDialog.SetOptions(new DialogOptions()
             {
                 CloseOnEscapeKey = false,
                 Position = DialogPosition.TopCenter,
-                DisableBackdropClick = true,
+                BackdropClick = false,
                 MaxWidth = MaxWidth.ExtraExtraLarge
             });
         }

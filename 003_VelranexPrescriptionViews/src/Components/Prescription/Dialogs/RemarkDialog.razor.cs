@@ -55,7 +55,7 @@ namespace Velranex.Prescription.Views.Components.Prescription.Dialogs
             MudDialog.SetOptions(new DialogOptions()
             {
                 CloseOnEscapeKey = false,
-                DisableBackdropClick = false,
+                BackdropClick = true,
                 MaxWidth = MaxWidth.Small,
             });
             base.OnInitialized();

@@ -10,6 +10,7 @@ using Velranex.UserTask.Interfaces;
 using Velranex.UserTask.Models;
 using Velranex.UserTask.Models.Language;
 using Velranex.UserTask.Shared;
+using Velranex.UserTask.Views.Components.Middleware.General;
 using Microsoft.AspNetCore.Components;
 using Microsoft.AspNetCore.Components.Rendering;
 using Microsoft.AspNetCore.Components.Web;
@@ -80,7 +81,7 @@ namespace Velranex.UserTask.Views.Components
             var options = new DialogOptions()
             {
                 CloseOnEscapeKey = false,
-                DisableBackdropClick = true,
+                BackdropClick = false,
                 Position = DialogPosition.TopCenter,
                 CloseButton = false
             };
@@ -313,7 +314,7 @@ namespace Velranex.UserTask.Views.Components
         private void BuildDialogActions(RenderTreeBuilder builder)
         {
             builder.OpenComponent<MudButton>(0);
-            builder.AddAttribute(1, "DisableElevation", true);
+            builder.AddAttribute(1, "DropShadow", false);
             builder.AddAttribute(2, "Variant", Variant.Filled);
             builder.AddAttribute(3, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, Cancel));
             builder.AddAttribute(4, "ChildContent", (RenderFragment)(cancelBuilder =>
@@ -321,7 +322,7 @@ namespace Velranex.UserTask.Views.Components
             builder.CloseComponent();
 
             builder.OpenComponent<MudButton>(5);
-            builder.AddAttribute(6, "DisableElevation", true);
+            builder.AddAttribute(6, "DropShadow", false);
             builder.AddAttribute(7, "Variant", Variant.Filled);
             builder.AddAttribute(8, "Color", Color.Primary);
             // Confirm returns a Task. The event callback awaits it and re-renders afterwards, so

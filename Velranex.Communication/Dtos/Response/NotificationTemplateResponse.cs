@@ -1,0 +1,19 @@
+using System.Collections.Generic;
+using Velranex.Communication.Dtos.Common;
+using Velranex.Communication.Shared;
+using Velranex.Core.Dtos.Base;
+
+namespace Velranex.Communication.Dtos.Response
+{
+    /// <summary>
+    /// A stored template: its parts, languages and manual parameters.
+    /// </summary>
+    public class NotificationTemplateResponse : NamedResponseBase
+    {
+        public EmailTemplateDto EmailTemplate { get; set; }
+        public SmsTemplateDto SmsTemplate { get; set; }
+        public PushTemplateDto PushTemplate { get; set; }
+        public IEnumerable<string> SupportedLanguages { get; set; }
+        public Dictionary<string, TemplateVariable> ManualParameters { get; set; }
+    }
+}

@@ -1,0 +1,11 @@
+using Velranex.Prescription.Interfaces.Services;
+
+namespace Velranex.Prescription.Implementations.Services
+{
+    /// <summary>
+    /// Client of the NEAK report submission endpoints; its calls come with the report screens.
+    /// </summary>
+    public class FinanceReportNeakService : IFinanceReportNeakService
+    {
+    }
+}

@@ -1,0 +1,12 @@
+namespace Velranex.Prescription.Shared.Common
+{
+    /// <summary>
+    /// What the prescription form is opened for.
+    /// </summary>
+    public enum PrescriptionOperation
+    {
+        View,
+        Create,
+        Edit
+    }
+}
