@@ -256,7 +256,7 @@ public class CorePagesTests
         var steps = Render(typeof(SelectUsersStep));
         steps.WaitForAssertion(() => Assert.Contains("Doctor User", steps.Find("tbody").TextContent), Wait);
         steps.FindAll("tbody tr.mud-table-row").First(x => x.TextContent.Contains("Doctor User")).QuerySelector("input[type=checkbox]")!.Change(true);
-        Assert.Equal(2, Assert.Single(selected).EntryId);
+        steps.WaitForAssertion(() => Assert.Equal(2, Assert.Single(selected).EntryId), Wait);
 
         await app.Context.DisposeComponentsAsync();
         var byName = Render(typeof(CustomUserList));

@@ -153,6 +153,6 @@ public class UserTaskJobTests
 
         root.Find(".mud-card").Click();
 
-        Assert.EndsWith("/owntask", app.Navigation.Uri);
+        root.WaitForAssertion(() => Assert.EndsWith("/owntask", app.Navigation.Uri), Wait);
     }
 }
