@@ -78,7 +78,7 @@ public static class CommunicationEndpoints
         {
             if (await Api.ReadBody(ctx.Request) is not { } body)
                 return Api.SyntaxError("A JSON object was expected.");
-            var ids = ((JArray?)body.Prop("RecipientIds"))?.Select(x => (int)x).ToList() ?? new();
+            var ids = (body.Prop("RecipientIds") as JArray)?.Select(x => (int)x).ToList() ?? new();
             if (ids.Count == 0)
                 return Api.SyntaxError("RecipientIds must name at least one user.");
             return SendToUsers(ctx, store, body, ids, "User");
@@ -90,7 +90,7 @@ public static class CommunicationEndpoints
                 return Api.SyntaxError("A JSON object was expected.");
             if (store.Find(Templates, (int?)body.Prop("TemplateId") ?? 0) is not { } template)
                 return Api.NotFound("NotificationTemplate", (int?)body.Prop("TemplateId") ?? 0);
-            var contacts = ((JArray?)body.Prop("RecipientAddressData"))?.OfType<JObject>().ToList() ?? new();
+            var contacts = (body.Prop("RecipientAddressData") as JArray)?.OfType<JObject>().ToList() ?? new();
             if (contacts.Count == 0)
                 return Api.SyntaxError("RecipientAddressData must name at least one contact.");
             var language = (string?)body.Prop("PreferredLanguage") ?? "en";
@@ -109,10 +109,10 @@ public static class CommunicationEndpoints
         {
             if (await Api.ReadBody(ctx.Request) is not { } body)
                 return Api.SyntaxError("A JSON object was expected.");
-            var ids = ((JArray?)body.Prop("NotificationIds"))?.Select(x => (int)x).ToList() ?? new();
-            var filters = ((JArray?)body.Prop("ResendFilters"))?.Select(x => (string)x!).ToList() ?? new();
+            var ids = (body.Prop("NotificationIds") as JArray)?.Select(x => (int)x).ToList() ?? new();
+            var filters = (body.Prop("ResendFilters") as JArray)?.Select(x => (string)x!).ToList() ?? new();
             var any = (string?)body.Prop("OperationType") == nameof(PredicateOperator.Or);
-            var types = ((JArray?)body.Prop("NotificationTypes"))?.Select(x => (string)x!).ToList() ?? new();
+            var types = (body.Prop("NotificationTypes") as JArray)?.Select(x => (string)x!).ToList() ?? new();
             foreach (var id in ids)
             {
                 if (store.Find(Sent, id) is not { } sent || (int?)sent.Prop("OwnerId") != ctx.CallerId())
@@ -181,7 +181,7 @@ public static class CommunicationEndpoints
         {
             bool Wants(string channel) => overrideChannels || (bool?)user!.At("Preferences.NotificationPreferences." + channel) == true;
             var language = (string?)user!.At("Preferences.PreferredLanguage")
-                           ?? ((JArray?)template.Prop("SupportedLanguages"))?.FirstOrDefault()?.ToString() ?? "en";
+                           ?? (template.Prop("SupportedLanguages") as JArray)?.FirstOrDefault()?.ToString() ?? "en";
             AddPart(store, ctx.CallerId(), sent, template, language, parameters, (int)user.Prop("EntryId")!,
                 NonEmpty(user.At("BaseData.Contact.Email")), NonEmpty(user.At("BaseData.Contact.Phone")), Wants("Email"), Wants("Sms"), Wants("Push"));
         }
@@ -398,8 +398,8 @@ public static class CommunicationEndpoints
         {
             if (await Api.ReadBody(ctx.Request) is not { } body)
                 return Api.SyntaxError("A JSON object was expected.");
-            var column = ((string?)((JArray?)body.Prop("UserIdColumnSelector"))?.FirstOrDefault())?.Split('.').Last() ?? "EntryId";
-            var omit = ((JArray?)body.Prop("OmitUsers"))?.Select(x => (int)x).ToHashSet() ?? new();
+            var column = ((string?)(body.Prop("UserIdColumnSelector") as JArray)?.FirstOrDefault())?.Split('.').Last() ?? "EntryId";
+            var omit = (body.Prop("OmitUsers") as JArray)?.Select(x => (int)x).ToHashSet() ?? new();
             var ids = Matched(store, body.Prop("TargetQuery")).Select(u => (int?)u.At(column)).OfType<int>().Where(id => !omit.Contains(id)).ToList();
             if (ids.Count == 0)
                 return Api.Fail(ApiResponseResult.LogicError, ApiResultType.LogicNotFoundError, new() { [ApiResultParameter.ErrorMessageKey] = "NoRecipient" });
@@ -427,7 +427,7 @@ public static class CommunicationEndpoints
         switch ((string?)node.Prop("Type"))
         {
             case "OperationDto":
-                var elements = ((JArray?)node.Prop("Elements"))?.ToList() ?? new();
+                var elements = (node.Prop("Elements") as JArray)?.ToList() ?? new();
                 return (string?)node.Prop("OperationType") switch
                 {
                     "Or" => elements.Any(e => Evaluate(e, user, templates)),
@@ -439,7 +439,7 @@ public static class CommunicationEndpoints
                 if (template == null)
                     return false;
                 var path = (string?)template.Prop("PropertyString") ?? "";
-                var values = ((JArray?)node.Prop("Parameters"))?.ToList() ?? new();
+                var values = (node.Prop("Parameters") as JArray)?.ToList() ?? new();
                 var first = values.FirstOrDefault();
                 var value = user.At(path);
                 bool Has(JToken? t) => t != null && t.Type != JTokenType.Null;
@@ -473,7 +473,7 @@ public static class CommunicationEndpoints
             if (store.Find(Rooms, id) is not { } room)
                 return Api.NotFound("VideoCallRoom", id);
             if (includeUserBaseData == true)
-                foreach (var participant in ((JArray?)room.Prop("Participants"))?.OfType<JObject>() ?? Enumerable.Empty<JObject>())
+                foreach (var participant in (room.Prop("Participants") as JArray)?.OfType<JObject>() ?? Enumerable.Empty<JObject>())
                     participant["UserData"] = store.Users.FirstOrDefault(u => (int?)u.Prop("EntryId") == (int?)participant.Prop("UserId"))?.Prop("BaseData")?.DeepClone();
             return Api.Ok(room);
         });
@@ -488,7 +488,7 @@ public static class CommunicationEndpoints
             room["Participants"] = new JArray();
             var created = store.Create(Rooms, room, ctx.CallerId());
             var id = (int)created.Prop("EntryId")!;
-            var participants = ((JArray?)body.Prop("Participants"))?.OfType<JObject>().Select(p => ((int)p.Prop("UserId")!, (string?)p.Prop("ParticipantType") ?? "User")).ToList() ?? new();
+            var participants = (body.Prop("Participants") as JArray)?.OfType<JObject>().Select(p => ((int)p.Prop("UserId")!, (string?)p.Prop("ParticipantType") ?? "User")).ToList() ?? new();
             if (participants.All(p => p.Item1 != ctx.CallerId()))
                 participants.Insert(0, (ctx.CallerId(), "Host"));
             lock (store.Lock)

@@ -2,7 +2,7 @@ namespace Velranex.Communication.Models.Language
 {
     /// <summary>
     /// Column, filter and statistics texts of the sent notification list; defaults are the
-    /// property names.
+    /// property names, followed by the values for the texts that take some.
     /// </summary>
     public class SentNotificationList
     {
@@ -12,10 +12,10 @@ namespace Velranex.Communication.Models.Language
         public string NotificationTargetType { get; set; } = nameof(NotificationTargetType);
         public string Pieces { get; set; } = nameof(Pieces);
         public string Statistics { get; set; } = nameof(Statistics);
-        public string SuccessCount { get; set; } = nameof(SuccessCount);
-        public string UnSuccessCount { get; set; } = nameof(UnSuccessCount);
-        public string SeenCount { get; set; } = nameof(SeenCount);
-        public string OpeningRate { get; set; } = nameof(OpeningRate);
+        public string SuccessCount { get; set; } = nameof(SuccessCount) + ": {0}";
+        public string UnSuccessCount { get; set; } = nameof(UnSuccessCount) + ": {0}";
+        public string SeenCount { get; set; } = nameof(SeenCount) + ": {0}/{1}";
+        public string OpeningRate { get; set; } = nameof(OpeningRate) + ": {0}%";
         public string RecipientUser { get; set; } = nameof(RecipientUser);
         public string RecipientEmail { get; set; } = nameof(RecipientEmail);
         public string RecipientPhone { get; set; } = nameof(RecipientPhone);

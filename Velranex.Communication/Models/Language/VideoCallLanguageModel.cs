@@ -3,7 +3,8 @@ using Velranex.Core.Models.Language;
 namespace Velranex.Communication.Models.Language
 {
     /// <summary>
-    /// Text keys of the video call screens; defaults are the property names. The nested classes
+    /// Text keys of the video call screens; defaults are the property names (followed by the
+    /// value for a text that takes one). The nested classes
     /// carry an LM suffix so they do not clash with the VideoCall models.
     /// </summary>
     public class VideoCallLanguageModel : LanguageModelBase
@@ -83,7 +84,7 @@ namespace Velranex.Communication.Models.Language
         public string RoomNameDescription { get; set; } = nameof(RoomNameDescription);
         public string CurrentParticipantCount { get; set; } = nameof(CurrentParticipantCount);
         public string ParticipantCount { get; set; } = nameof(ParticipantCount);
-        public string PeopleWithCount { get; set; } = nameof(PeopleWithCount);
+        public string PeopleWithCount { get; set; } = nameof(PeopleWithCount) + ": {0}";
         public string Connect { get; set; } = nameof(Connect);
     }
 }

@@ -12,11 +12,9 @@ using Velranex.Tag.Interfaces.Services;
 namespace Velranex.Tests.Tag;
 
 /// <summary>
-/// The Tag jobs as a signed-in admin does them, against the seeded tags (seed.tag.json). Not run
-/// beside other tests: the UI plugins are process-wide instances that the last started app owns.
+/// The Tag jobs as a signed-in admin does them, against the seeded tags (seed.tag.json: 1
+/// Diabetic, 2 Allergic, 3 Pregnant) and the Core pages' seed (seed.corepages.json).
 /// </summary>
-[Collection(nameof(TagJobTests))]
-[CollectionDefinition(nameof(TagJobTests), DisableParallelization = true)]
 public class TagJobTests
 {
     private static readonly TimeSpan Wait = TimeSpan.FromSeconds(10);

@@ -14,7 +14,6 @@ namespace Velranex.Tests.Tag;
 /// The rules the tag jobs rest on: the model plugins turn tag ids into tags (seed.tag.json: 1
 /// Diabetic, 2 Allergic, 3 Pregnant), and the registration tag selector keeps mandatory tags.
 /// </summary>
-[Collection(nameof(TagJobTests))]
 public class TagRuleTests
 {
     [Fact]
@@ -49,8 +48,9 @@ public class TagRuleTests
     {
         await using var app = new TestApp();
         await app.SignIn();
-        app.Start("index");
-        var selector = UIPluginContainer.QueryUIPlugin<UserCreationPackage, UIDialogFormFieldPluginBase<UserCreationPackage>>()!.Single();
+        var root = app.Start("index");
+        UIDialogFormFieldPluginBase<UserCreationPackage> selector = null!;
+        await root.InvokeAsync(() => selector = UIPluginContainer.QueryUIPlugin<UserCreationPackage, UIDialogFormFieldPluginBase<UserCreationPackage>>()!.Single());
         var package = new UserCreationPackage { MandatoryTagIds = new() { 1 }, AvailableTagIds = new() { 2, 3 }, SelectedTagIds = new() { 3, 9 } };
         package.RegisterPluginData("RELATIONTAGS", new List<TagModel> { new() { EntryId = 1 }, new() { EntryId = 2 }, new() { EntryId = 3 } });
         UserCreationPackage? refreshed = null;
