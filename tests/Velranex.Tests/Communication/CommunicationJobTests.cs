@@ -59,6 +59,19 @@ public class CommunicationJobTests
     }
 
     [Fact]
+    public async Task TemplateIsViewedReadOnly()
+    {
+        await using var app = new TestApp();
+        await app.SignIn();
+        var root = app.Start("template-manager");
+
+        root.WaitForAssertion(() => Row(root, "Welcome").QuerySelector(".mud-button-outlined-success")!.Click(), Wait);
+
+        root.WaitForAssertion(() => Assert.Equal("Welcome", root.Find(".mud-dialog input[required]").GetAttribute("value")), Wait);
+        Assert.True(root.Find(".mud-dialog input[required]").HasAttribute("disabled"));
+    }
+
+    [Fact]
     public async Task TemplateIsSentToAUserAndAnExternalContactWithTheManualValues()
     {
         await using var app = new TestApp();
@@ -198,6 +211,39 @@ public class CommunicationJobTests
         Assert.Equal(5, room!.MaxParticipantCount);
         Assert.Equal(new DateTime(2030, 1, 2, 10, 0, 0), room.StartTimestamp);
         Assert.Single(room.Participants);
+    }
+
+    [Fact]
+    public async Task ParticipantIsRemovedFromTheRoomDetailsAfterConfirmation()
+    {
+        await using var app = new TestApp();
+        await app.SignIn();
+        var root = app.Start("video-call-room-list");
+
+        root.WaitForAssertion(() => root.Find(".velranex-row-details").Click(), Wait);
+        root.WaitForAssertion(() => Assert.Contains("Doctor User", root.Find("tbody tbody").TextContent), Wait);
+        root.FindAll("tbody tbody button.mud-button-filled-error").Last().Click();
+        root.WaitForAssertion(() => DialogButton(root, "Ok").Click(), Wait);
+
+        root.WaitForAssertion(() => Assert.DoesNotContain("Doctor User", root.Find("tbody tbody").TextContent), Wait);
+        var room = await app.Context.Services.GetRequiredService<IVideoCallRoomService>().GetById(1, false);
+        Assert.Equal(1, room!.Participants.Single().UserId);
+    }
+
+    [Fact]
+    public async Task RoomIsDeletedAfterConfirmation()
+    {
+        await using var app = new TestApp();
+        await app.SignIn();
+        var rooms = app.Context.Services.GetRequiredService<IVideoCallRoomService>();
+        await rooms.Create(new VideoCallRoom { Name = new() { ["en"] = "Case review" }, Description = new() { ["en"] = "" }, MaxParticipantCount = 2, StartTimestamp = new DateTime(2030, 1, 2, 10, 0, 0), EndTimestamp = new DateTime(2030, 1, 2, 11, 0, 0) });
+        var root = app.Start("video-call-room-list");
+
+        root.WaitForAssertion(() => Row(root, "Case review").QuerySelector(".mud-button-outlined-error")!.Click(), Wait);
+        root.WaitForAssertion(() => DialogButton(root, "Ok").Click(), Wait);
+
+        root.WaitForAssertion(() => Assert.DoesNotContain("Case review", root.Find("tbody").TextContent), Wait);
+        Assert.Equal(1L, await rooms.GetCount(QueryObject.CreateNew()));
     }
 
     [Fact]
