@@ -16,5 +16,6 @@ namespace Velranex.Prescription.Models.Language
         public ReportReportInvalidPrescriptionLM ReportInvalidPrescription { get; set; } = new();
         public ReportReportListLM ReportList { get; set; } = new();
         public ReportReportPrescriptionListLM ReportPrescriptionList { get; set; } = new();
+        public ReportReportValidPrescriptionListLM ReportValidPrescriptionList { get; set; } = new();
     }
 }

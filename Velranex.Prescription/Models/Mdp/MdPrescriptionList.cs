@@ -2,7 +2,7 @@ namespace Velranex.Prescription.Models.Mdp
 {
     /// <summary>
     /// A stored medical-device prescription as the list shows it: its data and products, the
-    /// booking and dispense once they exist, and the remark.
+    /// booking and dispense once they exist, the NEAK financing data once entered, and the remark.
     /// </summary>
     public class MdPrescriptionList
     {
@@ -17,6 +17,8 @@ namespace Velranex.Prescription.Models.Mdp
         public DispenseData DispenseData { get; set; }
 
         public List<DispenseProduct> DispensedProducts { get; set; } = new();
+
+        public FinanceData FinanceData { get; set; }
 
         public string Remark { get; set; }
     }

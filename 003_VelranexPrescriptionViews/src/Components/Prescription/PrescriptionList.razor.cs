@@ -17,6 +17,7 @@ using Velranex.Prescription.Models.Mdp;
 using Velranex.Prescription.Models.UI;
 using Velranex.Prescription.Shared.Common;
 using Velranex.Prescription.Views.Components.Dispense.Dialogs;
+using Velranex.Prescription.Views.Components.Finance.Dialogs;
 using Velranex.Prescription.Views.Components.Prescription.Dialogs;
 using Velranex.Prescription.Views.ViewLogic;
 
@@ -24,6 +25,7 @@ namespace Velranex.Prescription.Views.Components.Prescription
 {
     using DispenseModel = Velranex.Prescription.Models.Mdp.Dispense;
     using DispenseOperation = Velranex.Prescription.Views.Components.Dispense.Dispense.DispenseOperation;
+    using FinanceOperation = Velranex.Prescription.Views.Components.Finance.Dialogs.FinanceDialog.FinanceOperation;
     using PrescriptionProductModel = Velranex.Prescription.Models.Mdp.PrescriptionProduct;
 
     /// <summary>
@@ -31,7 +33,8 @@ namespace Velranex.Prescription.Views.Components.Prescription
     /// administration page, those of the user given by SelectedUserId (everyone's without it). The
     /// toolbar and row actions open the module's dialogs as the page's UI settings allow: Create
     /// (new prescription), Edit, View (prescription, dispense, receipt, barcode), EditRemark,
-    /// Update (booking and dispensing), Insert (EESZT import and eSzig sign-in) and Read (a
+    /// Update (booking, dispensing and the NEAK financing data of a dispensed prescription), Insert
+    /// (EESZT import and eSzig sign-in) and Read (a
     /// patient's EESZT prescriptions). EESZT is reached in the name of the user's first EESZT
     /// organisation (profile).
     /// </summary>
@@ -223,6 +226,28 @@ namespace Velranex.Prescription.Views.Components.Prescription
             };
 
             if (await popupService.ShowDialog<DispenseDialog>(null, parameters) == PopupDialogResult.Confirm)
+                await Refresh();
+        }
+
+        /// <summary>
+        /// The NEAK financing data of a dispensed prescription: entered once (Create), then edited
+        /// or viewed; the dialog works on copies of the row's data.
+        /// </summary>
+        private async Task OpenFinance(MdPrescriptionList row, FinanceOperation operation)
+        {
+            var parameters = new Dictionary<string, object>
+            {
+                { nameof(FinanceDialog.HeaderText), operation == FinanceOperation.View ? Text(x => x.PrescriptionList.ViewFinance) : Text(x => x.PrescriptionList.Finance) },
+                { nameof(FinanceDialog.PrescriptionData), row.PrescriptionData.Clone() },
+                { nameof(FinanceDialog.DispenseData), row.DispenseData.Clone() },
+                { nameof(FinanceDialog.PrescriptionId), row.EntryId },
+                { nameof(FinanceDialog.DispensedProducts), row.DispensedProducts.Clone() },
+                { nameof(FinanceDialog.Operation), operation }
+            };
+            if (row.FinanceData != null)
+                parameters[nameof(FinanceDialog.FinanceData)] = row.FinanceData.Clone();
+
+            if (await popupService.ShowDialog<FinanceDialog>(null, parameters) == PopupDialogResult.Confirm)
                 await Refresh();
         }
 

@@ -5,7 +5,6 @@ using Velranex.Prescription.Interfaces.Services;
 using Velranex.Prescription.Models;
 using Velranex.Prescription.Models.Language;
 using Velranex.Prescription.Models.MdpFinance;
-using Velranex.Prescription.Models.Technical.ModaleResults;
 using Microsoft.AspNetCore.Components;
 using MudBlazor;
 using System.Linq.Expressions;
@@ -75,11 +74,11 @@ namespace Velranex.Prescription.Views.Components.Report
 
             // Each part is copied only when it is present, so a missing order, offset or limit is
             // left to the service's default.
-            if (query.Order != null) newQuery.AddOrder(query.Order.PropertyName, query.Order.Direction);
+            if (query.Sorting != null) newQuery.Sorting = query.Sorting;
             if (query.Offset != null) newQuery.AddOffset(query.Offset.OffsetValue);
             if (query.Limit != null) newQuery.AddLimit(query.Limit.LimitValue);
             if (!string.IsNullOrEmpty(FilterId)) 
-                newQuery.AddFilter(propertyName: nameof(Core.Models.Db.PrescriptionRecord.EntryId), value: FilterId, filterType: Core.Models.Technical.Query.FilterType.Equals, caseInsensitive: false);
+                newQuery.AddFilter(propertyName: nameof(Core.Models.Db.PrescriptionRecord.EntryId), value: FilterId, filterType: Core.Models.Technical.Query.FilterType.Equals);
 
             // Get all the invalid prescription products (recipe/dispense items) from the finance service.
             var data = await this.financeService.GetInvalidFinanceProducts(this.FilterDispenseDateRange.Start.Value, this.FilterDispenseDateRange.End.Value, newQuery);

@@ -638,8 +638,8 @@ public class ReportPrescriptionList : ComponentBase
         // leaves server defaults in place.
         if (query.Limit != null)
             filter.AddLimit(query.Limit.LimitValue);
-        if (query.Order != null)
-            filter.AddOrder(query.Order.PropertyName, query.Order.Direction);
+        if (query.Sorting != null)
+            filter.Sorting = query.Sorting;
         if (query.Offset != null)
             filter.AddOffset(query.Offset.OffsetValue);
 

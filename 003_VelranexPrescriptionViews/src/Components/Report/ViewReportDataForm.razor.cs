@@ -216,15 +216,15 @@ namespace Velranex.Prescription.Views.Components.Report
                     grid.AddAttribute(51, "sm", 6);
                     grid.AddAttribute(52, "ChildContent", (RenderFragment)(item =>
                     {
-                        item.OpenElement(53, "DatePicker");
-                        item.AddAttribute(54, "Margin", "Margin.Dense");
+                        item.OpenComponent<MudDatePicker>(53);
+                        item.AddAttribute(54, "Margin", Margin.Dense);
                         item.AddAttribute(55, "Culture", localization.ChoseLanguage());
-                        item.AddAttribute(56, "Variant", "Variant.Outlined");
-                        item.AddAttribute(57, "AutoClose", "true");
-                        item.AddAttribute(58, "Color", "Color.Default");
-                        item.AddAttribute(59, "Date", reportHead.StartDate.UtcDateTime);
+                        item.AddAttribute(56, "Variant", Variant.Outlined);
+                        item.AddAttribute(57, "AutoClose", true);
+                        item.AddAttribute(58, "Color", Color.Default);
+                        item.AddAttribute(59, "Date", (DateTime?)reportHead.StartDate.UtcDateTime);
                         item.AddAttribute(60, "Label", localization.GetString<ReportLanguageModel>(x => x.DecadeSelect.StartDate));
-                        item.CloseElement();
+                        item.CloseComponent();
                     }));
                     grid.CloseComponent();
 
@@ -233,15 +233,15 @@ namespace Velranex.Prescription.Views.Components.Report
                     grid.AddAttribute(63, "sm", 6);
                     grid.AddAttribute(64, "ChildContent", (RenderFragment)(item =>
                     {
-                        item.OpenElement(65, "DatePicker");
-                        item.AddAttribute(66, "Margin", "Margin.Dense");
+                        item.OpenComponent<MudDatePicker>(65);
+                        item.AddAttribute(66, "Margin", Margin.Dense);
                         item.AddAttribute(67, "Culture", localization.ChoseLanguage());
-                        item.AddAttribute(68, "Color", "Color.Default");
-                        item.AddAttribute(69, "Variant", "Variant.Outlined");
-                        item.AddAttribute(70, "AutoClose", "true");
-                        item.AddAttribute(71, "Date", reportHead.EndDate.UtcDateTime);
+                        item.AddAttribute(68, "Color", Color.Default);
+                        item.AddAttribute(69, "Variant", Variant.Outlined);
+                        item.AddAttribute(70, "AutoClose", true);
+                        item.AddAttribute(71, "Date", (DateTime?)reportHead.EndDate.UtcDateTime);
                         item.AddAttribute(72, "Label", localization.GetString<ReportLanguageModel>(x => x.DecadeSelect.EndDate));
-                        item.CloseElement();
+                        item.CloseComponent();
                     }));
                     grid.CloseComponent();
                 }
@@ -261,7 +261,7 @@ namespace Velranex.Prescription.Views.Components.Report
                         item.AddAttribute(78, "ChildContent", (RenderFragment)(stack =>
                         {
                             stack.OpenComponent<MudButton>(79);
-                            stack.AddAttribute(80, "DisableElevation", true);
+                            stack.AddAttribute(80, "DropShadow", false);
                             stack.AddAttribute(81, "Variant", Variant.Filled);
                             // The callback is created with this as receiver, so the component
                             // re-renders after the click and the edit-mode controls appear.
@@ -288,7 +288,7 @@ namespace Velranex.Prescription.Views.Components.Report
                         item.AddAttribute(93, "ChildContent", (RenderFragment)(stack =>
                         {
                             stack.OpenComponent<MudButton>(94);
-                            stack.AddAttribute(95, "DisableElevation", true);
+                            stack.AddAttribute(95, "DropShadow", false);
                             stack.AddAttribute(96, "Variant", Variant.Filled);
                             stack.AddAttribute(97, "Color", Color.Primary);
                             // Save is async, and the EventCallback awaits it before re-rendering,
@@ -299,7 +299,7 @@ namespace Velranex.Prescription.Views.Components.Report
                             stack.CloseComponent();
                             stack.AddMarkupContent(101, "\r\n                        ");
                             stack.OpenComponent<MudButton>(102);
-                            stack.AddAttribute(103, "DisableElevation", true);
+                            stack.AddAttribute(103, "DropShadow", false);
                             stack.AddAttribute(104, "Variant", Variant.Filled);
                             stack.AddAttribute(105, "Color", Color.Default);
                             // Cancel runs Clear, which throws away the working copy.

@@ -19,6 +19,7 @@ namespace Velranex.Prescription.Models.Language
         public string EesztLoginFailed { get; set; } = nameof(EesztLoginFailed);
         public string EesztLoginSucceeded { get; set; } = nameof(EesztLoginSucceeded);
         public string EesztPrescriptions { get; set; } = nameof(EesztPrescriptions);
+        public string Finance { get; set; } = nameof(Finance);
         public string NeakId { get; set; } = nameof(NeakId);
         public string NewPrescription { get; set; } = nameof(NewPrescription);
         public string NoEesztOrganization { get; set; } = nameof(NoEesztOrganization);
@@ -33,6 +34,7 @@ namespace Velranex.Prescription.Models.Language
         public string StateRecorded { get; set; } = nameof(StateRecorded);
         public string ValidTo { get; set; } = nameof(ValidTo);
         public string ViewDispense { get; set; } = nameof(ViewDispense);
+        public string ViewFinance { get; set; } = nameof(ViewFinance);
         public string ViewPrescription { get; set; } = nameof(ViewPrescription);
     }
 }

@@ -5,6 +5,7 @@ using Velranex.Core.Models.General.BaseClasses;
 using Velranex.Core.Models.Language;
 using Velranex.Core.Shared.Helpers;
 using Velranex.Core.Views.Components;
+using Velranex.Core.Views.Components.General;
 using Velranex.Core.Views.Helpers.Converters;
 using Velranex.Prescription.Models.Language;
 using Velranex.Prescription.Models.Mdp;
@@ -351,16 +352,15 @@ public class FinanceProduct : ComponentBase
             builder.AddAttribute(3, "Required", true);
             builder.AddAttribute(4, "RequiredError", localization.GetString<CoreLanguageModel>(x => x.General.RequiredField));
             builder.AddAttribute(5, "ErrorText", localization.GetString<CoreLanguageModel>(x => x.General.RequiredField));
-            builder.AddAttribute(6, "Dense", true);
             // Item names are localization keys, so each one is translated for display. This
             // matches the localized Name that the setters store on the product.
             builder.AddAttribute(7, "ToStringFunc", new Func<TItem, string>(x => localization.GetString(x.Name)));
             builder.AddAttribute(8, "Variant", !ReadOnly ? Variant.Outlined : Variant.Filled);
             builder.AddAttribute(9, "Items", items);
             builder.AddAttribute(10, "Margin", Margin.Dense);
-            builder.AddAttribute(11, "ReadOnly", ReadOnly);
-            builder.AddAttribute(12, "Value", value);
-            builder.AddAttribute(13, "ValueChanged", EventCallback.Factory.Create<TItem>(this, valueChanged));
+            builder.AddAttribute(11, "Disabled", ReadOnly);
+            builder.AddAttribute(12, "SelectedValue", value);
+            builder.AddAttribute(13, "SelectedValueChanged", EventCallback.Factory.Create<TItem>(this, valueChanged));
             builder.CloseComponent();
         };
     }

@@ -7,7 +7,6 @@ using Velranex.Prescription.Interfaces.Services;
 using Velranex.Core.Interfaces.Services;
 using Velranex.Core.Implementations.Helpers;
 using Velranex.Prescription.Models.Mdp;
-using Velranex.Core.Models.Bases.Kgr;
 using Velranex.Core.Models.Bases.Neak;
 using Velranex.Core.Models.General;
 using Velranex.Core.Models.General.Popup;
@@ -15,6 +14,7 @@ using Velranex.Core.Models.Technical.Query;
 using Velranex.Prescription.Validators;
 using Velranex.Core.Implementations.Settings;
 using Velranex.Core.Models.Bases.Eeszt;
+using Velranex.Core.Shared.Helpers;
 using Velranex.Core.Views.ViewLogic;
 using static Velranex.Core.Implementations.Helpers.ObjectDiffGenerator;
 
@@ -81,6 +81,12 @@ public partial class FinanceDialog
     
     private const string CONFIG_VALIDATORS_SECTION_NAME = "Validators";
 
+    /// <summary>
+    /// The financing data and products as opened, to find what an edit changed.
+    /// </summary>
+    private FinanceData originalFinanceData;
+    private List<DispenseProduct> originalProducts = new();
+
     protected override void OnInitialized()
     {
         var validatorsSettings =
@@ -92,7 +98,7 @@ public partial class FinanceDialog
         {
             MaxWidth = MaxWidth.Large,
             CloseOnEscapeKey = false,
-            DisableBackdropClick = true,
+            BackdropClick = false,
             Position = DialogPosition.TopCenter,
             CloseButton = false
         };
@@ -113,6 +119,10 @@ public partial class FinanceDialog
             FinanceData = mapper.Map<FinanceData>(PrescriptionData);
             mapper.Map(DispenseData, FinanceData);
         }
+
+        originalFinanceData ??= FinanceData.Clone();
+        if (originalProducts.Count == 0)
+            originalProducts = DispensedProducts.Clone();
 
         await LoadBases();
 
@@ -181,11 +191,11 @@ public partial class FinanceDialog
         }
         else if (Operation == FinanceOperation.Edit)
         {
-            var dict = GetChangedProperties(FinanceData, FinanceData);
+            var dict = GetChangedProperties(originalFinanceData, FinanceData);
             
             var updateFinanceResult = await financeService.EditFinance(PrescriptionId, dict);
 
-            var updatedProducts = products.Select(p => (p.EntryId, GetChangedProperties(p, p, exceptionFields: new List<Expression<Func<DispenseProduct, object>>>
+            var updatedProducts = products.Select(p => (p.EntryId, GetChangedProperties(originalProducts.FirstOrDefault(o => o.EntryId == p.EntryId), p, exceptionFields: new List<Expression<Func<DispenseProduct, object>>>
                                              {
                                                  x => x.IsInvalid
                                              }))).ToList();

@@ -100,7 +100,7 @@ public class AddPrescriptionToReportForm : ComponentBase
             if (IsStorno)
             {
                 actionsBuilder.OpenComponent<MudButton>(30);
-                actionsBuilder.AddAttribute(31, "DisableElevation", true);
+                actionsBuilder.AddAttribute(31, "DropShadow", false);
                 // Before the first render the reference is still null, so the button starts
                 // enabled and only follows the selector's error state once the capture has run.
                 actionsBuilder.AddAttribute(32, "Disabled", prescriptionSelector?.IsErrorPrescriptionSelected ?? false);
@@ -116,7 +116,7 @@ public class AddPrescriptionToReportForm : ComponentBase
             else
             {
                 actionsBuilder.OpenComponent<MudButton>(38);
-                actionsBuilder.AddAttribute(39, "DisableElevation", true);
+                actionsBuilder.AddAttribute(39, "DropShadow", false);
                 actionsBuilder.AddAttribute(40, "Disabled", prescriptionSelector?.IsErrorPrescriptionSelected ?? false);
                 actionsBuilder.AddAttribute(41, "Variant", Variant.Filled);
                 actionsBuilder.AddAttribute(42, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, AddPrescriptionToReport));
@@ -129,7 +129,7 @@ public class AddPrescriptionToReportForm : ComponentBase
             }
 
             actionsBuilder.OpenComponent<MudButton>(46);
-            actionsBuilder.AddAttribute(47, "DisableElevation", true);
+            actionsBuilder.AddAttribute(47, "DropShadow", false);
             actionsBuilder.AddAttribute(48, "Variant", Variant.Filled);
             actionsBuilder.AddAttribute(49, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, Cancel));
             actionsBuilder.AddAttribute(50, "ChildContent", (RenderFragment)(buttonBuilder =>

@@ -30,7 +30,7 @@ public class CreateReportForm : ComponentBase
     protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
         builder.OpenComponent<MudBlazor.MudDialog>(0);
-        builder.AddAttribute(1, "DisableSidePadding", true);
+        builder.AddAttribute(1, "Gutters", false);
         builder.AddAttribute(2, "DialogContent", (RenderFragment)(contentBuilder =>
         {
             contentBuilder.OpenComponent<Velranex.Core.Views.Components.Wizard.Wizard>(3);
@@ -80,7 +80,7 @@ public class CreateReportForm : ComponentBase
         builder.AddAttribute(26, "DialogActions", (RenderFragment)(actionsBuilder =>
         {
             actionsBuilder.OpenComponent<MudButton>(27);
-            actionsBuilder.AddAttribute(28, "DisableElevation", true);
+            actionsBuilder.AddAttribute(28, "DropShadow", false);
             actionsBuilder.AddAttribute(29, "Variant", Variant.Filled);
             actionsBuilder.AddAttribute(30, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, Cancel));
             actionsBuilder.AddAttribute(31, "ChildContent", (RenderFragment)(buttonBuilder =>
@@ -96,7 +96,7 @@ public class CreateReportForm : ComponentBase
     {
         // Escape, backdrop clicks and the close button are all disabled, so the wizard can only be
         // left through the Cancel action or a successful create.
-        MudDialog.SetOptions(new DialogOptions { MaxWidth = MaxWidth.ExtraLarge, CloseOnEscapeKey = false, DisableBackdropClick = true, Position = DialogPosition.TopCenter, CloseButton = false});
+        MudDialog.SetOptions(new DialogOptions { MaxWidth = MaxWidth.ExtraLarge, CloseOnEscapeKey = false, BackdropClick = false, Position = DialogPosition.TopCenter, CloseButton = false});
         base.OnInitialized();
     }
 

@@ -66,7 +66,7 @@ namespace Velranex.Prescription.Views.Components.Report.Dialogs
             MudDialog.SetOptions(new DialogOptions
             {
                 CloseOnEscapeKey = false,
-                DisableBackdropClick = false,
+                BackdropClick = true,
                 MaxWidth = MaxWidth.Large
             });
         }

@@ -114,7 +114,7 @@ namespace Velranex.Prescription.Views.Components.Report.Dialogs.NeakOperation
             builder.AddAttribute(34, "DialogActions", (RenderFragment)(actionsBuilder =>
             {
                 actionsBuilder.OpenComponent<MudButton>(35);
-                actionsBuilder.AddAttribute(36, "DisableElevation", true);
+                actionsBuilder.AddAttribute(36, "DropShadow", false);
                 actionsBuilder.AddAttribute(37, "Variant", Variant.Filled);
                 actionsBuilder.AddAttribute(38, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, Send));
                 actionsBuilder.AddAttribute(39, "Color", Color.Primary);
@@ -125,7 +125,7 @@ namespace Velranex.Prescription.Views.Components.Report.Dialogs.NeakOperation
                 actionsBuilder.CloseComponent();
 
                 actionsBuilder.OpenComponent<MudButton>(43);
-                actionsBuilder.AddAttribute(44, "DisableElevation", true);
+                actionsBuilder.AddAttribute(44, "DropShadow", false);
                 actionsBuilder.AddAttribute(45, "Variant", Variant.Filled);
                 actionsBuilder.AddAttribute(46, "OnClick", EventCallback.Factory.Create<MouseEventArgs>(this, Cancel));
                 actionsBuilder.AddAttribute(47, "ChildContent", (RenderFragment)(buttonBuilder =>
@@ -153,7 +153,7 @@ namespace Velranex.Prescription.Views.Components.Report.Dialogs.NeakOperation
             {
                 CloseButton = false,
                 CloseOnEscapeKey = false,
-                DisableBackdropClick = false,
+                BackdropClick = true,
                 MaxWidth = MaxWidth.Small
             });
             base.OnInitialized();
