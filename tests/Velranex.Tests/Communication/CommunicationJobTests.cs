@@ -45,13 +45,10 @@ public class CommunicationJobTests
         await app.SignIn();
         var root = app.Start("template-manager");
 
-        root.WaitForAssertion(() => Assert.Contains("Welcome", root.Find("tbody").TextContent), Wait);
-        Row(root, "Welcome").QuerySelector(".mud-button-outlined-info")!.Click();
+        root.WaitForAssertion(() => Row(root, "Welcome").QuerySelector(".mud-button-outlined-info")!.Click(), Wait);
         root.WaitForAssertion(() => root.Find(".mud-dialog input[required]").Change("Welcome aboard"), Wait);
         DialogButton(root, "Save").Click();
-        root.WaitForAssertion(() => Assert.Contains("Welcome aboard", root.Find("tbody").TextContent), Wait);
-
-        Row(root, "Welcome aboard").QuerySelector(".mud-button-outlined-error")!.Click();
+        root.WaitForAssertion(() => Row(root, "Welcome aboard").QuerySelector(".mud-button-outlined-error")!.Click(), Wait);
         root.WaitForAssertion(() => DialogButton(root, "Ok").Click(), Wait);
 
         root.WaitForAssertion(() => Assert.DoesNotContain("Welcome", root.Find("tbody").TextContent), Wait);
