@@ -131,8 +131,13 @@ public class UserTaskJobTests
         root.WaitForAssertion(() => Row(root, "Sign discharge letters"), Wait);
         Assert.DoesNotContain("Approve care plan", root.Markup);
 
-        Row(root, "Review lab results").QuerySelector("input[type=checkbox]")!.Change(true);
-        Row(root, "Sign discharge letters").QuerySelector("input[type=checkbox]")!.Change(true);
+        // Ticked again until the badge counts both: a late reload of the grid clears the selection.
+        root.WaitForAssertion(() =>
+        {
+            foreach (var box in new[] { "Review lab results", "Sign discharge letters" }.Select(x => Row(root, x).QuerySelector("input[type=checkbox]")!))
+                if (!box.HasAttribute("checked")) box.Change(true);
+            Assert.Equal("2", root.Find(".mud-badge").TextContent.Trim());
+        }, Wait);
         Button(root.FindAll("button"), Icons.Material.Filled.CheckCircle).Click();
 
         root.WaitForAssertion(() => Assert.DoesNotContain("Sign discharge letters", root.Markup), Wait);
