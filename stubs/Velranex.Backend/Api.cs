@@ -42,6 +42,21 @@ public static class Api
             JsonSyntaxError = new JsonSyntaxErrorResponse(new Dictionary<string, string[]> { ["$"] = new[] { message } }) { Title = "Invalid JSON", Status = 400 }
         }, 400);
 
+    /// <summary>Reads the request body as a JSON array; null when it is not one.</summary>
+    public static async Task<JArray?> ReadArray(HttpRequest request)
+    {
+        using var reader = new StreamReader(request.Body);
+        try
+        {
+            using var json = new JsonTextReader(new StringReader(await reader.ReadToEndAsync())) { DateParseHandling = DateParseHandling.None };
+            return JToken.ReadFrom(json) as JArray;
+        }
+        catch (JsonException)
+        {
+            return null;
+        }
+    }
+
     /// <summary>Reads the request body as a JSON object; null when it is not one.</summary>
     public static async Task<JObject?> ReadBody(HttpRequest request)
     {

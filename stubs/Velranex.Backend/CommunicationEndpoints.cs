@@ -555,7 +555,7 @@ public static class CommunicationEndpoints
             string name;
             lock (store.Lock)
             {
-                if (store.Collection(Rooms).FirstOrDefault(r => (int?)r.Prop("EntryId") == id) is not { } room)
+                if (store.Live(Rooms, id) is not { } room)
                     return Api.NotFound("VideoCallRoom", id);
                 participant = room["Participants"]?.OfType<JObject>().FirstOrDefault(p => (int?)p["UserId"] == ctx.CallerId());
                 if (participant == null)

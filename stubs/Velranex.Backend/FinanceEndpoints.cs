@@ -67,7 +67,7 @@ public static class FinanceEndpoints
                 return Api.SyntaxError("A JSON object {FinanceData, Products} was expected.");
             lock (store.Lock)
             {
-                if (Prescription(store, id) is not { } row)
+                if (store.Live(Prescriptions, id) is not { } row)
                     return Api.NotFound("Prescription", id);
                 if (row.Prop("DispensedProducts") is not JArray { Count: > 0 } dispensed)
                     return Api.Fail(ApiResponseResult.LogicError, ApiResultType.LogicNotFoundError, new() { [ApiResultParameter.EntityType] = "Dispense" });
@@ -88,7 +88,7 @@ public static class FinanceEndpoints
                 return Api.SyntaxError("A JSON object was expected.");
             lock (store.Lock)
             {
-                if (Prescription(store, id) is not { } row)
+                if (store.Live(Prescriptions, id) is not { } row)
                     return Api.NotFound("Prescription", id);
                 if (row.Prop("FinanceData") is not JObject finance)
                     return Api.Fail(ApiResponseResult.LogicError, ApiResultType.LogicNotFoundError, new() { [ApiResultParameter.EntityType] = "FinanceData" });
@@ -165,7 +165,7 @@ public static class FinanceEndpoints
 
     private static IEnumerable<JObject> Dispensed(Store store, DateTime start, DateTime end)
         => store.Collection(Prescriptions).Where(row => row.Prop("DispensedProducts") is JArray { Count: > 0 }
-            && Date(row.At("DispenseData.DispenseTimestamp")) is { } at && at.LocalDateTime.Date >= start.Date && at.LocalDateTime.Date <= end.Date);
+            && Rows.Date(row.At("DispenseData.DispenseTimestamp")) is { } at && at.LocalDateTime.Date >= start.Date && at.LocalDateTime.Date <= end.Date);
 
     // ---- finance reports ----
 
@@ -180,7 +180,7 @@ public static class FinanceEndpoints
         // A new open report of the period, with a normal line for each chosen prescription.
         app.MapPost("/finance_report", async (HttpContext ctx, Store store) =>
         {
-            if (await Api.ReadBody(ctx.Request) is not { } body || Date(body.Prop("StartDate")) is not { } start || Date(body.Prop("EndDate")) is not { } end)
+            if (await Api.ReadBody(ctx.Request) is not { } body || Rows.Date(body.Prop("StartDate")) is not { } start || Rows.Date(body.Prop("EndDate")) is not { } end)
                 return Api.SyntaxError("A JSON object {IncludedProducts, Description, StartDate, EndDate} was expected.");
             if (end < start || body.Prop("IncludedProducts") is not JArray { Count: > 0 } included)
                 return Api.Fail(ApiResponseResult.ValidationError, ApiResultType.Error);
@@ -235,7 +235,7 @@ public static class FinanceEndpoints
         // reported in another report.
         app.MapPost("/finance_report/{id:int}/prescription", async (int id, string? type, HttpContext ctx, Store store) =>
         {
-            if (type is not ("Normal" or "Storno") || await ReadArray(ctx.Request) is not { Count: > 0 } chosen)
+            if (type is not ("Normal" or "Storno") || await Api.ReadArray(ctx.Request) is not { Count: > 0 } chosen)
                 return Api.SyntaxError("A type (Normal or Storno) and a JSON array of {PrescriptionId, ProductIds} were expected.");
             lock (store.Lock)
             {
@@ -281,8 +281,6 @@ public static class FinanceEndpoints
         });
     }
 
-    private static JObject? Report(Store store, int id) => store.Collection(Reports).FirstOrDefault(r => (int?)r.Prop("EntryId") == id);
-
     private static List<JObject> LinesOf(JObject report) => ((report.Prop("Lines") as JArray) ?? new JArray()).OfType<JObject>().ToList();
 
     private static bool LineOf(JObject line, JObject row) => (int?)line.Prop("PrescriptionEntryId") == (int?)row.Prop("EntryId");
@@ -304,7 +302,7 @@ public static class FinanceEndpoints
     /// <summary>Null when the report exists and can be edited; otherwise the refusal.</summary>
     private static IResult? EditableReport(Store store, int id, out JObject? report)
     {
-        report = Report(store, id);
+        report = store.Live(Reports, id);
         if (report == null)
             return Api.NotFound("FinanceReport", id);
         if (!Editable.Contains((string?)report.Prop("State")))
@@ -322,7 +320,7 @@ public static class FinanceEndpoints
     /// </summary>
     private static JObject? NewLine(Store store, JObject chosen, string type)
     {
-        if (Prescription(store, (int?)chosen.Prop("PrescriptionId") ?? 0) is not { } row || row.Prop("DispensedProducts") is not JArray { Count: > 0 } || Problems(row).Any)
+        if (store.Live(Prescriptions, (int?)chosen.Prop("PrescriptionId") ?? 0) is not { } row || row.Prop("DispensedProducts") is not JArray { Count: > 0 } || Problems(row).Any)
             return null;
         var ids = ((chosen.Prop("ProductIds") as JArray) ?? new JArray()).Select(x => (int?)x).ToHashSet();
         var sign = type == "Storno" ? -1m : 1m;
@@ -379,7 +377,7 @@ public static class FinanceEndpoints
         List<JObject> lines;
         lock (store.Lock)
         {
-            if (Report(store, id) is not { } report)
+            if (store.Live(Reports, id) is not { } report)
                 return null;
             lines = LinesOf(report).Select(l => (JObject)l.DeepClone()).ToList();
         }
@@ -456,7 +454,7 @@ public static class FinanceEndpoints
             {
                 if (!SignedIn(store, ctx, body))
                     return Api.Fail(ApiResponseResult.LogicError, ApiResultType.InvalidLogin);
-                if (Report(store, id) is not { } report)
+                if (store.Live(Reports, id) is not { } report)
                     return Api.NotFound("FinanceReport", id);
                 var submission = store.Collection(Submissions).LastOrDefault(s => (int?)s.Prop("ReportId") == id);
                 if ((string?)report.Prop("State") != "Submitted" || submission == null)
@@ -479,13 +477,13 @@ public static class FinanceEndpoints
         app.MapGet("/finance_report/{id:int}/neak/errors", (int id, Store store) =>
         {
             lock (store.Lock)
-                return Report(store, id) is { } report ? Api.Ok(report.Prop("ValidationErrors")?.DeepClone() ?? new JArray()) : Api.NotFound("FinanceReport", id);
+                return store.Live(Reports, id) is { } report ? Api.Ok(report.Prop("ValidationErrors")?.DeepClone() ?? new JArray()) : Api.NotFound("FinanceReport", id);
         });
     }
 
     private static bool SignedIn(Store store, HttpContext ctx, JObject body)
         => store.Collection(NeakLogins).Any(l => (string?)l.Prop("Token") == (string?)body.Prop("LoginToken")
-            && (int?)l.Prop("OwnerId") == ctx.CallerId() && Date(l.Prop("ValidBy")) > DateTimeOffset.Now);
+            && (int?)l.Prop("OwnerId") == ctx.CallerId() && Rows.Date(l.Prop("ValidBy")) > DateTimeOffset.Now);
 
     /// <summary>The SHA-256 (hex) of what is submitted: the period, the lines and NEAK's code.</summary>
     private static string Sha(JObject report, string transactionId)
@@ -533,27 +531,9 @@ public static class FinanceEndpoints
 
     // ---- helpers ----
 
-    private static JObject? Prescription(Store store, int id)
-        => store.Collection(Prescriptions).FirstOrDefault(r => (int?)r.Prop("EntryId") == id);
-
     private static bool Missing(JToken? token)
         => token == null || token.Type is JTokenType.Null or JTokenType.Undefined || (token.Type == JTokenType.String && string.IsNullOrWhiteSpace((string?)token));
 
     private static string Capital(string text) => char.ToUpperInvariant(text[0]) + text[1..];
 
-    private static DateTimeOffset? Date(JToken? token)
-        => token != null && DateTimeOffset.TryParse((string?)token, CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal, out var d) ? d : null;
-
-    private static async Task<JArray?> ReadArray(HttpRequest request)
-    {
-        using var reader = new StreamReader(request.Body);
-        try
-        {
-            return JToken.Parse(await reader.ReadToEndAsync()) as JArray;
-        }
-        catch (JsonException)
-        {
-            return null;
-        }
-    }
 }

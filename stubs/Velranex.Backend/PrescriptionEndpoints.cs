@@ -108,7 +108,7 @@ public static class PrescriptionEndpoints
     {
         app.MapPost(pattern, async (int id, HttpContext ctx, Store store) =>
         {
-            if (await ReadArray(ctx.Request) is not { } added)
+            if (await Api.ReadArray(ctx.Request) is not { } added)
                 return Api.SyntaxError("A JSON array of lines was expected.");
             return Change(store, id, lines, list =>
             {
@@ -119,7 +119,7 @@ public static class PrescriptionEndpoints
 
         app.MapPatch(pattern, async (int id, HttpContext ctx, Store store) =>
         {
-            if (await ReadArray(ctx.Request) is not { } edits)
+            if (await Api.ReadArray(ctx.Request) is not { } edits)
                 return Api.SyntaxError("A JSON array of {EntryId, Changes} was expected.");
             return Change(store, id, lines, list =>
             {
@@ -147,7 +147,7 @@ public static class PrescriptionEndpoints
     {
         lock (store.Lock)
         {
-            if (Live(store, id) is not { } row)
+            if (store.Live(Prescriptions, id) is not { } row)
                 return Api.NotFound("Prescription", id);
             if (lines(row) is not { } list)
                 return Api.Fail(ApiResponseResult.LogicError, ApiResultType.LogicNotFoundError);
@@ -182,7 +182,7 @@ public static class PrescriptionEndpoints
             {
                 var headers = store.Collection(Eeszt)
                     .Where(x => (int?)x.Prop("PatientUserId") == userId)
-                    .Where(x => Date(x.Prop("PrescriptionTimestamp")) is { } written && written.LocalDateTime.Date >= from.Date && written.LocalDateTime.Date <= to.Date)
+                    .Where(x => Rows.Date(x.Prop("PrescriptionTimestamp")) is { } written && written.LocalDateTime.Date >= from.Date && written.LocalDateTime.Date <= to.Date)
                     .Where(x => eesztStatus == null || (string?)x.Prop("Status") == eesztStatus)
                     .Select(x => Header(store, x))
                     .Where(x => status != true || (bool)x["Importable"]!)
@@ -217,7 +217,7 @@ public static class PrescriptionEndpoints
                 var bookable = (string?)record.Prop("Status") == "Active" && !Expired(record) && stored?.Prop("DispenseData") is not JObject;
                 if (!bookable)
                     return Api.Ok(new JObject { ["Result"] = "NotPresent", ["StatusMessages"] = new JArray(new JObject { ["Code"] = "NOT_BOOKABLE", ["Message"] = $"{eesztId} cannot be booked." }) });
-                var row = stored != null ? Live(store, (int)stored.Prop("EntryId")!)! : Live(store, (int)Import(store, record, ctx.CallerId()).Prop("EntryId")!)!;
+                var row = stored != null ? store.Live(Prescriptions, (int)stored.Prop("EntryId")!)! : store.Live(Prescriptions, (int)Import(store, record, ctx.CallerId()).Prop("EntryId")!)!;
                 Book(store, row, DateTimeOffset.Now, row.At("PrescriptionData.Patient")?.DeepClone());
                 return Api.Ok(new JObject { ["Result"] = "Present", ["StatusMessages"] = new JArray() });
             }
@@ -263,7 +263,7 @@ public static class PrescriptionEndpoints
     private static JObject? StoredCopy(Store store, string? eesztId)
         => store.Collection(Prescriptions).FirstOrDefault(x => eesztId != null && (string?)x.At("PrescriptionData.EesztId") == eesztId);
 
-    private static bool Expired(JObject record) => Date(record.Prop("ValidTo")) is { } validTo && validTo < DateTimeOffset.Now;
+    private static bool Expired(JObject record) => Rows.Date(record.Prop("ValidTo")) is { } validTo && validTo < DateTimeOffset.Now;
 
     /// <summary>A list line: importable while active, not expired and not stored yet.</summary>
     private static JObject Header(Store store, JObject record)
@@ -332,11 +332,11 @@ public static class PrescriptionEndpoints
         // Booking: the release time and the patient; EESZT gives the dispense its id.
         app.MapPost("/prescription/{id:int}/dispense", async (int id, HttpContext ctx, Store store) =>
         {
-            if (await Api.ReadBody(ctx.Request) is not { } body || Date(body.Prop("DispenseTimestamp")) is not { } timestamp)
+            if (await Api.ReadBody(ctx.Request) is not { } body || Rows.Date(body.Prop("DispenseTimestamp")) is not { } timestamp)
                 return Api.SyntaxError("A JSON object {DispenseTimestamp, Patient} was expected.");
             lock (store.Lock)
             {
-                if (Live(store, id) is not { } row)
+                if (store.Live(Prescriptions, id) is not { } row)
                     return Api.NotFound("Prescription", id);
                 if (row.Prop("DispenseData") is JObject)
                     return Api.Fail(ApiResponseResult.LogicError, ApiResultType.LogicConflict, new() { [ApiResultParameter.EntityId] = id });
@@ -352,7 +352,7 @@ public static class PrescriptionEndpoints
                 return Api.SyntaxError("A JSON object {Products, HandoverReceipt} was expected.");
             lock (store.Lock)
             {
-                if (Live(store, id) is not { } row)
+                if (store.Live(Prescriptions, id) is not { } row)
                     return Api.NotFound("Prescription", id);
                 if (row.Prop("DispenseData") is not JObject dispense)
                     return Api.Fail(ApiResponseResult.LogicError, ApiResultType.LogicNotFoundError, new() { [ApiResultParameter.EntityType] = "Dispense" });
@@ -372,7 +372,7 @@ public static class PrescriptionEndpoints
                 return Api.SyntaxError("A JSON object was expected.");
             lock (store.Lock)
             {
-                if (Live(store, id) is not { } row)
+                if (store.Live(Prescriptions, id) is not { } row)
                     return Api.NotFound("Prescription", id);
                 if (row.Prop("DispenseData") is not JObject dispense)
                     return Api.Fail(ApiResponseResult.LogicError, ApiResultType.LogicNotFoundError, new() { [ApiResultParameter.EntityType] = "Dispense" });
@@ -417,7 +417,7 @@ public static class PrescriptionEndpoints
         {
             foreach (var id in ids)
             {
-                if (Live(store, id) is not { } row || row.Prop("DispenseData") is not JObject dispense
+                if (store.Live(Prescriptions, id) is not { } row || row.Prop("DispenseData") is not JObject dispense
                     || row.Prop("DispensedProducts") is not JArray { Count: > 0 } products)
                     return Results.NotFound();
                 var lines = new List<string>
@@ -426,7 +426,7 @@ public static class PrescriptionEndpoints
                     "",
                     $"Prescription: {id}   EESZT: {row.At("PrescriptionData.EesztId")}   NEAK: {row.At("PrescriptionData.NeakId")}",
                     $"Dispense: {dispense.Prop("EesztId")}   Handover receipt: {dispense.Prop("HandoverReceipt")}",
-                    $"Dispensed at: {Date(dispense.Prop("DispenseTimestamp"))?.LocalDateTime.ToString("yyyy-MM-dd HH:mm", CultureInfo.InvariantCulture)}",
+                    $"Dispensed at: {Rows.Date(dispense.Prop("DispenseTimestamp"))?.LocalDateTime.ToString("yyyy-MM-dd HH:mm", CultureInfo.InvariantCulture)}",
                     $"Patient: {dispense.At("Patient.FullName") ?? row.At("PrescriptionData.Patient.FullName")}   Identifier: {dispense.At("Patient.PatientIdentifierValue")}",
                     "",
                     "Products:"
@@ -482,29 +482,10 @@ public static class PrescriptionEndpoints
 
     // ---- helpers ----
 
-    private static JObject? Live(Store store, int id)
-        => store.Collection(Prescriptions).FirstOrDefault(r => (int?)r.Prop("EntryId") == id);
-
     private static JObject WithId(JObject line, JArray list)
     {
         line.Set("EntryId", list.OfType<JObject>().Select(x => (int?)x.Prop("EntryId") ?? 0).DefaultIfEmpty(0).Max() + 1);
         return line;
     }
 
-    private static DateTimeOffset? Date(JToken? token)
-        => token != null && DateTimeOffset.TryParse((string?)token, CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal, out var d) ? d : null;
-
-    private static async Task<JArray?> ReadArray(HttpRequest request)
-    {
-        using var reader = new StreamReader(request.Body);
-        try
-        {
-            using var json = new JsonTextReader(new StringReader(await reader.ReadToEndAsync())) { DateParseHandling = DateParseHandling.None };
-            return JToken.ReadFrom(json) as JArray;
-        }
-        catch (JsonException)
-        {
-            return null;
-        }
-    }
 }

@@ -63,7 +63,8 @@ public class Store
             return (JObject?)Live(collection, id)?.DeepClone();
     }
 
-    private JObject? Live(string collection, int id)
+    /// <summary>The stored row itself with this EntryId, or null; call it holding Lock.</summary>
+    public JObject? Live(string collection, int id)
         => Collection(collection).FirstOrDefault(r => (int?)r.Prop("EntryId") == id);
 
     /// <summary>Adds a row with a new EntryId, CreatedAt and OwnerId; returns it.</summary>
@@ -162,6 +163,10 @@ public static class Rows
         else
             row[name] = value ?? JValue.CreateNull();
     }
+
+    /// <summary>A date or date-and-time text as a point in time (UTC unless it says otherwise); null otherwise.</summary>
+    public static DateTimeOffset? Date(JToken? token)
+        => token != null && DateTimeOffset.TryParse((string?)token, CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal, out var d) ? d : null;
 
     /// <summary>"Name.hu" walks into nested objects; a missing step gives null.</summary>
     public static JToken? At(this JObject row, string path)
