@@ -5,7 +5,8 @@ namespace Velranex.Tests;
 
 /// <summary>
 /// The browser's sessionStorage and localStorage for bunit's JS interop, so that tokens and
-/// preferences written by the app can be read back.
+/// preferences written by the app can be read back. A read answers later, as the browser's
+/// asynchronous JS interop does.
 /// </summary>
 public sealed class BrowserStorage
 {
@@ -29,8 +30,11 @@ public sealed class BrowserStorage
         public GetItem(string storage, Dictionary<string, string> items)
             : base(x => x.Identifier == storage + ".getItem", false) => this.items = items;
 
-        protected override Task<string> HandleAsync(JSRuntimeInvocation invocation)
-            => Task.FromResult(items.GetValueOrDefault((string)invocation.Arguments[0]!)!);
+        protected override async Task<string> HandleAsync(JSRuntimeInvocation invocation)
+        {
+            await Task.Yield();
+            return items.GetValueOrDefault((string)invocation.Arguments[0]!)!;
+        }
     }
 
     private sealed class ChangeItem : JSRuntimeInvocationHandlerBase<IJSVoidResult>

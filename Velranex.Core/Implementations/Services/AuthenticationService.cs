@@ -8,7 +8,8 @@ namespace Velranex.Core.Implementations.Services
 {
     /// <summary>
     /// Signs in at "auth/login". The token is kept in local storage when the user asks to be
-    /// remembered, otherwise in session storage.
+    /// remembered, otherwise in session storage. The token of this sign-in is also held in memory,
+    /// so that those who re-read it on LoginStateChanged have it before Login returns.
     /// </summary>
     public class AuthenticationService : IAuthenticationService
     {
@@ -19,6 +20,7 @@ namespace Velranex.Core.Implementations.Services
         private readonly IApiClientServiceV2 apiClient;
         private readonly IStorageServiceFactory storageFactory;
         private readonly IErrorService errorService;
+        private LoginToken? loginToken;
 
         public event LoginStateChangedHandler LoginStateChanged;
 
@@ -45,6 +47,7 @@ namespace Velranex.Core.Implementations.Services
 
             var storage = storageFactory.GetStorageService(rememberMe ? StorageType.Local : StorageType.Session);
             await storage.SetItem(TOKEN_STORAGE_KEY, result.Data);
+            loginToken = result.Data;
             UserLoggedOutManually = false;
             LoginStateChanged?.Invoke(result.Data);
             return result.Data;
@@ -52,7 +55,7 @@ namespace Velranex.Core.Implementations.Services
 
         public async Task<LoginToken?> GetLoginToken()
         {
-            return await storageFactory.GetStorageService(StorageType.Session).GetItem<LoginToken>(TOKEN_STORAGE_KEY)
+            return loginToken ?? await storageFactory.GetStorageService(StorageType.Session).GetItem<LoginToken>(TOKEN_STORAGE_KEY)
                    ?? await storageFactory.GetStorageService(StorageType.Local).GetItem<LoginToken>(TOKEN_STORAGE_KEY);
         }
 
@@ -60,6 +63,7 @@ namespace Velranex.Core.Implementations.Services
         {
             await storageFactory.GetStorageService(StorageType.Session).RemoveItem(TOKEN_STORAGE_KEY);
             await storageFactory.GetStorageService(StorageType.Local).RemoveItem(TOKEN_STORAGE_KEY);
+            loginToken = null;
             UserLoggedOutManually = true;
             LoginStateChanged?.Invoke(null);
             return true;

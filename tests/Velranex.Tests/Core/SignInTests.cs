@@ -17,11 +17,12 @@ public class SignInTests
     public async Task SeededUserSignsInAndLandsOnTheReturnUrl()
     {
         await using var app = new TestApp();
-        var root = app.Start("login?ReturnUrl=version");
+        var root = app.Start("users");
 
         SignInWithForm(root, "admin", "Admin123!");
 
-        root.WaitForAssertion(() => Assert.EndsWith("/version", app.Navigation.Uri));
+        root.WaitForAssertion(() => Assert.Contains("Doctor User", root.Markup));
+        Assert.EndsWith("/users", app.Navigation.Uri);
         Assert.True(app.Storage.Session.ContainsKey("loginToken"));
         Assert.False(app.Storage.Local.ContainsKey("loginToken"));
     }
