@@ -104,9 +104,9 @@ public static class CorePagesEndpoints
             return Api.Ok(new UserResponse { EntryId = (int)user.Prop("EntryId")!, Username = request.Username, Roles = request.Roles?.ToList() ?? new() });
         });
 
-        // The package gives the roles it always grants and allows the ones it offers; the new user
-        // fills the empty end of each relationship. The answer carries the generated password, or
-        // an empty one when the request gave a password.
+        // The package gives the roles it always grants and allows the ones it offers; the chosen
+        // tags go on the new user, who fills the empty end of each relationship. The answer carries
+        // the generated password, or an empty one when the request gave a password.
         app.MapPost("/user/registration", async (HttpContext ctx, Store store) =>
         {
             if ((await Api.ReadBody(ctx.Request))?.To<UserRegistrationRequest>() is not { } request)
@@ -126,6 +126,8 @@ public static class CorePagesEndpoints
                 return error!;
 
             var userId = (int)user.Prop("EntryId")!;
+            lock (store.Lock)
+                ((JObject)user.Prop("BaseData")!).Set("UserTagIds", new JArray(request.TagIds ?? new()));
             foreach (var relationship in request.CreateRelationships ?? new())
             {
                 store.Create(Relationships, new JObject

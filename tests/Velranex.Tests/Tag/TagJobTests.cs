@@ -4,6 +4,7 @@ using Microsoft.Extensions.DependencyInjection;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System.Text;
+using Velranex.Backend;
 using Velranex.Core.Interfaces.Services;
 using Velranex.Core.Models.Technical.Query;
 using Velranex.Core.Models.UserRelationship;
@@ -138,6 +139,7 @@ public class TagJobTests
         root.WaitForAssertion(() => Assert.Contains("NewPasswordforTheUser", root.FindAll(".mud-dialog").Last().TextContent), Wait);
         var relationships = await app.Context.Services.GetRequiredService<IUserRelationshipService>().GetWithUserData(new QueryObject().AddFilter("UpperId", 2));
         Assert.Equal(new[] { 3 }, relationships.Single(x => x.LowerUser?.Username == "tim").TagIds);
+        Assert.Equal(new[] { 1 }, app.Backend.Services.GetRequiredService<Store>().Users.Single(u => (string?)u["Username"] == "tim").SelectToken("BaseData.UserTagIds")?.ToObject<int[]>());
     }
 
     private static void PickPackage(IRenderedComponent<Velranex.App.App> root, string package)
