@@ -244,8 +244,9 @@ public static class CorePagesEndpoints
     }
 
     /// <summary>
-    /// Adds a user in the shape of seed.json's users: login data, profile, base data, preferences
-    /// and one scope whose UI settings set comes from the first role that names one.
+    /// Adds a user in the shape of seed.json's users: login data, profile (its medical,
+    /// health-professional and EESZT parts empty), base data, preferences and one scope whose UI
+    /// settings set comes from the first role that names one.
     /// </summary>
     private static (JObject? User, IResult? Error) CreateUser(Store store, string username, string password, Dictionary<UserCreationField, string?> fields, List<string> roles)
     {
@@ -273,6 +274,9 @@ public static class CorePagesEndpoints
             personal["SocialSecurityNumber"] = fields.GetValueOrDefault(UserCreationField.SocialSecurityNumber);
             personal["BirthDate"] = fields.GetValueOrDefault(UserCreationField.BirthDate);
             profile["PersonalProfile"] = personal;
+            profile["MedicalProfile"] = new JObject();
+            profile["HealthProfessionalProfile"] = new JObject();
+            profile["EesztProfile"] = new JObject();
 
             var baseData = Entry();
             baseData["Username"] = username.Trim();

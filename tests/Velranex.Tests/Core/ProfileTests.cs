@@ -83,6 +83,10 @@ public class ProfileTests
     {
         await using var app = new TestApp();
         await app.SignIn();
+        // A created user gets the medical, health-professional and EESZT parts empty, as the seeded
+        // doctor has them; admin, seeded without a medical part, is given one here.
+        var created = await app.Context.Services.GetRequiredService<IUserService>().CreateUser(new() { Username = "nora", PersonName = "Nora New", EmailAddress = "nora@velranex.hu" }, new() { "R_Patient" });
+        Assert.All(new[] { "MedicalProfile", "HealthProfessionalProfile", "EesztProfile" }, part => Assert.IsType<JObject>(User(app, created!.EntryId)["Profile"]![part]));
         ((JObject)User(app, 1)["Profile"]!)["MedicalProfile"] = new JObject();
         var root = OpenProfile(app);
         Field(root, "Email").Change("admin@velranex.hu");
