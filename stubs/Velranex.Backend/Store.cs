@@ -217,7 +217,8 @@ public static class Rows
                     return items.Any(i => Equal(i, value));
                 if (prop is JObject obj)
                     return obj.Properties().Any(p => !IsNull(p.Value) && !IsNull(value) && Text(p.Value).Contains(Text(value), StringComparison.OrdinalIgnoreCase));
-                return Substring(prop, value);
+                // Numbers compare as numbers (UserId 1 is not in 12); text matches a substring.
+                return prop != null && IsNumber(prop) && IsNumber(value) ? Equal(prop, value) : Substring(prop, value);
             case FilterType.StringContains:
                 return Substring(prop, value);
             case FilterType.Like:

@@ -3,6 +3,8 @@ using AngleSharp.Dom;
 using Bunit;
 using Microsoft.Extensions.DependencyInjection;
 using MudBlazor;
+using Newtonsoft.Json.Linq;
+using Velranex.Backend;
 using Velranex.Core.Models.Technical.Query;
 using Velranex.UserTask.Interfaces;
 using Velranex.UserTask.Shared;
@@ -150,6 +152,8 @@ public class UserTaskJobTests
     {
         await using var app = new TestApp();
         await app.SignIn();
+        // A task of user 12 is not one of admin's (user 1).
+        app.Backend.Services.GetRequiredService<Store>().Create("user_task", new JObject { ["Title"] = "Other", ["Status"] = "InProgress", ["UserId"] = 12 }, 12);
 
         var root = app.Start("index");
 
