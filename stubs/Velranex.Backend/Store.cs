@@ -18,6 +18,7 @@ public class Store
     public Dictionary<string, (int UserId, DateTimeOffset ValidBy)> Tokens { get; } = new();
     public Dictionary<string, int> ResetTokens { get; } = new();
     private readonly Dictionary<string, List<JObject>> collections = new(StringComparer.OrdinalIgnoreCase);
+    private readonly Dictionary<string, int> lastIds = new(StringComparer.OrdinalIgnoreCase);
 
     public Store(JObject seed)
     {
@@ -67,13 +68,14 @@ public class Store
     public JObject? Live(string collection, int id)
         => Collection(collection).FirstOrDefault(r => (int?)r.Prop("EntryId") == id);
 
-    /// <summary>Adds a row with a new EntryId, CreatedAt and OwnerId; returns it.</summary>
+    /// <summary>Adds a row with a new EntryId (never one handed out before, deleted or not), CreatedAt and OwnerId; returns it.</summary>
     public JObject Create(string collection, JObject row, int ownerId)
     {
         lock (Lock)
         {
             var rows = Collection(collection);
-            row.Set("EntryId", rows.Count == 0 ? 1 : rows.Max(r => (int?)r.Prop("EntryId") ?? 0) + 1);
+            lastIds[collection] = Math.Max(lastIds.GetValueOrDefault(collection), rows.Count == 0 ? 0 : rows.Max(r => (int?)r.Prop("EntryId") ?? 0)) + 1;
+            row.Set("EntryId", lastIds[collection]);
             row.Set("CreatedAt", DateTimeOffset.UtcNow.ToString("o"));
             row.Set("OwnerId", ownerId);
             rows.Add(row);

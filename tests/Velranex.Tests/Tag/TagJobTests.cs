@@ -50,6 +50,8 @@ public class TagJobTests
         root.WaitForAssertion(() => Assert.Contains("ConfirmTagDelete", root.Find(".mud-dialog").TextContent), Wait);
         ClickDialogButton(root, "Delete");
         root.WaitForAssertion(() => Assert.DoesNotContain("smoker", root.Find("tbody").TextContent), Wait);
+        // The next tag gets a new id, not the deleted one's (4, after the seeded 1-3).
+        Assert.Equal(5, (int)app.Backend.Services.GetRequiredService<Store>().Create("tag", new JObject(), 1)["EntryId"]!);
     }
 
     [Fact]
