@@ -133,6 +133,8 @@ public class PrescriptionJobTests
         root.WaitForAssertion(() => root.FindAll(".mud-dialog tbody tr").First(x => x.TextContent.Contains("GYSE2026000101")).QuerySelector("button[title=Detail]")!.Click(), Wait);
 
         root.WaitForAssertion(() => Assert.Contains(root.FindAll(".mud-dialog input"), x => x.GetAttribute("value") == "NK00000101"), Wait);
+        root.WaitForAssertion(() => Assert.Contains("1015000301 - ", root.FindAll(".mud-dialog").Last().TextContent), Wait);
+        Assert.Equal("pár", Field(root, "Unit").GetAttribute("value"));
     }
 
     [Fact]
@@ -182,16 +184,24 @@ public class PrescriptionJobTests
     public async Task ABookedPrescriptionIsDispensed()
     {
         await using var app = await SignedIn();
-        await app.Context.Services.GetRequiredService<IDispenseService>().CreateDispense(1, new Dispense { DispenseTimestamp = DateTimeOffset.Now.AddMinutes(-1), Patient = new Patient { PatientId = 1, FullName = "Admin User" } });
+        await app.Context.Services.GetRequiredService<IDispenseService>().CreateDispense(1, new Dispense { DispenseTimestamp = DateTimeOffset.Now.AddMinutes(-1), Patient = Row(app, 1).SelectToken("PrescriptionData.Patient")!.ToObject<Patient>() });
         var root = Open(app, "ownprescriptions", "StateBooked");
 
         Click(root, "Dispense");
+        root.WaitForAssertion(() => Field(root, "ElectronicReceipt").Change("R-1"), Wait);
         root.WaitForAssertion(() => Field(root, "SubsidizationCategory").Click(), Wait);
         root.WaitForAssertion(() => root.FindAll(".mud-list-item").First(x => x.TextContent.Contains("70% |")).Click(), Wait);
         Click(root, "Save");
 
         root.WaitForAssertion(() => Assert.Contains("StateDispensed", root.Find("tbody").TextContent), Wait);
         Assert.Equal("1015000301", (string?)Row(app, 1).SelectToken("DispensedProducts[0].Ttt.Code"));
+        Assert.Equal("R-1", (string?)Row(app, 1).SelectToken("DispenseData.HandoverReceipt"));
+
+        Click(root, "EditDispense");
+        root.WaitForElement(".mud-dialog input[value='Admin User'][disabled]", Wait);
+        Field(root, "ElectronicReceipt").Change("R-2");
+        Click(root, "Save");
+        root.WaitForAssertion(() => Assert.Equal("R-2", (string?)Row(app, 1).SelectToken("DispenseData.HandoverReceipt")), Wait);
     }
 
     [Fact]
