@@ -134,10 +134,16 @@ public class FinanceReportJobTests
         Click(root, "NewReport");
         root.WaitForAssertion(() => root.FindAll(".mud-dialog tbody tr").Single(x => x.TextContent.Contains("Admin User")).QuerySelector("input")!.Change(true), Wait);
         root.WaitForAssertion(() => root.FindAll(".mud-dialog button:not([disabled])").First(x => x.InnerHtml.Contains("M8.59 16.59")).Click(), Wait);
+        // Without a period the save is refused; then the whole month is chosen again.
+        Pick(root, "SelectDecadeType", "PleaseSelect");
+        Click(root, "SaveReport");
+        root.FindAll(".mud-dialog .mud-input-control.mud-select").Last(x => x.QuerySelector("label")?.TextContent.Trim() == "SelectDecadeType").Click();
+        root.WaitForAssertion(() => root.FindAll(".mud-list-item").First(x => x.TextContent.Trim() == "Decade").Click(), Wait);
         root.WaitForAssertion(() => Field(root, "ReportDescription").Change("December 2026"), Wait);
         Click(root, "SaveReport");
 
         root.WaitForAssertion(() => Assert.Equal("December 2026", (string?)Report(app, 3)?["Description"]), Wait);
+        Assert.Equal(3, Store(app).Collection("finance_report").Count);
         Assert.Equal(new[] { 1 }, Report(app, 3)["Lines"]!.Select(x => (int)x["PrescriptionEntryId"]!));
         Assert.StartsWith($"{DateTime.Today:yyyy-MM}-01", (string?)Report(app, 3)["StartDate"]);
     }
@@ -156,6 +162,7 @@ public class FinanceReportJobTests
         root.WaitForAssertion(() => root.FindAll(".mud-dialog textarea").First().Change("November 2026, corrected"), Wait);
         Click(root, "Save");
         root.WaitForAssertion(() => Assert.Equal("November 2026, corrected", (string?)Report(app, 1)["Description"]), Wait);
+        Assert.Equal(("2026-11-01", "2026-11-30"), (((string?)Report(app, 1)["StartDate"])?[..10], ((string?)Report(app, 1)["EndDate"])?[..10]));
 
         root.WaitForAssertion(() => root.FindAll(".mud-dialog tbody tr").First(x => x.TextContent.Contains("111111110")).QuerySelectorAll("button:not([disabled])").Last().Click(), Wait);
         Click(root, "Ok");

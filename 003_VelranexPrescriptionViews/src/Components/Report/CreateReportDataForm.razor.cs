@@ -206,14 +206,13 @@ public class CreateReportDataForm : ComponentBase
     /// <param name="decadeDate">The start and end date of the decade.</param>
     private void SelectDecadeDate((DateTimeOffset startDate, DateTimeOffset endDate) decadeDate)
     {
-        // The default DateTimeOffset has year 1, so a start in year 1 means no decade is chosen
-        // and the start and end pickers stay hidden. The dates are still copied below in either
-        // case.
+        // The default DateTimeOffset has year 1, so a start in year 1 means no decade is chosen:
+        // the start and end pickers stay hidden and both dates are left unset.
         this.isSelectedDecadeInterval = decadeDate.startDate.Date.Year != 1;
         // Date drops the time of day and the offset, so the stored values are midnight DateTimes
         // in the offset of the source value.
-        this.decadeStartDate = decadeDate.startDate.Date;
-        this.decadeEndDate = decadeDate.endDate.Date;
+        this.decadeStartDate = isSelectedDecadeInterval ? decadeDate.startDate.Date : null;
+        this.decadeEndDate = isSelectedDecadeInterval ? decadeDate.endDate.Date : null;
     }
 
     /// <summary>

@@ -214,10 +214,11 @@ namespace Velranex.Prescription.Views.Components.Report
             var reportConfig = config.GetSection(ReportSettings.CONFIG_MDPREPORT_SECTION_NAME).Get<ReportSettings>();
             // Falls back to 1 when the section is missing or does not bind.
             decadeType = reportConfig?.DecadeNumberPerMonth ?? 1;
-            // SelectDecadeType runs first and reports a range from the configured type and today's
-            // year and month. SetDecade then replaces the shown year, month and part if the parent
-            // has passed both dates.
-            SelectDecadeType(decadeType);
+            // Without both dates from the parent, SelectDecadeType reports a range from the
+            // configured type and today's year and month. A range the parent has passed is kept
+            // and not reported back: SetDecade only shows its year, month and part.
+            if (StartDate == null || EndDate == null) SelectDecadeType(decadeType);
+            else isSelectedDecadeType = decadeType != (int)ReportDecadeType.MonthlyCount;
             SetDecade();
             base.OnInitialized();
         }
