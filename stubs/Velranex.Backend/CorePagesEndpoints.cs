@@ -275,8 +275,6 @@ public static class CorePagesEndpoints
             personal["BirthDate"] = fields.GetValueOrDefault(UserCreationField.BirthDate);
             profile["PersonalProfile"] = personal;
             profile["MedicalProfile"] = new JObject();
-            profile["HealthProfessionalProfile"] = new JObject();
-            profile["EesztProfile"] = new JObject();
 
             var baseData = Entry();
             baseData["Username"] = username.Trim();

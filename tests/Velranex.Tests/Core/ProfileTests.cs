@@ -83,13 +83,10 @@ public class ProfileTests
     {
         await using var app = new TestApp();
         await app.SignIn();
-        // A created user gets the medical, health-professional and EESZT parts empty, as the seeded
-        // doctor has them; admin, seeded without a medical part, is given one here.
-        var created = await app.Context.Services.GetRequiredService<IUserService>().CreateUser(new() { Username = "nora", PersonName = "Nora New", EmailAddress = "nora@velranex.hu" }, new() { "R_Patient" });
-        Assert.All(new[] { "MedicalProfile", "HealthProfessionalProfile", "EesztProfile" }, part => Assert.IsType<JObject>(User(app, created!.EntryId)["Profile"]![part]));
-        ((JObject)User(app, 1)["Profile"]!)["MedicalProfile"] = new JObject();
+        // A created user gets an empty medical part and, not being a health professional, no other part.
+        var created = await app.Context.Services.GetRequiredService<IUserService>().CreateUser(new() { Username = "nora", Password = "Nora123!", PersonName = "Nora New", EmailAddress = "nora@velranex.hu" }, new() { "R_Patient" });
+        await app.SignIn("nora", "Nora123!");
         var root = OpenProfile(app);
-        Field(root, "Email").Change("admin@velranex.hu");
 
         Wait(root, ".mud-paper", x => x.QuerySelector("p")?.TextContent == "ChronicDisease").QuerySelector("button")!.Click();
         Wait(root, ".mud-dialog input").Input("hyper");
@@ -98,7 +95,7 @@ public class ProfileTests
         root.WaitForAssertion(() => Assert.Contains("[I10] Essential hypertension", root.Markup));
         ClickButton(root, "Save");
 
-        root.WaitForAssertion(() => Assert.Equal("I10", (string?)User(app, 1).SelectToken("Profile.MedicalProfile.ChronicDisease[0].IcdCode")));
+        root.WaitForAssertion(() => Assert.Equal("I10", (string?)User(app, created!.EntryId).SelectToken("Profile.MedicalProfile.ChronicDisease[0].IcdCode")));
     }
 
     [Fact]
