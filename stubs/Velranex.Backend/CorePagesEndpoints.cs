@@ -244,8 +244,8 @@ public static class CorePagesEndpoints
     }
 
     /// <summary>
-    /// Adds a user in the shape of seed.json's users: login data, profile (its medical,
-    /// health-professional and EESZT parts empty), base data, preferences and one scope whose UI
+    /// Adds a user in the shape of seed.json's users: login data, profile (its medical part empty;
+    /// no health-professional or EESZT part), base data, preferences and one scope whose UI
     /// settings set comes from the first role that names one.
     /// </summary>
     private static (JObject? User, IResult? Error) CreateUser(Store store, string username, string password, Dictionary<UserCreationField, string?> fields, List<string> roles)
