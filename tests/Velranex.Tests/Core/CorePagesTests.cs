@@ -8,6 +8,7 @@ using Velranex.Core.Models.Technical.Query;
 using Velranex.Core.Models.User;
 using Velranex.Core.Views.Components.CommonWizzardStep;
 using Velranex.Core.Views.Components.EventManager;
+using Velranex.Core.Views.Components.User;
 using Microsoft.AspNetCore.Components;
 
 namespace Velranex.Tests.Core;
@@ -262,8 +263,9 @@ public class CorePagesTests
         var byName = Render(typeof(CustomUserList));
         byName.Find("input").Input("adm");
         byName.WaitForAssertion(() => byName.FindAll(".mud-popover-open .mud-list-item").First(x => x.TextContent.Contains("Admin User")).Click(), Wait);
+        byName.WaitForAssertion(() => Assert.Equal(1, byName.FindComponent<VelranexUserSelector>().Instance.SelectedUser?.EntryId), Wait);
         Button(byName.FindAll("button"), Icons.Material.Filled.Add).Click();
-        Assert.Equal(new[] { 2, 1 }, selected.Select(x => x.EntryId));
+        byName.WaitForAssertion(() => Assert.Equal(new[] { 2, 1 }, selected.Select(x => x.EntryId)), Wait);
 
         var summary = app.Context.Render<SummarySelectedUsersList>(p => p.Add(x => x.Users, selected));
         Assert.Equal(2, summary.FindAll("tbody tr").Count);

@@ -194,7 +194,7 @@ public class DataGridTests
 
         grid.FindAll("tbody tr.mud-table-row input[type=checkbox]")[1].Change(true);
         grid.FindAll("tbody tr.mud-table-row input[type=checkbox]")[2].Change(true);
-        Assert.Equal(new[] { 2, 3 }, source.Selected.Select(x => x.EntryId).Order());
+        grid.WaitForAssertion(() => Assert.Equal(new[] { 2, 3 }, source.Selected.Select(x => x.EntryId).Order()), Timeout);
 
         grid.Find("button[aria-label='Next page']").Click();
         grid.WaitForAssertion(() => Assert.Equal("11", FirstCells(grid)[0]), Timeout);

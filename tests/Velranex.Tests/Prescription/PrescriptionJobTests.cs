@@ -200,6 +200,7 @@ public class PrescriptionJobTests
         Click(root, "EditDispense");
         root.WaitForElement(".mud-dialog input[value='Admin User'][disabled]", Wait);
         Field(root, "ElectronicReceipt").Change("R-2");
+        root.WaitForAssertion(() => Assert.Equal("R-2", root.FindComponent<Velranex.Prescription.Views.Components.Dispense.Dispense>().Instance.Data.HandoverReceipt), Wait);
         Click(root, "Save");
         root.WaitForAssertion(() => Assert.Equal("R-2", (string?)Row(app, 1).SelectToken("DispenseData.HandoverReceipt")), Wait);
     }
