@@ -419,19 +419,19 @@ namespace Velranex.Communication.Views.Components.NotificationTemplate
                 return;
             }
 
-            // The single returned item is wrapped in a dictionary and only keys that already exist
-            // in Options get updated. If the key was changed in the item dialog, the new key is
-            // not found, so nothing changes.
+            // The single returned item is wrapped in a dictionary and replaces the option that the
+            // dialog was opened with. If the key was changed in the item dialog, the old key is
+            // removed and the option is stored under the new key.
             var newItem = new Dictionary<object, LocalizedString> { { newValue.Value.Key, newValue.Value.Value } };
 
             if (_data.variable.Options != null)
             {
                 foreach (var option in newItem)
                 {
-                    if (_data.variable.Options.ContainsKey(option.Key))
+                    if (_data.variable.Options.ContainsKey(value.Key))
                     {
-                        // This replaces only the localized name of the existing option. The option
-                        // keeps its key.
+                        // This replaces the existing option, with its key and localized name.
+                        _data.variable.Options.Remove(value.Key);
                         _data.variable.Options[option.Key] = option.Value;
                     }
                 }
