@@ -388,6 +388,7 @@ public class NotificationTemplateEditorDialog : ComponentBase
                                        {
                                            localization.ChoseLanguage().TwoLetterISOLanguageName
                                        };
+            AddLanguagesFieldsToTemplate(_data.SupportedLanguages.First());
         }
 
         base.OnParametersSet();
@@ -481,7 +482,7 @@ public class NotificationTemplateEditorDialog : ComponentBase
     {
         _data.RecursivePropertySetter<LocalizedString>(str =>
         {
-            if (str.ContainsKey(lang))
+            if (str != null && str.ContainsKey(lang))
             {
                 str.Remove(lang);
             }
