@@ -35,10 +35,10 @@ public class CustomNotificationUserList : UiElement
     [Inject]
     ILocalizationService localization { get; set; }
     /// <summary>
-    /// The UI settings for this step are read from the IncomingNotifications section of the
+    /// The UI settings for this step are read from the SendNotifications section of the
     /// communication settings.
     /// </summary>
-    public override Func<IReadOnlyDictionary<string, UiSettingsModel>, object> UiSettingsSelector => CreateUiSettingsSelector<CommunicationUiSettingsModel>(x => x?.IncomingNotifications);
+    public override Func<IReadOnlyDictionary<string, UiSettingsModel>, object> UiSettingsSelector => CreateUiSettingsSelector<CommunicationUiSettingsModel>(x => x?.SendNotifications);
 
     // Internal user
     [Parameter]
