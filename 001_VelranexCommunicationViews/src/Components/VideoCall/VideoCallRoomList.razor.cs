@@ -131,7 +131,7 @@ public class VideoCallRoomList : UiElement
             query.AddFilter(nameof(VideoCallRoom.StartTimestamp), filterStartFrom, FilterType.GreaterThanOrEqualTo);
 
         if (filterStartTo != null)
-            query.AddFilter(nameof(VideoCallRoom.StartTimestamp), filterStartTo, FilterType.LessThanOrEqualTo);
+            query.AddFilter(nameof(VideoCallRoom.StartTimestamp), filterStartTo.Value.Date.AddDays(1).AddTicks(-1), FilterType.LessThanOrEqualTo);
 
         // A single participant id is sent with the In filter type against the ParticipantIds
         // collection. Rooms whose participant list contains that id match.
