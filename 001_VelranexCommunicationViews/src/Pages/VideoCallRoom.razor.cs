@@ -84,9 +84,9 @@ public class VideoCallRoom : FendaRaComponentBase
         {
             return;
         }
-        // The name is escaped before being added to the collection, so it goes through escaping
-        // twice when the query is turned into a string.
-        var displayName = Uri.EscapeDataString(callRoom.DisplayName);
+        // The name is added to the collection as is, and it is escaped once when the query is
+        // turned into a string.
+        var displayName = callRoom.DisplayName;
         UriBuilder builder = new UriBuilder(callRoom.RoomUrl);
         // Parameters already in the room URL are kept, and Add appends to them rather than
         // replacing them.
