@@ -92,10 +92,9 @@ namespace Velranex.Core.Views.Components.Base
         protected bool IsOperationAvailable<TModel>(Func<TModel, List<UiOperation>> selector, UiOperation operation)
             where TModel : UiSettingsModel
         {
-            // The dictionary indexer throws KeyNotFoundException when no model is registered under
-            // the type name; unlike the ShouldRenderElement overloads there is no ContainsKey
-            // guard here.
-            return selector((TModel)UiService.Models[typeof(TModel).Name])?.Contains(operation) ?? false;
+            // As in the ShouldRenderElement overloads, a missing model under the type name counts
+            // as "not available".
+            return UiService.Models.ContainsKey(typeof(TModel).Name) && (selector((TModel)UiService.Models[typeof(TModel).Name])?.Contains(operation) ?? false);
         }
 
         /// <summary>
