@@ -260,6 +260,8 @@ public class CorePagesTests
         steps.WaitForAssertion(() => Assert.Equal(2, Assert.Single(selected).EntryId), Wait);
 
         await app.Context.DisposeComponentsAsync();
+        var uiService = app.Context.Services.GetRequiredService<IUiService>();
+        await uiService.SetCurrentScope((await uiService.GetAvailableScopes())!.First());
         var byName = Render(typeof(CustomUserList));
         byName.Find("input").Input("adm");
         byName.WaitForAssertion(() => byName.FindAll(".mud-popover-open .mud-list-item").First(x => x.TextContent.Contains("Admin User")).Click(), Wait);

@@ -43,6 +43,11 @@ public class CustomUserList : UiElement
 
     protected override void BuildRenderTree(RenderTreeBuilder builder)
     {
+        if (!RenderInCurrentScope)
+        {
+            return;
+        }
+
         builder.OpenComponent<MudGrid>(0);
         builder.AddAttribute(1, "ChildContent", (RenderFragment)(grid =>
         {
