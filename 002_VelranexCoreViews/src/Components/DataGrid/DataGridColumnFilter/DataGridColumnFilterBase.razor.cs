@@ -34,13 +34,13 @@ namespace Velranex.Core.Views.Components.DataGrid.DataGridColumnFilter
         [CascadingParameter] internal IDictionary<int, (bool, string, string)> Filters { get; set; }
 
         /// <summary>
-        /// Matches every entry including this row's own, so once this row's type is stored it
-        /// counts as already used.
+        /// Matches every entry except this row's own, so this row's stored type does not count as
+        /// already used.
         /// </summary>
         protected bool FilterTypeIsSelected(string filterType)
         {
             return Filters != null && Filters.Count > 0 &&
-                   Filters.Any(f => f.Value.Item2 == filterType);
+                   Filters.Any(f => f.Key != FilterIndex && f.Value.Item2 == filterType);
         }
 
         /// <summary>
