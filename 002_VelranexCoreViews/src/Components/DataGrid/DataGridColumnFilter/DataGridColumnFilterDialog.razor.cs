@@ -55,12 +55,13 @@ namespace Velranex.Core.Views.Components.DataGrid.DataGridColumnFilter
         protected override async Task OnParametersSetAsync()
         {
             // Each grid column gets the shared settings before it joins Columns; this runs on
-            // every parameter set, so columns can be added more than once.
+            // every parameter set, so a column already in Columns is not added again.
             foreach (DataGridColumn<T> column in ColumnFilterSettings?.GridColumns ?? Enumerable.Empty<DataGridColumn<T>>())
             {
                 column.ColumnFilterSettings = ColumnFilterSettings;
 
-                Columns.Add(column);
+                if (!Columns.Contains(column))
+                    Columns.Add(column);
             }
 
             await base.OnParametersSetAsync();
