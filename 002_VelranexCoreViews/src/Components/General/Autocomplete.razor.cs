@@ -172,8 +172,8 @@ namespace Velranex.Core.Views.Components.General
             isFocus = !isFocus;
 
             // The list is reloaded with an empty search only when the popover opens. Without
-            // SearchFunc it keeps the Items copy.
-            if (isFocus && SearchFunc != null)
+            // SearchFunc it is copied again from Items.
+            if (isFocus)
             {
                 await Search(string.Empty);
             }
@@ -213,7 +213,7 @@ namespace Velranex.Core.Views.Components.General
                 // it. SingleOrDefault throws if two selected elements compare equal.
                 TData selectedValue2 = this.selectedElements.SingleOrDefault(x => x.Equals(value));
 
-                if (selectedValue2 != null)
+                if (this.selectedElements.Any(x => x.Equals(value)))
                 {
                     this.selectedElements.RemoveAt(this.selectedElements.IndexOf(selectedValue2));
                 }
