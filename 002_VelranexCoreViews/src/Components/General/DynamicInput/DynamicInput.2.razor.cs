@@ -311,9 +311,8 @@ public class DynamicInput : ComponentBase
         {
             if (value != null)
             {
-                // The parsed result is kept in a local, so a non-null Value leaves timeValue as it
-                // was.
-                TimeSpan.TryParse(value.ToString(), out var ts);
+                // A Value that cannot be parsed as a time leaves the picker empty.
+                timeValue = TimeSpan.TryParse(value.ToString(), out var ts) ? (TimeSpan?)ts : null;
             }
             else
                 timeValue = null;
