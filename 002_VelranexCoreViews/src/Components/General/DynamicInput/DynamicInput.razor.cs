@@ -51,7 +51,7 @@ namespace Velranex.Core.Views.Components.General.DynamicInput
         /// </summary>
         Func<char, bool> OnlyReal = (c) =>
         {
-            return decimal.TryParse(c.ToString(), out decimal d);
+            return decimal.TryParse(c.ToString(), out decimal d) || c.ToString() == System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator;
         };
 
 
