@@ -126,7 +126,7 @@ namespace Velranex.Core.Views.Components.General
                             footer.AddAttribute(52, "ChildContent", (RenderFragment)(source =>
                             {
                                 source.OpenElement(53, "b");
-                                source.AddContent(54, item.Links.Select(x => x.Uri.Host).FirstOrDefault() ?? string.Empty);
+                                source.AddContent(54, item.Links.Select(x => x.Uri.IsAbsoluteUri ? x.Uri.Host : null).FirstOrDefault() ?? string.Empty);
                                 source.CloseElement();
                             }));
                             footer.CloseComponent();
@@ -150,11 +150,17 @@ namespace Velranex.Core.Views.Components.General
             if (rssResult is not null)
             {
                 // The text is turned back into UTF-8 bytes for XmlReader. Malformed XML or an
-                // unknown feed format makes XmlReader or SyndicationFeed.Load throw out of
-                // initialization.
-                using (var reader = XmlReader.Create(new MemoryStream(System.Text.Encoding.UTF8.GetBytes(rssResult))))
+                // unknown feed format makes XmlReader or SyndicationFeed.Load throw; feed then
+                // stays null and nothing renders.
+                try
                 {
-                    feed = SyndicationFeed.Load(reader);
+                    using (var reader = XmlReader.Create(new MemoryStream(System.Text.Encoding.UTF8.GetBytes(rssResult))))
+                    {
+                        feed = SyndicationFeed.Load(reader);
+                    }
+                }
+                catch (XmlException)
+                {
                 }
             }
         }
