@@ -98,13 +98,20 @@ public class ProfilePicture : ComponentBase
     }
 
     /// <summary>
-    /// This is async void, so the framework does not await it and any exception from loading the
-    /// picture is not observed here. The load runs again on every parameter set, including
+    /// This is async void, so the framework does not await it; a failed load is caught here and
+    /// the default picture stays. The load runs again on every parameter set, including
     /// cascading profile changes.
     /// </summary>
     protected override async void OnParametersSet()
     {
-        await SetProfilePicture(UserProfile.PersonalProfile.ProfilePictureId);
+        try
+        {
+            await SetProfilePicture(UserProfile.PersonalProfile.ProfilePictureId);
+        }
+        catch (Exception)
+        {
+            // The element keeps the default picture when loading fails.
+        }
 
         base.OnParametersSet();
     }
@@ -121,14 +128,10 @@ public class ProfilePicture : ComponentBase
         if (result != PopupDialogResult.Selected)
             return;
 
-        // The old attachment is deleted before the new one is uploaded. If the upload then fails,
-        // the method returns with the id already cleared in memory, and the profile is not saved.
-        if (UserProfile.PersonalProfile.ProfilePictureId != null)
-        {
-            await attachmentService.DeleteFile(UserProfile.PersonalProfile.ProfilePictureId.Value);
-
-            UserProfile.PersonalProfile.ProfilePictureId = null;
-        }
+        // The new picture is uploaded before the old attachment is deleted. If the upload fails,
+        // the method returns with the old id and attachment untouched, and the profile is not saved.
+        var previousProfilePictureId = UserProfile.PersonalProfile.ProfilePictureId;
+        int? newProfilePictureId = null;
 
         if (profilePicture != null)
         {
@@ -136,8 +139,15 @@ public class ProfilePicture : ComponentBase
             if (!success)
                 return;
 
-            UserProfile.PersonalProfile.ProfilePictureId = profilePictureId;
+            newProfilePictureId = profilePictureId;
         }
+
+        if (previousProfilePictureId != null)
+        {
+            await attachmentService.DeleteFile(previousProfilePictureId.Value);
+        }
+
+        UserProfile.PersonalProfile.ProfilePictureId = newProfilePictureId;
 
         // The profile is saved only after the new id is set, so the stored profile never points at
         // the deleted attachment once this call succeeds.
