@@ -28,7 +28,7 @@ public class Spreadsheet : ComponentBase {
 		{ "Date",           (value, localization) => localization.GetDateTimeAsString (value: (DateTime) value, DateTimeType.Date)   },
 		{ "Time",           (value, localization) => localization.GetDateTimeAsString (value: (DateTime) value, DateTimeType.Time)   },
 		{ "DateTime",       (value, localization) => localization.GetDateTimeAsString (value: (DateTime) value, DateTimeType.DateTime)},
-		{ "DateTimeOffset", (value, localization) => localization.GetDateTimeAsString (value: (DateTime) value, DateTimeType.DateTime)},
+		{ "DateTimeOffset", (value, localization) => localization.GetDateTimeAsString (value: value is DateTimeOffset offset ? offset.DateTime : (DateTime) value, DateTimeType.DateTime)},
 		{ "Object",         (value, localization) => value?.ToString()                ?? string.Empty                                },
 	};
 
