@@ -134,15 +134,22 @@ public class WizardStepWithValidation : WizardStep
         }
     }
 
-    protected override void OnAfterRender(bool firstRender)
+    protected override async Task OnAfterRenderAsync(bool firstRender)
     {
-        base.OnAfterRender(firstRender);
+        await base.OnAfterRenderAsync(firstRender);
         // Validates only once, after the first render in which the form exists, so errors show
         // without waiting for a field edit.
         if (!validated && mudForm is not null)
         {
-            mudForm.Validate();
             validated = true;
+            if (Model is not null)
+            {
+                await OnFieldChanged(new());
+            }
+            else
+            {
+                await mudForm.Validate();
+            }
         }
     }
 
@@ -168,7 +175,7 @@ public class WizardStepWithValidation : WizardStep
                 paperBuilder.AddAttribute(8, "ValidationDelay", ValidationDelay);
                 paperBuilder.AddAttribute(9, "ChildContent", ChildContent);
                 paperBuilder.AddAttribute(10, "FieldChanged", EventCallback.Factory.Create<FormFieldChangedEventArgs>(this, OnFieldChanged));
-                // The captured reference is what OnFieldChanged and OnAfterRender validate.
+                // The captured reference is what OnFieldChanged and OnAfterRenderAsync validate.
                 paperBuilder.AddComponentReferenceCapture(11, value => mudForm = (MudForm)value);
                 paperBuilder.CloseComponent();
             }));
