@@ -148,14 +148,14 @@ public partial class AuthorizedLayout : LayoutComponentBase, IDisposable
         if (settings?.UserGuides is not null && ownUser is not null)
         {
             // Only guides whose role key matches one of the user's roles are kept. The result is
-            // keyed by the guide path, so two matching roles that map to the same path make
-            // ToDictionary throw.
+            // keyed by the guide path, so two matching roles that map to the same path yield a
+            // single entry that uses the first matching role's text.
             this.userGuidesPath = settings.UserGuides.Join(                                                //Outer sequence
                                                            ownUser.Roles,                                  //Inner sequence ({Key = "R_Developer", Value = *LocalizedString*})
                                                            g => g.Key,                                     //"R_Developer"
                                                            r => r.Key,                                     //"R_Developer"
                                                            (g, r) => new KeyValuePair<string, Core.Shared.General.LocalizedString>(g.Value, r.Value) //Result: (g.Value = "/userGuides/customerAdministration.html" ,r.value = LocalizedString )
-                                                          ).ToDictionary(x => x.Key, x => localization.GetString(x.Value));
+                                                          ).GroupBy(x => x.Key).ToDictionary(x => x.Key, x => localization.GetString(x.First().Value));
         }
 
         //Environment Settings
