@@ -108,7 +108,7 @@ public class BackendEventLogReader : UiElement
         if (selectedDateRange?.Start is not null && selectedDateRange.End is not null)
         {
             query.AddFilter(nameof(BackendEventLogEntry.CreatedAt), selectedDateRange.Start, FilterType.Greater, false);
-            query.AddFilter(nameof(BackendEventLogEntry.CreatedAt), selectedDateRange.End, FilterType.Lower, false);
+            query.AddFilter(nameof(BackendEventLogEntry.CreatedAt), selectedDateRange.End.Value.Date.AddDays(1), FilterType.Lower, false);
         }
 
         return query;
