@@ -209,9 +209,9 @@ namespace Velranex.Core.Views.Pages
 
         private async Task<IEnumerable<EntityBase>> ReadFilteredData(QueryObject query)
         {
-            // The query built from the grid's arguments is replaced here, so every call fetches at
-            // most 10 rows from the selected table.
-            query = new QueryObject().AddLimit(10);
+            // The query built from the grid's arguments is used as given. Only when none is given
+            // does the call fetch at most 10 rows from the selected table.
+            query = query ?? new QueryObject().AddLimit(10);
 
             return await baseService.GetBase(selectedBaseType, query);
         }
