@@ -80,11 +80,11 @@ public class Version : ComponentBase
                             {
                                 foreach (var lm in modul.Value.LanguageModelTypes)
                                 {
-                                    // Items here are typed on Type, unlike the string items
-                                    // elsewhere, so the node value is the Type object itself.
-                                    __builder5.OpenComponent<MudTreeViewItem<Type>>(31);
+                                    // Items here are typed on string like the items elsewhere,
+                                    // so the node value is the Type's text.
+                                    __builder5.OpenComponent<MudTreeViewItem<string>>(31);
                                     __builder5.AddAttribute(32, "TextTypo", Typo.subtitle1);
-                                    __builder5.AddAttribute(33, "Value", lm);
+                                    __builder5.AddAttribute(33, "Value", lm?.ToString());
                                     __builder5.CloseComponent();
                                 }
                             }));
