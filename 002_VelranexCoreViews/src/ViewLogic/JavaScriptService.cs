@@ -173,7 +173,7 @@ namespace Velranex.Core.Views.ViewLogic
         {
             // Calls the browser's storage getItem directly. A missing key yields JavaScript null,
             // which deserializes to default(T).
-            return await UseJavaScriptMethod<T>(SESSION_STORAGE + STORAGE_GETITEM, key);
+            return DeserializeStoredItem<T>(await UseJavaScriptMethod<string?>(SESSION_STORAGE + STORAGE_GETITEM, key));
         }
 
         public async Task SetItemToSessionStorage(string key, string jsonData)
@@ -190,7 +190,20 @@ namespace Velranex.Core.Views.ViewLogic
 
         public async Task<T> GetItemFromLocalStorage<T>(string key)
         {
-            return await UseJavaScriptMethod<T>(LOCAL_STORAGE + STORAGE_GETITEM, key);
+            return DeserializeStoredItem<T>(await UseJavaScriptMethod<string?>(LOCAL_STORAGE + STORAGE_GETITEM, key));
+        }
+
+        private static T DeserializeStoredItem<T>(string? value)
+        {
+            if (value == null)
+            {
+                return default!;
+            }
+            if (typeof(T) == typeof(string))
+            {
+                return (T)(object)value;
+            }
+            return JsonConvert.DeserializeObject<T>(value)!;
         }
 
         public async Task SetItemToLocalStorage(string key, string jsonData)
