@@ -17,7 +17,7 @@ namespace Velranex.Core.Views.Widgets
     /// Dict for living widgets.
     /// Widget are born by this implementation.
     /// </summary>
-    private static readonly Dictionary<Type, WidgetBase> livingWidgets = new();
+    private readonly Dictionary<Type, WidgetBase> livingWidgets = new();
 
     /// <summary>
     /// Registers a widget component in the widget container.
