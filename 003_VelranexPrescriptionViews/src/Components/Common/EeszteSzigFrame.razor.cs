@@ -143,9 +143,26 @@ public class EeszteSzigFrame : FendaRaComponentBase
     {
         LoginProcessStatusMessage = localization.GetString<PrescriptionLanguageModel>(x => x.CommonOperation.EeszteSzigFrame.EesztLogin);
 
+        // A newer frame load replaces the polling of an earlier one.
+        Cancel();
+        source.Dispose();
+        source = new CancellationTokenSource();
+        CancellationToken cancellationToken = source.Token;
+
         // This returns once the token element exists in the frame. Passing a cancelled token ends
         // the wait through an OperationCanceledException from Task.Delay rather than by returning.
-        await WaitForTokenValue(TimeSpan.FromSeconds(1), source.Token);
+        try
+        {
+            await WaitForTokenValue(TimeSpan.FromSeconds(1), cancellationToken);
+        }
+        catch (OperationCanceledException)
+        {
+            return;
+        }
+        if (cancellationToken.IsCancellationRequested)
+        {
+            return;
+        }
         string? token = await javaScriptService.GetElementContentAsText("eeszt_eszig_token_value", EESZT_TOKEN_FRAME);
 
         // A null token means the element had no readable content, and no login is attempted. The
@@ -212,6 +229,13 @@ public class EeszteSzigFrame : FendaRaComponentBase
     private void Cancel()
     {
         source.Cancel();
+    }
+
+    public override void Dispose()
+    {
+        Cancel();
+        source.Dispose();
+        base.Dispose();
     }
     #endregion
 }
