@@ -226,10 +226,10 @@ namespace Velranex.Prescription.Views.Components.Common
             if (selectedUser is null)
             {
                 // This replaces the instance that was passed in through the Data parameter.
-                // DataChanged is not raised here, so the parent keeps its old reference until
-                // something else reports the change.
+                // DataChanged is raised so that the parent takes over the new reference.
                 Data = new Models.Mdp.Patient();
                 selectedNationality = null;
+                await DataChanged.InvokeAsync(Data);
                 StateHasChanged();
                 patientForm?.Validate();
                 return;
@@ -259,7 +259,7 @@ namespace Velranex.Prescription.Views.Components.Common
             // property then shows it as empty, and it also overwrites any date already in Data.
             Data.BirthDate = user.PersonalProfile.Birthday ?? DateTime.MinValue;
             Data.FullName = user.PersonalProfile.Name;
-            Data.Phone = user.PersonalProfile.PersonalContact.Phone;
+            Data.Phone = user.PersonalProfile.PersonalContact?.Phone;
 
             // The identifier type and value are set only when the profile carries a social
             // security number. Otherwise the type and value the user picked earlier stay as they
@@ -296,6 +296,7 @@ namespace Velranex.Prescription.Views.Components.Common
                 StreetAddress = BuildPatientStreetAddress(user),
                 City = user.PersonalProfile.PersonalContact?.Address?.City
             };
+            selectedCountry = null;
 
             // Country and nationality in the profile are Alpha3 codes. They are resolved to full
             // EesztCountry entries through the backend, and the first match is taken. If nothing
