@@ -76,7 +76,7 @@ namespace Velranex.Prescription.Views.Components.Dispense
                 }
 
                 // Ellenörzés, hogy minden tételt átvételének ideje nem előzheti meg a kiadás idejét
-                if (DispensedProducts.Any(dp => dp.Product.DispensedAt < Data.DispenseTimestamp))
+                if (DispensedProducts.Any(dp => dp.Operation != ProductOperation.Delete && dp.Product.DispensedAt < Data.DispenseTimestamp))
                 {
                     return false;
                 }
