@@ -165,6 +165,7 @@ namespace Velranex.Prescription.Views.Components.Dispense
             // becomes ModifyProduct.
             Operation = Operation == ProductOperation.NoChange ? ProductOperation.NoChange : ProductOperation.ModifyProduct;
             await ProductChanged.InvokeAsync(Product);
+            await OperationChanged.InvokeAsync(Operation);
 
             // The current category is kept; SelectedSubsidization reads null if it is not in the
             // new list.
@@ -242,7 +243,7 @@ namespace Velranex.Prescription.Views.Components.Dispense
         //MudAutocomplete
         private Task<IEnumerable<PrescriptionProduct>> GetPrescriptionProduct(string value)
             => Task.FromResult(PrescriptionProducts
-            .Where(p => p.Ttt != null && p.Ttt.Name.Contains(value) || p.Iso != null && p.Iso.Name.Contains(value))
+            .Where(p => p.Ttt != null && p.Ttt.Name.Contains(value ?? string.Empty) || p.Iso != null && p.Iso.Name.Contains(value ?? string.Empty))
             .Select(p => p));
 
         /// <summary>
