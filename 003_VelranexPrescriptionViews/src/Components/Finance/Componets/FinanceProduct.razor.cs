@@ -393,7 +393,7 @@ public class FinanceProduct : ComponentBase
         builder.AddAttribute(7, "ReadOnly", ReadOnly);
         builder.AddAttribute(8, "ErrorText", localization.GetString<CoreLanguageModel>(x => x.General.RequiredField));
         builder.AddAttribute(9, "RequiredError", localization.GetString<CoreLanguageModel>(x => x.General.RequiredField));
-        builder.AddAttribute(10, "Required", true);
+        builder.AddAttribute(10, "Required", false);
         // A null value is a real choice, shown as the "not known" item. Clearable puts the field
         // back to that null entry.
         builder.AddAttribute(11, "Value", DispensedProduct.Substitutable);
@@ -456,11 +456,10 @@ public class FinanceProduct : ComponentBase
             {
                 // Switching to a non-special legal type puts back the snapshot taken in
                 // OnInitialized, so price edits made under a special type are dropped. This
-                // assigns the snapshot object itself, and the fields then write straight into it.
-                // A later edit under a special type therefore changes the snapshot as well. When
+                // assigns a fresh copy of the snapshot, so later edits leave the snapshot intact. When
                 // FinancialInfo was null at initialization, this sets it back to null and the next
                 // render shows the "category not found" text instead of the grids.
-                DispensedProduct.FinancialInfo = originalFinancialInfo;
+                DispensedProduct.FinancialInfo = ObjectHelper.Clone(originalFinancialInfo);
             }
         }
     }
