@@ -725,7 +725,8 @@ namespace Velranex.Prescription.Views.Components.Prescription.Dialogs
         }
 
         private bool FilterFunction(EesztPrescriptionHeader element) =>
-            FilterFunc(element, searchString);
+            (!medicalDevicePrescriptionStatus.HasValue || element.EesztStatus == medicalDevicePrescriptionStatus)
+            && FilterFunc(element, searchString);
 
         /// <summary>
         /// Eeszt azonosító és NEAK azonosító szerinti szűrő.
@@ -949,9 +950,9 @@ namespace Velranex.Prescription.Views.Components.Prescription.Dialogs
             }
             else
             {
-                // A chosen status narrows the rows already loaded, on the client side. Clearing
-                // the status reloads the full list from the service.
-                prescriptionList = prescriptionList.Where(x => x.EesztStatus == item).ToList();
+                // A chosen status is applied by the table filter to the rows already loaded, on
+                // the client side. Clearing the status reloads the full list from the service.
+                StateHasChanged();
             }
         }
 
