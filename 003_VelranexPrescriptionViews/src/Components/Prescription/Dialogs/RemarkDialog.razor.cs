@@ -32,12 +32,12 @@ namespace Velranex.Prescription.Views.Components.Prescription.Dialogs
             }
             base.OnAfterRender(firstRender);
         }
-        private void Save()
+        private async Task Save()
         {
             if (mudForm is not null)
             {
                 // Validate is run again so a remark cleared since opening blocks the close.
-                mudForm.Validate();
+                await mudForm.Validate();
                 if (mudForm.IsValid)
                 {
                     // The result data is the remark string, which the caller reads on an Ok
