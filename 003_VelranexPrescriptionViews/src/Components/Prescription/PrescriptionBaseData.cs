@@ -276,7 +276,7 @@ public class PrescriptionBaseData : ComponentBase
         {
             // The filter field is built as Name plus the two-letter language code, so it follows
             // the language chosen at the moment of the search.
-            queryName.AddFilter($"{nameof(EesztBno10.Name)}.{localizationService.ChoseLanguage().TwoLetterISOLanguageName}",value, Core.Models.Technical.Query.FilterType.Equal);
+            queryName.AddFilter($"{nameof(EesztBno10.Name)}.{localizationService.ChoseLanguage().TwoLetterISOLanguageName}",value, Core.Models.Technical.Query.FilterType.Contains);
         }
         
         queryName.AddOrder(nameof(EesztBno10.Code), OrderDirection.Ascending);
