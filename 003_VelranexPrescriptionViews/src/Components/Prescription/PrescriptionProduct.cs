@@ -87,7 +87,8 @@ namespace Velranex.Prescription.Views.Components.Prescription
         /// <summary>
         /// Re-resolves the device, ISO and legal type from the codes stored in Data.Product and
         /// assigns them through the Selected* setters. Those setters rewrite Data.Product, so this
-        /// method overwrites Ttt, Iso, PrescriptionTitle and Amount.Unit with the looked-up values.
+        /// method overwrites Ttt, Iso and PrescriptionTitle with the looked-up values. Amount.Unit
+        /// keeps a unit already set and otherwise takes the device's.
         /// </summary>
         private async Task RefreshData()
         {
@@ -95,7 +96,7 @@ namespace Velranex.Prescription.Views.Components.Prescription
             if (Data.Product.Ttt is not null)
             {
                 // When the lookup returns nothing, FirstOrDefault yields null and the setter
-                // clears Ttt and Amount.Unit. So a device code with no match valid on
+                // clears Ttt. So a device code with no match valid on
                 // PrescriptionTimestamp is removed from the line.
                 QueryObject? queryObject = new QueryObject();
 
@@ -114,9 +115,11 @@ namespace Velranex.Prescription.Views.Components.Prescription
                 queryObject.AddLimit(10);
 
                 var baseData = await baseService.GetBase<EesztMedicalDevice>(queryObject);
-                // Assigning through the property also sets Amount.Unit to the device's
-                // PackagingName, replacing any unit the user typed.
+                // The setter rewrites Amount.Unit, so a unit already set is restored afterwards and
+                // a unit the user typed is kept.
+                var currentUnit = Data.Product.Amount.Unit;
                 SelectedMedicalDevice = baseData.FirstOrDefault();
+                Data.Product.Amount.Unit = currentUnit ?? Data.Product.Amount.Unit;
             }
 
 
@@ -655,7 +658,7 @@ namespace Velranex.Prescription.Views.Components.Prescription
 
                 panelBuilder.OpenComponent<MudTextField<string>>(160);
                 panelBuilder.AddAttribute(161, "ValueChanged", OnChanged<string>(x => Data.Product.Amount.Unit = x));
-                // This value is overwritten whenever a device is selected, cleared or re-resolved,
+                // This value is overwritten whenever a device is selected or cleared,
                 // because it mirrors the device's PackagingName.
                 panelBuilder.AddAttribute(162, "Value", Data.Product.Amount.Unit);
                 panelBuilder.AddAttribute(163, "Label", PrescriptionText(x => x.General.Unit));
