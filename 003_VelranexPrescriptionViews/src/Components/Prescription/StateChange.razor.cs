@@ -76,9 +76,9 @@ public partial class StateChange
             {
                 return null;
             }
-            // Round-trips through the current culture's string form; the offset is dropped and the
-            // local clock time kept, e.g. "2024-03-01 00:00 +01:00" parses back to midnight local.
-            return DateTime.Parse(Data.PreliminaryApproval.ValidFrom.ToString());
+            // Reads the stored clock time directly; the offset is dropped and the clock time
+            // kept, e.g. "2024-03-01 00:00 +01:00" comes back as midnight local.
+            return Data.PreliminaryApproval.ValidFrom.DateTime;
         }
         set
         {
@@ -105,7 +105,7 @@ public partial class StateChange
             {
                 return null;
             }
-            return DateTime.Parse(Data.PreliminaryApproval.ValidTo.ToString());
+            return Data.PreliminaryApproval.ValidTo.DateTime;
         }
         set
         {
