@@ -259,11 +259,11 @@ namespace Velranex.Prescription.Views.Components.Report
         private void DatesConverteDecade(DateTimeOffset start, DateTimeOffset end)
         {
 
-            // Month and year become 0 when the range spans two months or years. The day checks
-            // below still measure the month length from the start date. Example: 16–29 Feb 2024 in
+            // Month and year are taken from the start date, also when the range spans two months
+            // or years. The day checks below still measure the month length from the start date. Example: 16–29 Feb 2024 in
             // halves gives Four, and 24–29 Feb 2024 in quarters also gives Four.
-            reportDateMonth = start.Month == end.Month ? start.Month : 0;
-            reportDateYear = start.Year == end.Year ? start.Year : 0;
+            reportDateMonth = start.Month;
+            reportDateYear = start.Year;
             int currentMonthNumberDays = DateTime.DaysInMonth(start.Year, start.Month);
             int startDay = start.Day;
             int endDay = end.Day;
