@@ -56,11 +56,11 @@ public class AddPrescriptionToReportForm : ComponentBase
                 containerBuilder.AddAttribute(10, "Typo", Typo.h6);
                 containerBuilder.AddAttribute(11, "ChildContent", (RenderFragment)(textBuilder =>
                 {
-                    // The count shows the reported selection when one exists, even an empty one,
-                    // and falls back to the unreported selection only while the reported list is
-                    // still null.
+                    // The count adds the reported and unreported selections, which are sent
+                    // together on save; in cancellation mode only the reported selection is sent,
+                    // so only that one is counted.
                     textBuilder.AddContent(12, localization.GetString<ReportLanguageModel>(x => x.Dialogs.AddPrescriptionToReportFormDialog.SelectedItem,
-                        reportedPrescrptionIds?.Count ?? unreportedPrescrptionIds?.Count ?? 0));
+                        (reportedPrescrptionIds?.Count ?? 0) + (IsStorno ? 0 : (unreportedPrescrptionIds?.Count ?? 0))));
                 }));
                 containerBuilder.CloseComponent();
                 containerBuilder.AddMarkupContent(13, "\r\n\r\n            ");
