@@ -96,6 +96,9 @@ public partial class UserTaskDataGrid : UiElement
     /// </summary>
     private async Task<int> CountEntities(QueryObject query)
     {
+        if (IsOwnTask && UserId == null)
+            return 0;
+
         AddFilter(ref query);
         
         // The cast to int fails at runtime if the service returns null.
@@ -105,8 +108,7 @@ public partial class UserTaskDataGrid : UiElement
     public async Task<IEnumerable<Models.UserTask>> ReadFilteredData(QueryObject query)
     {
         // Own-task mode has no one to show tasks for until UserId is set, so it returns an empty
-        // page without querying. CountEntities has no such guard, so the count can still come back
-        // non-zero.
+        // page without querying. CountEntities applies the same guard and returns zero.
         if (IsOwnTask)
             if (UserId == null)
                 return new List<Models.UserTask>();
