@@ -60,7 +60,7 @@ namespace Velranex.UserTask.Views.Components
             if (Model is not null)
             {
                 // The form edits a clone, so a cancelled dialog leaves the caller's Model
-                // untouched. Model is still kept, because Update and the close result both use it.
+                // untouched. Model is still kept, because Update uses it.
                 data = ObjectHelper.Clone(Model);
                 isCreate = false;
                 return;
@@ -135,9 +135,9 @@ namespace Velranex.UserTask.Views.Components
                     return;
                 }
 
-                // The dialog result carries Model, not data. On edit that is the unedited
-                // original, and on create it is the Model parameter as passed.
-                MudDialog.Close(DialogResult.Ok(Model));
+                // The dialog result carries data, the values that were saved, on both create
+                // and edit.
+                MudDialog.Close(DialogResult.Ok(data));
             }
         }
 
