@@ -218,9 +218,13 @@ public class InProgressUserTasksWidget : WidgetBase
     protected override async Task OnInitializedAsync()
     {
         loading = true;
-        // Unlike OwnTask.GetOwnUser, the result is used without a null check, so a missing user
-        // makes user.EntryId throw here and loading stays true.
+        // When no user is found, the count stays zero and loading ends.
         var user = await userService.GetOwnUser();
+        if (user == null)
+        {
+            loading = false;
+            return;
+        }
         // Both filters apply to one query, so only tasks matching both the status and the user's
         // id are counted.
         var query = new QueryObject()
