@@ -14,7 +14,7 @@ namespace Velranex.Core.Validators
 		}
 		public static IRuleBuilderOptions<T, string> MatchesEmailAddress<T>(this IRuleBuilder<T, string> rule)
 		{
-			return rule.Matches("^[\\w-\\.]+@([\\w-]+\\.)+[\\w-]{2,4}$");
+			return rule.Matches("^[\\w-\\.]+@([\\w-]+\\.)+[\\w-]{2,}$");
 		}
 
 		public static IRuleBuilderOptions<T, string> MatchesWithPattern<T>(this IRuleBuilder<T, string> rule, string pattern)
