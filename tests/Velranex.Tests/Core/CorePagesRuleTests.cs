@@ -27,6 +27,8 @@ public class CorePagesRuleTests
         var user = new CreateUser { Username = "nurse", PersonName = "Nora Nurse", EmailAddress = "nora@velranex.hu", Password = "Nurse1234" };
 
         Assert.True(validator.Validate(user).IsValid);
+        user.EmailAddress = "nora@velranex.health";
+        Assert.True(validator.Validate(user).IsValid);
 
         user.EmailAddress = "nora.velranex.hu";
         user.Password = "short";
