@@ -80,6 +80,9 @@ public class PrescriptionJobTests
         var root = Open(app, "ownprescriptions", "Admin User");
 
         Click(root, "NewPrescription");
+        root.WaitForAssertion(() => Field(root, "Bno").Click(), Wait);
+        root.WaitForAssertion(() => root.Find(".mud-popover-open input").Input("gonarthrosis"), Wait);
+        root.WaitForAssertion(() => Assert.Equal("(M17.0)", Assert.Single(root.FindAll(".mud-popover-open .mud-list-item")).TextContent.Split(' ')[0]), Wait);
         Click(root, "Save");
         root.WaitForAssertion(() => Assert.Contains("Bno: MustBeFilled", root.Find(".mud-dialog .mud-alert-text-error").TextContent), Wait);
         Assert.Equal(2, Store(app).Collection("prescription").Count);
@@ -121,6 +124,26 @@ public class PrescriptionJobTests
 
     private static void NextStep(IRenderedComponent<App.App> root)
         => root.WaitForAssertion(() => root.FindAll(".mud-dialog button:not([disabled])").First(x => x.InnerHtml.Contains("M8.59 16.59")).Click(), Wait);
+
+    [Fact]
+    public async Task TheImportWizardListsTheChosenStatus()
+    {
+        await using var app = await SignedIn(eesztOrganisation: true);
+        var root = Open(app, "userprescriptions?UserId=2", "Doctor User");
+        Click(root, "EesztImport");
+        NextStep(root);
+
+        void PickStatus(string status)
+        {
+            root.WaitForAssertion(() => root.FindAll(".mud-dialog .mud-input-control.mud-select").First(x => x.QuerySelector("label")?.TextContent.Trim() == "EesztStatus").Click(), Wait);
+            root.WaitForAssertion(() => root.FindAll(".mud-popover-open .mud-list-item").First(x => x.TextContent.Trim() == status).Click(), Wait);
+        }
+
+        PickStatus("Revoked");
+        root.WaitForAssertion(() => Assert.Contains("GYSE2026000104", Assert.Single(root.FindAll(".mud-dialog tbody tr")).TextContent), Wait);
+        PickStatus("Active");
+        root.WaitForAssertion(() => Assert.Equal(3, root.FindAll(".mud-dialog tbody tr").Count), Wait);
+    }
 
     [Fact]
     public async Task TheImportWizardShowsOneEesztPrescription()
