@@ -84,9 +84,6 @@ public class VideoCallRoom : FendaRaComponentBase
         {
             return;
         }
-        // The name is added to the collection as is, and it is escaped once when the query is
-        // turned into a string.
-        var displayName = callRoom.DisplayName;
         UriBuilder builder = new UriBuilder(callRoom.RoomUrl);
         // Parameters already in the room URL are kept, and Add appends to them rather than
         // replacing them.
@@ -94,7 +91,9 @@ public class VideoCallRoom : FendaRaComponentBase
 
         query.Add("screenshare", "on");
         query.Add("chat", callRoom.ChatEnabled ? "on" : "off");
-        query.Add("displayName", displayName);
+        // The name is added to the collection as is, and it is escaped once when the query is
+        // turned into a string.
+        query.Add("displayName", callRoom.DisplayName);
         query.Add("leaveButton", callRoom.LeaveButtonEnabled ? "on" : "off");
         query.Add("lowData", callRoom.LowDataEnabled ? "on" : "off");
         query.Add("subgridLabels", callRoom.SubgridLabelsEnabled ? "on" : "off");

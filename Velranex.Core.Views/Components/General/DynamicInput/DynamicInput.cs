@@ -312,7 +312,7 @@ public class DynamicInput : ComponentBase
             if (value != null)
             {
                 // A Value that cannot be parsed as a time leaves the picker empty.
-                timeValue = TimeSpan.TryParse(value.ToString(), out var ts) ? (TimeSpan?)ts : null;
+                timeValue = TimeSpan.TryParse(value.ToString(), out var ts) ? ts : null;
             }
             else
                 timeValue = null;
