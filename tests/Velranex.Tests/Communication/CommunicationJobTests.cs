@@ -254,7 +254,7 @@ public class CommunicationJobTests
         root.WaitForAssertion(() => Assert.StartsWith("data:text/html", root.Find("iframe").GetAttribute("src")), Wait);
         var src = Uri.UnescapeDataString(root.Find("iframe").GetAttribute("src")!);
         Assert.Contains("Weekly consultation", src);
-        Assert.Contains("displayName=Admin", src);
+        Assert.Contains("displayName=Admin+User&", src);
     }
 
     private static INotificationService Notifications(TestApp app) => app.Context.Services.GetRequiredService<INotificationService>();
