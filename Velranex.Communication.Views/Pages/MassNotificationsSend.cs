@@ -299,14 +299,14 @@ public class MassNotificationsSend : UiElement
     {
         // A fresh QueryObject is built that carries only the paging limit and offset from the
         // caller. Anything else on the incoming query is not passed to the bulk read.
-        var query2 = new QueryObject();
+        var pagingQuery = new QueryObject();
         if (query.Limit != null)
         {
-            query2.AddLimit(query.Limit.LimitValue);
+            pagingQuery.AddLimit(query.Limit.LimitValue);
         }
         if (query.Offset != null)
         {
-            query2.AddOffset(query.Offset.OffsetValue);
+            pagingQuery.AddOffset(query.Offset.OffsetValue);
         }
         // With no filter yet, the user list is empty instead of calling the service. The paging
         // values built above are simply discarded.
@@ -319,7 +319,7 @@ public class MassNotificationsSend : UiElement
                 {
                     Query = userFilter.Target,
                     UserIdColumnSelector = userFilter.Columns
-                }, query2);
+                }, pagingQuery);
     }
 
     private async Task<int> GetUserCount()

@@ -211,11 +211,11 @@ namespace Velranex.Core.Views.Components.General
             {
                 // An item that is already selected is removed again, so a second click deselects
                 // it. SingleOrDefault throws if two selected elements compare equal.
-                TData selectedValue2 = this.selectedElements.SingleOrDefault(x => x.Equals(value));
+                TData alreadySelected = this.selectedElements.SingleOrDefault(x => x.Equals(value));
 
                 if (this.selectedElements.Any(x => x.Equals(value)))
                 {
-                    this.selectedElements.RemoveAt(this.selectedElements.IndexOf(selectedValue2));
+                    this.selectedElements.RemoveAt(this.selectedElements.IndexOf(alreadySelected));
                 }
                 else
                 {

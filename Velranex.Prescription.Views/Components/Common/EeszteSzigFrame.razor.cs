@@ -221,9 +221,7 @@ public class EeszteSzigFrame : FendaRaComponentBase
     /// </summary>
     public static string CombineUriToString(string baseUri, string relativeOrAbsoluteUri)
     {
-        Uri uri1 = new Uri(new Uri(baseUri), relativeOrAbsoluteUri);
-
-        return uri1.ToString();
+        return new Uri(new Uri(baseUri), relativeOrAbsoluteUri).ToString();
     }
 
     private void Cancel()

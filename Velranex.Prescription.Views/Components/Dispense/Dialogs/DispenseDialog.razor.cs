@@ -171,11 +171,11 @@ public class DispenseDialog : ComponentBase
             else if (Operation == Dispense.DispenseOperation.Edit)
             {
                 Dictionary<string, object>? editDispense = ObjectDiffGenerator.GetChangedProperties(originalDispenseData, DispenseData);
-                bool res1 = await dispenseService.EditDispense(PrescriptionId, editDispense!);
-                bool res2 = await HandleDispenseProductsOperation(PrescriptionId, DispensedProducts);
+                bool dispenseEdited = await dispenseService.EditDispense(PrescriptionId, editDispense!);
+                bool productsSaved = await HandleDispenseProductsOperation(PrescriptionId, DispensedProducts);
                 // On any failure the dialog stays open and no success toast is shown, so the user
                 // can retry.
-                if (res1 && res2)
+                if (dispenseEdited && productsSaved)
                 {
                     popupService.ShowToast(ToastType.Success);
                     MudDialog.Close(DialogResult.Ok((DispenseData, DispensedProducts)));
