@@ -33,5 +33,11 @@ namespace Velranex.Core.Validators
 		{
 			return rule.Must(x => int.TryParse(x, out _));
 		}
+
+		/// <summary>
+		/// A registration field's text for the string rules; a null value stays null, so NotNull
+		/// reports it.
+		/// </summary>
+		public static string TextOf(object value) => value?.ToString();
 	}
 }

@@ -80,7 +80,7 @@ namespace Velranex.Core.Validators.User
             {
                 // NotNull fails when the stored value is null. The other checks that reject input are
                 // NotEmpty and MinimumLength, so for example "A" fails and "Al" passes.
-                RuleFor(model => model.RequiredRegistrationFields[UserCreationField.Name] == null ? null : model.RequiredRegistrationFields[UserCreationField.Name].ToString())
+                RuleFor(model => CustomValidators.TextOf(model.RequiredRegistrationFields[UserCreationField.Name]))
                     .NotNull()
                     .NotEmpty()
                     .MinimumLength(2)
@@ -89,7 +89,7 @@ namespace Velranex.Core.Validators.User
 
             When(model => model.RequiredRegistrationFields.ContainsKey(UserCreationField.UserName), () =>
             {
-                RuleFor(model => model.RequiredRegistrationFields[UserCreationField.UserName] == null ? null : model.RequiredRegistrationFields[UserCreationField.UserName].ToString())
+                RuleFor(model => CustomValidators.TextOf(model.RequiredRegistrationFields[UserCreationField.UserName]))
                     .NotNull()
                     .NotEmpty()
                     .MinimumLength(2)
@@ -98,7 +98,7 @@ namespace Velranex.Core.Validators.User
 
             When(model => model.RequiredRegistrationFields.ContainsKey(UserCreationField.PartnerSystemIdentifier), () =>
             {
-                RuleFor(model => model.RequiredRegistrationFields[UserCreationField.PartnerSystemIdentifier] == null ? null : model.RequiredRegistrationFields[UserCreationField.PartnerSystemIdentifier].ToString())
+                RuleFor(model => CustomValidators.TextOf(model.RequiredRegistrationFields[UserCreationField.PartnerSystemIdentifier]))
                     .NotNull()
                     .NotEmpty()
                     .MinimumLength(2)
@@ -115,7 +115,7 @@ namespace Velranex.Core.Validators.User
 
             When(model => model.RequiredRegistrationFields.ContainsKey(UserCreationField.PhoneNumber), () =>
             {
-                RuleFor(model => model.RequiredRegistrationFields[UserCreationField.PhoneNumber] == null ? null : model.RequiredRegistrationFields[UserCreationField.PhoneNumber].ToString())
+                RuleFor(model => CustomValidators.TextOf(model.RequiredRegistrationFields[UserCreationField.PhoneNumber]))
                     .NotNull()
                     .NotEmpty()
                     .MatchesPhoneNumber()
@@ -124,7 +124,7 @@ namespace Velranex.Core.Validators.User
 
             When(model => model.RequiredRegistrationFields.ContainsKey(UserCreationField.Email), () =>
             {
-                RuleFor(model => model.RequiredRegistrationFields[UserCreationField.Email] == null ? null : model.RequiredRegistrationFields[UserCreationField.Email].ToString())
+                RuleFor(model => CustomValidators.TextOf(model.RequiredRegistrationFields[UserCreationField.Email]))
                     .NotNull()
                     .NotEmpty()
                     .MatchesEmailAddress()
@@ -144,7 +144,7 @@ namespace Velranex.Core.Validators.User
 
             When(model => model.RequiredRegistrationFields.ContainsKey(UserCreationField.StudentIdCardNumber), () =>
             {
-                RuleFor(model => model.RequiredRegistrationFields[UserCreationField.StudentIdCardNumber] == null ? null : model.RequiredRegistrationFields[UserCreationField.StudentIdCardNumber].ToString())
+                RuleFor(model => CustomValidators.TextOf(model.RequiredRegistrationFields[UserCreationField.StudentIdCardNumber]))
                     .NotNull()
                     .NotEmpty()
                     .WithName(localization.GetString((CoreLanguageModel x) => x.Pages.Registration.StudentIdCardNumber));
@@ -165,7 +165,7 @@ namespace Velranex.Core.Validators.User
                 // rule set is registered at all.
                 if (!string.IsNullOrEmpty(ssnRegExPattern))
                 {
-                    RuleFor(model => model.RequiredRegistrationFields[UserCreationField.SocialSecurityNumber] == null ? null : model.RequiredRegistrationFields[UserCreationField.SocialSecurityNumber].ToString())
+                    RuleFor(model => CustomValidators.TextOf(model.RequiredRegistrationFields[UserCreationField.SocialSecurityNumber]))
                         .NotNull()
                         .NotEmpty()
                         .MatchesWithPattern(ssnRegExPattern)
@@ -191,35 +191,35 @@ namespace Velranex.Core.Validators.User
             // on the key alone.
             When(model => !string.IsNullOrEmpty((string)model.OptionalRegistrationFields.GetValueOrDefault(UserCreationField.Name)), () =>
             {
-                RuleFor(model => model.OptionalRegistrationFields[UserCreationField.Name] == null ? null : model.OptionalRegistrationFields[UserCreationField.Name].ToString())
+                RuleFor(model => CustomValidators.TextOf(model.OptionalRegistrationFields[UserCreationField.Name]))
                     .MinimumLength(2)
                     .WithName(localization.GetString((CoreLanguageModel x) => x.Pages.Registration.Name));
             });
 
             When(model => !string.IsNullOrEmpty((string)model.OptionalRegistrationFields.GetValueOrDefault(UserCreationField.UserName)), () =>
             {
-                RuleFor(model => model.OptionalRegistrationFields[UserCreationField.UserName] == null ? null : model.OptionalRegistrationFields[UserCreationField.UserName].ToString())
+                RuleFor(model => CustomValidators.TextOf(model.OptionalRegistrationFields[UserCreationField.UserName]))
                     .MinimumLength(2)
                     .WithName(localization.GetString((CoreLanguageModel x) => x.Pages.Registration.UserName));
             });
 
             When(model => !string.IsNullOrEmpty((string)model.OptionalRegistrationFields.GetValueOrDefault(UserCreationField.PartnerSystemIdentifier)), () =>
             {
-                RuleFor(model => model.OptionalRegistrationFields[UserCreationField.PartnerSystemIdentifier] == null ? null : model.OptionalRegistrationFields[UserCreationField.PartnerSystemIdentifier].ToString())
+                RuleFor(model => CustomValidators.TextOf(model.OptionalRegistrationFields[UserCreationField.PartnerSystemIdentifier]))
                     .MinimumLength(2)
                     .WithName(localization.GetString((CoreLanguageModel x) => x.Pages.Registration.PartnerSystemIdentifier));
             });
 
             When(model => !string.IsNullOrEmpty((string)model.OptionalRegistrationFields.GetValueOrDefault(UserCreationField.Email)), () =>
             {
-                RuleFor(model => model.OptionalRegistrationFields[UserCreationField.Email] == null ? null : model.OptionalRegistrationFields[UserCreationField.Email].ToString())
+                RuleFor(model => CustomValidators.TextOf(model.OptionalRegistrationFields[UserCreationField.Email]))
                     .MatchesEmailAddress()
                     .WithName(localization.GetString((CoreLanguageModel x) => x.Pages.Registration.Email));
             });
 
             When(model => !string.IsNullOrEmpty((string)model.OptionalRegistrationFields.GetValueOrDefault(UserCreationField.PhoneNumber)), () =>
             {
-                RuleFor(model => model.OptionalRegistrationFields[UserCreationField.PhoneNumber] == null ? null : model.OptionalRegistrationFields[UserCreationField.PhoneNumber].ToString())
+                RuleFor(model => CustomValidators.TextOf(model.OptionalRegistrationFields[UserCreationField.PhoneNumber]))
                     .MatchesPhoneNumber()
                     .WithName(localization.GetString((CoreLanguageModel x) => x.Pages.Registration.PhoneNumber));
             });

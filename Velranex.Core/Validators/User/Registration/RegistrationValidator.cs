@@ -43,7 +43,7 @@ namespace Velranex.Core.Validators.User.Registration
 			// Name
 			When(model => model.RequiredRegistrationFields.ContainsKey(UserCreationField.Name), () =>
 			{
-				RuleFor(model => model.RequiredRegistrationFields[UserCreationField.Name] == null ? null : model.RequiredRegistrationFields[UserCreationField.Name].ToString())
+				RuleFor(model => CustomValidators.TextOf(model.RequiredRegistrationFields[UserCreationField.Name]))
 					.NotNull()
 					.NotEmpty()
 					.MinimumLength(2)
@@ -53,7 +53,7 @@ namespace Velranex.Core.Validators.User.Registration
 			// User Name
 			When(model => model.RequiredRegistrationFields.ContainsKey(UserCreationField.UserName), () =>
 			{
-				RuleFor(model => model.RequiredRegistrationFields[UserCreationField.UserName] == null ? null : model.RequiredRegistrationFields[UserCreationField.UserName].ToString())
+				RuleFor(model => CustomValidators.TextOf(model.RequiredRegistrationFields[UserCreationField.UserName]))
 					.NotNull()
 					.NotEmpty()
 					.MinimumLength(2)
@@ -63,7 +63,7 @@ namespace Velranex.Core.Validators.User.Registration
 			// Partner System Identifier
 			When(model => model.RequiredRegistrationFields.ContainsKey(UserCreationField.PartnerSystemIdentifier), () =>
 			{
-				RuleFor(model => model.RequiredRegistrationFields[UserCreationField.PartnerSystemIdentifier] == null ? null : model.RequiredRegistrationFields[UserCreationField.PartnerSystemIdentifier].ToString())
+				RuleFor(model => CustomValidators.TextOf(model.RequiredRegistrationFields[UserCreationField.PartnerSystemIdentifier]))
 					.NotNull()
 					.NotEmpty()
 					.MinimumLength(2)
@@ -82,7 +82,7 @@ namespace Velranex.Core.Validators.User.Registration
 			// Phone Number
 			When(model => model.RequiredRegistrationFields.ContainsKey(UserCreationField.PhoneNumber), () =>
 			{
-				RuleFor(model => model.RequiredRegistrationFields[UserCreationField.PhoneNumber] == null ? null : model.RequiredRegistrationFields[UserCreationField.PhoneNumber].ToString())
+				RuleFor(model => CustomValidators.TextOf(model.RequiredRegistrationFields[UserCreationField.PhoneNumber]))
 					.NotNull()
 					.NotEmpty()
 					.MatchesPhoneNumber()
@@ -92,7 +92,7 @@ namespace Velranex.Core.Validators.User.Registration
 			// Email
 			When(model => model.RequiredRegistrationFields.ContainsKey(UserCreationField.Email), () =>
 			{
-				RuleFor(model => model.RequiredRegistrationFields[UserCreationField.Email] == null ? null : model.RequiredRegistrationFields[UserCreationField.Email].ToString())
+				RuleFor(model => CustomValidators.TextOf(model.RequiredRegistrationFields[UserCreationField.Email]))
 					.NotNull()
 					.NotEmpty()
 					.MatchesEmailAddress()
@@ -115,7 +115,7 @@ namespace Velranex.Core.Validators.User.Registration
 			// Student Id Card Number
 			When(model => model.RequiredRegistrationFields.ContainsKey(UserCreationField.StudentIdCardNumber), () =>
 			{
-				RuleFor(model => model.RequiredRegistrationFields[UserCreationField.StudentIdCardNumber] == null ? null : model.RequiredRegistrationFields[UserCreationField.StudentIdCardNumber].ToString())
+				RuleFor(model => CustomValidators.TextOf(model.RequiredRegistrationFields[UserCreationField.StudentIdCardNumber]))
 					.NotNull()
 					.NotEmpty()
 					.WithName(localization.GetString<CoreLanguageModel>(x => x.Pages.Registration.StudentIdCardNumber));
@@ -138,7 +138,7 @@ namespace Velranex.Core.Validators.User.Registration
 				// only apply to a new instance.
 				if (!string.IsNullOrEmpty(ssnRegExPattern))
 				{
-					RuleFor(model => model.RequiredRegistrationFields[UserCreationField.SocialSecurityNumber] == null ? null : model.RequiredRegistrationFields[UserCreationField.SocialSecurityNumber].ToString())
+					RuleFor(model => CustomValidators.TextOf(model.RequiredRegistrationFields[UserCreationField.SocialSecurityNumber]))
 						.NotNull()
 						.NotEmpty()
 						.MatchesWithPattern(ssnRegExPattern)
@@ -165,7 +165,7 @@ namespace Velranex.Core.Validators.User.Registration
 				// Optional fields are checked only when their key is present. FluentValidation's
 				// length check lets null through but rejects a present value shorter than 2
 				// characters, e.g. "" or "A".
-				RuleFor(model => model.OptionalRegistrationFields[UserCreationField.Name] == null ? null : model.OptionalRegistrationFields[UserCreationField.Name].ToString())
+				RuleFor(model => CustomValidators.TextOf(model.OptionalRegistrationFields[UserCreationField.Name]))
 					.MinimumLength(2)
 					.WithName(localization.GetString<CoreLanguageModel>(x => x.Pages.Registration.Name));
 			});
@@ -173,7 +173,7 @@ namespace Velranex.Core.Validators.User.Registration
 			// User Name
 			When(model => model.OptionalRegistrationFields.ContainsKey(UserCreationField.UserName), () =>
 			{
-				RuleFor(model => model.OptionalRegistrationFields[UserCreationField.UserName] == null ? null : model.OptionalRegistrationFields[UserCreationField.UserName].ToString())
+				RuleFor(model => CustomValidators.TextOf(model.OptionalRegistrationFields[UserCreationField.UserName]))
 					.MinimumLength(2)
 					.WithName(localization.GetString<CoreLanguageModel>(x => x.Pages.Registration.UserName));
 			});
@@ -181,7 +181,7 @@ namespace Velranex.Core.Validators.User.Registration
 			// Partner System Identifier
 			When(model => model.OptionalRegistrationFields.ContainsKey(UserCreationField.PartnerSystemIdentifier), () =>
 			{
-				RuleFor(model => model.OptionalRegistrationFields[UserCreationField.PartnerSystemIdentifier] == null ? null : model.OptionalRegistrationFields[UserCreationField.PartnerSystemIdentifier].ToString())
+				RuleFor(model => CustomValidators.TextOf(model.OptionalRegistrationFields[UserCreationField.PartnerSystemIdentifier]))
 					.MinimumLength(2)
 					.WithName(localization.GetString<CoreLanguageModel>(x => x.Pages.Registration.PartnerSystemIdentifier));
 			});
@@ -191,7 +191,7 @@ namespace Velranex.Core.Validators.User.Registration
 			{
 				// An optional e-mail is format-checked only, so a value may be omitted, but one
 				// that is given must be well formed.
-				RuleFor(model => model.OptionalRegistrationFields[UserCreationField.Email] == null ? null : model.OptionalRegistrationFields[UserCreationField.Email].ToString())
+				RuleFor(model => CustomValidators.TextOf(model.OptionalRegistrationFields[UserCreationField.Email]))
 					.MatchesEmailAddress()
 					.WithName(localization.GetString<CoreLanguageModel>(x => x.Pages.Registration.Email));
 			});
@@ -199,7 +199,7 @@ namespace Velranex.Core.Validators.User.Registration
 			// Phone Number
 			When(model => model.OptionalRegistrationFields.ContainsKey(UserCreationField.PhoneNumber), () =>
 			{
-				RuleFor(model => model.OptionalRegistrationFields[UserCreationField.PhoneNumber] == null ? null : model.OptionalRegistrationFields[UserCreationField.PhoneNumber].ToString())
+				RuleFor(model => CustomValidators.TextOf(model.OptionalRegistrationFields[UserCreationField.PhoneNumber]))
 					.MatchesPhoneNumber()
 					.WithName(localization.GetString<CoreLanguageModel>(x => x.Pages.Registration.PhoneNumber));
 			});
