@@ -117,6 +117,9 @@ namespace Velranex.Prescription.Views.Components.Dispense
             {
                 // Ha ez egy hozzáadott tétel volt, akkor eltávolítjuk
                 this.DispensedProducts.Remove(product);
+                // Its errors go with it, or IsValid would stay false after the item is gone.
+                foreach (var component in validationErrors.Keys.Where(c => c.Product == product.Product).ToList())
+                    validationErrors.Remove(component);
             }
             else
             {

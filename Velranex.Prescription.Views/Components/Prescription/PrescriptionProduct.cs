@@ -378,12 +378,12 @@ namespace Velranex.Prescription.Views.Components.Prescription
             => localizationService.GetString(expression);
 
         /// <summary>
-        /// Any edit on a line that is not New marks it Modify, whatever its previous operation. A
-        /// New line stays New so that it is still sent as an insert.
+        /// Any edit on a stored line marks it Modify. A New line stays New so that it is still sent
+        /// as an insert, and a line marked for deletion stays Delete.
         /// </summary>
         private async Task NotifyChanged()
         {
-            Data.Operation = Data.Operation == ProductOperation.New ? ProductOperation.New : ProductOperation.Modify;
+            Data.Operation = Data.Operation is ProductOperation.New or ProductOperation.Delete ? Data.Operation : ProductOperation.Modify;
             await DataChanged.InvokeAsync(Data);
         }
 

@@ -70,6 +70,10 @@ public class ProfileTests
 
         var root = OpenProfile(app);
         Wait(root, ".mud-fab", x => x.ParentElement!.QuerySelector("#personal-profile-picture-img") != null).Click();
+        ClickButton(root, "Ok", ".mud-dialog");
+        await Task.Delay(1000);
+        Assert.NotNull(store.Find("attachment", id.Value));
+        Wait(root, ".mud-fab", x => x.ParentElement!.QuerySelector("#personal-profile-picture-img") != null).Click();
         Wait(root, ".mud-dialog .mud-icon-button");
         root.FindAll(".mud-dialog .mud-icon-button")[1].Click();
         ClickButton(root, "Ok", ".mud-dialog");

@@ -77,6 +77,9 @@ public class PrescriptionJobTests
     public async Task AnEmptyNewPrescriptionIsRefusedAndAnEditIsSaved()
     {
         await using var app = await SignedIn();
+        var products = (JArray)Store(app).Live("prescription", 1)!["Products"]!;
+        products.Add(products[0].DeepClone());
+        products[1]["EntryId"] = 2;
         var root = Open(app, "ownprescriptions", "Admin User");
 
         Click(root, "NewPrescription");
@@ -90,9 +93,12 @@ public class PrescriptionJobTests
 
         Click(root, "EditPrescription");
         root.WaitForAssertion(() => Field(root, "Size").Change("XL"), Wait);
+        root.FindAll(".mud-dialog .mud-expansion-panels.mt-3 .mud-expand-panel-header button")[1].Click();
+        root.FindAll("label").Where(x => x.TextContent.Trim() == "Size").Select(x => root.Find($"#{x.GetAttribute("for")}")).Last().Change("S");
         Click(root, "Save");
 
         root.WaitForAssertion(() => Assert.Equal("XL", (string?)Row(app, 1).SelectToken("Products[0].Size")), Wait);
+        root.WaitForAssertion(() => Assert.Single((JArray)Row(app, 1)["Products"]!), Wait);
     }
 
     [Fact]
@@ -223,6 +229,9 @@ public class PrescriptionJobTests
         Click(root, "EditDispense");
         root.WaitForElement(".mud-dialog input[value='Admin User'][disabled]", Wait);
         Field(root, "ElectronicReceipt").Change("R-2");
+        root.Find(".mud-dialog .border-dashed button").Click();
+        root.WaitForElement(".mud-dialog .mud-expansion-panels.mt-3 .mud-input-error", Wait);
+        root.Find(".mud-dialog .mud-expansion-panels.mt-3 .mud-expand-panel-header button").Click();
         root.WaitForAssertion(() => Assert.Equal("R-2", root.FindComponent<Velranex.Prescription.Views.Components.Dispense.Dispense>().Instance.Data.HandoverReceipt), Wait);
         Click(root, "Save");
         root.WaitForAssertion(() => Assert.Equal("R-2", (string?)Row(app, 1).SelectToken("DispenseData.HandoverReceipt")), Wait);
